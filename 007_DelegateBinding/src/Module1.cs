@@ -1,0 +1,7 @@
+class Module1
+{
+    internal static void Initialize()
+    {
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace VMDKStreamReader
+{
+	internal enum ExtentType
+	{
+		FLAT = 0,
+		SPARSE = 1
+	}
+}

@@ -1,0 +1,8 @@
+using System.Runtime.CompilerServices;
+
+namespace VMDKStreamReader
+{
+	internal class Globals
+	{
+	}
+}

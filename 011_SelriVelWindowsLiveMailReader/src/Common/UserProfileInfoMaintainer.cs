@@ -1,0 +1,9 @@
+namespace SelriVel.WinDowsLiveMailReader.Common
+{
+    /// <summary>
+    /// Holds no members and carries no profile state.
+    /// </summary>
+    class UserProfileInfoMaintainer
+    {
+    }
+}
