@@ -1,5 +1,5 @@
 using log4net;
-using MailExaminerCommon;
+using TORTEZA.MailExaminerCommon;
 using System.Windows.Forms;
 using System.Security;
 

@@ -227,9 +227,7 @@ namespace TORTEZA.SysMessagingItems
 								break;
 							case 6:				//task
 							{
-								// Task, contact and distribution list IDs all report STICKYNOTE as
-								// the item type.
-								p_oItemType = IPMClassType.STICKYNOTE;
+								p_oItemType = IPMClassType.TASK;
 								TaskID objTaskID = new TaskID();
 								objTaskID.m_objFolderID = GetFolderObject(strFolderUniqueID);
 								objTaskID.strTaskID = arrGenericIDToken[arrGenericIDToken.Length-1];
@@ -239,7 +237,7 @@ namespace TORTEZA.SysMessagingItems
 								break;
 							case 7:				//contact
 							{
-								p_oItemType = IPMClassType.STICKYNOTE;
+								p_oItemType = IPMClassType.CONTACT;
 								ContactID objContactID = new ContactID();
 								objContactID.m_objFolderID = GetFolderObject(strFolderUniqueID);
 								objContactID.strContactID = arrGenericIDToken[arrGenericIDToken.Length-1];
@@ -249,7 +247,7 @@ namespace TORTEZA.SysMessagingItems
 								break;
 							case 8:				//distributionListItem
 							{
-								p_oItemType = IPMClassType.STICKYNOTE;
+								p_oItemType = IPMClassType.DISTLIST;
 								DistributionListID objDistributionListID = new DistributionListID();
 								objDistributionListID.m_objFolderID = GetFolderObject(strFolderUniqueID);
 								objDistributionListID.strDistributionListID = arrGenericIDToken[arrGenericIDToken.Length-1];
