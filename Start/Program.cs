@@ -2,11 +2,24 @@ using System;
 
 namespace Start
 {
-	internal static class Program
+	/// <summary>
+	/// The start: typed commands that create the program's readers and views the way their host
+	/// did, and print what their events report. Each command lives in a file of its own.
+	/// </summary>
+	internal static partial class Program
 	{
+		[STAThread]
 		private static int Main(string[] args)
 		{
-			return 0;
+			string strCommand = args.Length > 0 ? args[0] : string.Empty;
+			switch (strCommand)
+			{
+				case "vmdk":
+					return Vmdk(args);
+				default:
+					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT");
+					return 2;
+			}
 		}
 	}
 }
