@@ -3,7 +3,10 @@ namespace TORTEZA.MailExaminerCommon
     public enum Mode
     {
         Object = 0,
-        ObjectAndEmlFile = 1
+        ObjectAndEmlFile = 1,
+        // The readers' own names of "also write the mail as .eml"
+        ACTUAL_MODE = ObjectAndEmlFile, EML = ObjectAndEmlFile, SAVE = ObjectAndEmlFile, PST = ObjectAndEmlFile, Export = ObjectAndEmlFile,
+        Recent = 2
     }
 
     public enum enum_hash
@@ -77,7 +80,9 @@ namespace TORTEZA.MailExaminerCommon
     {
         QuickScan = 0,
         AdvanceScan = 1,
-        DeepScan = 2
+        DeepScan = 2,
+        ADVANCESCAN = AdvanceScan, ADVANCE_SCAN = AdvanceScan, ADVANCE = AdvanceScan,
+        ScanAll = 3
     }
 
     public enum ReportType

@@ -6,7 +6,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
 using TORTEZA.MailExaminerCommon;
-using TORTEZA.MailExaminerCommon.Logger;
+//using TORTEZA.MailExaminerCommon.Logger;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.SysReader2Helper;
 using System.Data;

@@ -3,9 +3,9 @@ using System.IO;
 using TORTEZA.SysMessagingItems;
 using PrinoVex.Recovery.Edb;
 using System.Collections;
-using PrinoVex.Recovery.Edb.Reader2.Stm;
+//using PrinoVex.Recovery.Edb.Reader2.Stm;
 using System.Collections.Generic;
-using ESEDBViewer;
+using SelriVel.ESEDBViewer;
 
 namespace PrinoVex.Recovery.Edb
 {

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System.Data;
-using PrinoVex.Recovery.EdbEngine;
+using EdbEngine;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.SysReader2Helper;
 using SelriVel.ESEDBViewer;

@@ -1216,7 +1216,7 @@ namespace PrinoVex.Recovery.Edb
                         else
                             m_lngMaximumProgress = (intThreads + 1) * m_lngStartOffset;
 
-                        PrinoVex.TORTEZA.Reader.CMemoryMappedFile mmObj = new PrinoVex.TORTEZA.Reader.CMemoryMappedFile(m_appVariables.m_strEdbPath, "");
+                        global::TORTEZA.Reader.CMemoryMappedFile mmObj = new global::TORTEZA.Reader.CMemoryMappedFile(m_appVariables.m_strEdbPath, "");
                         
                         objAdvScanThreadParam
                                 = new AdvScanThreadParam(m_lngMinimumProgress,

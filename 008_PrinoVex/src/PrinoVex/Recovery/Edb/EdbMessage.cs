@@ -5,8 +5,8 @@ using System.Data;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using PrinoVex.Logger;
-using PrinoVex.MessagingHelper;
+//using PrinoVex.Logger;
+//using PrinoVex.MessagingHelper;
 
 namespace PrinoVex.Recovery.Edb
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
-using Reader2;
+using TORTEZA.Reader.Reader2;
 
 using TORTEZA.SysMessagingItems;
 

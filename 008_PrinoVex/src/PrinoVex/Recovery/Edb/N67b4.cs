@@ -7,7 +7,7 @@ using TORTEZA.SysMessagingItems;
 namespace PrinoVex.Recovery.Edb
 {
     //N67b4 - starts
-    class N67b4
+    class EdbDecoder
     {
         //b66b4 - Starts
         internal static bool ExtractRecipients(ref byte[] p_btData, out ArrayList p_alstTo, out ArrayList p_alstCC, out ArrayList p_alstBCC)
