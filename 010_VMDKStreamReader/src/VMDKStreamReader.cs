@@ -105,12 +105,17 @@ namespace VMDKStreamReader
 						}
 						break;
 					case VMDKType.monolithicFlat:
-					case VMDKType.monoithicSparse:
 						if (p_SingleStream != null && p_SingleStream.Length >= p_lngStartOffset + p_iSize)
 						{
 							p_objBuffer = new byte[p_iSize];
 							p_SingleStream.Position = p_lngStartOffset;
 							p_SingleStream.Read(p_objBuffer, 0, p_iSize);
+						}
+						break;
+					case VMDKType.monoithicSparse:
+						if (p_SingleStream != null && (long)((VMExtent)m_arrExtents[0]).Size.SectToBytes >= p_lngStartOffset + p_iSize)
+						{
+							ReadGrains(p_SingleStream, p_objBuffer, p_lngStartOffset, p_iSize);
 						}
 						break;
 				}
@@ -313,7 +318,7 @@ namespace VMDKStreamReader
 		private void MonolithicSparse(DiskInfoParams p_infoParams)
 		{
 			m_VMDiskType = VMDKType.monoithicSparse;
-			init(p_infoParams);
+			GrainStream(p_infoParams, m_VMDiskType);
 		}
 
 		private void GrainStream(DiskInfoParams infoParams, VMDKType p_VMDkType)
@@ -322,6 +327,32 @@ namespace VMDKStreamReader
 			init(infoParams);
 			m_lGDOffset = (long)infoParams.m_SparseHeader.rgdOffset.SectToBytes;
 			m_iGrainSize = (int)infoParams.m_SparseHeader.grainSize.SectToBytes;
+		}
+
+		/// <summary>
+		/// Reads p_iSize bytes of the disk at p_lStartOffset from a hosted sparse extent: each grain
+		/// is found through the grain directory and its grain table (512 entries each); a grain
+		/// table entry of 0 is a grain never written, which reads as zeros.
+		/// </summary>
+		private void ReadGrains(FileStream p_SparseStream, byte[] p_objBuffer, long p_lStartOffset, int p_iSize)
+		{
+			BinaryReader binaryReader = new BinaryReader(p_SparseStream);
+			int num = 0;
+			while (num < p_iSize)
+			{
+				long num2 = p_lStartOffset + num;
+				long num3 = num2 / m_iGrainSize;
+				int num4 = (int)Math.Min(m_iGrainSize - num2 % m_iGrainSize, p_iSize - num);
+				p_SparseStream.Position = m_lGDOffset + num3 / 512 * 4;
+				p_SparseStream.Position = binaryReader.ReadUInt32() * 512L + num3 % 512 * 4;
+				uint num5 = binaryReader.ReadUInt32();
+				if (num5 != 0)
+				{
+					p_SparseStream.Position = num5 * 512L + num2 % m_iGrainSize;
+					p_SparseStream.Read(p_objBuffer, num, num4);
+				}
+				num += num4;
+			}
 		}
 
 		private FileStream initStreams(ref FileStream[] p_FileStreams)
