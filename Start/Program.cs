@@ -16,8 +16,12 @@ namespace Start
 			{
 				case "vmdk":
 					return Vmdk(args);
+				case "edb":
+					return Edb(args);
+				case "resume":
+					return Resume(args);
 				default:
-					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT");
+					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | edb FILE DEST [TYPE] [advance] [eml] [get] [save SESSION] | resume SESSION DEST [TYPE]");
 					return 2;
 			}
 		}

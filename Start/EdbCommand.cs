@@ -1,0 +1,99 @@
+using System;
+using System.Linq;
+using EdbEngine;
+using TORTEZA.MailExaminerCommon;
+using TORTEZA.Reader;
+using TORTEZA.Reader.Reader2;
+using TORTEZA.SysMessagingItems;
+
+namespace Start
+{
+	internal static partial class Program
+	{
+		/// <summary>The reader key the readers' host passes to their constructors.</summary>
+		private const string READER_KEY = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
+
+		/// <summary>edb FILE DEST [2003|2007|2010|2013] [advance] [eml] [save SESSION]</summary>
+		private static int Edb(string[] args)
+		{
+			if (args.Length < 3)
+			{
+				Console.Error.WriteLine("usage: Start.exe edb FILE DEST [2003|2007|2010|2013] [advance] [eml] [save SESSION]");
+				return 2;
+			}
+			string strType = args.Skip(3).FirstOrDefault(a => a == "2003" || a == "2007" || a == "2010" || a == "2013");
+			int iSave = Array.IndexOf(args, "save");
+			EDBFactory objFactory = new EDBFactory();
+			IReader objReader = strType == null ? objFactory.CreateInstance(args[1], args[2], READER_KEY) : objFactory.CreateInstance(args[1], args[2], strType, READER_KEY);
+			if (objReader == null)
+			{
+				Console.WriteLine("could not open " + args[1]);
+				return 1;
+			}
+			Printer objPrinter = new Printer();
+			objPrinter.Attach(objReader);
+			GetParams objGetParams = new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = args.Contains("eml") ? Mode.ObjectAndEmlFile : Mode.Object };
+			ScanParams objScanParams = new ScanParams(args.Contains("advance") ? ScanType.AdvanceScan : ScanType.QuickScan, 1, objGetParams.EnumMode, new CheckItemType { bChkAll = true }, objGetParams);
+			objReader.Scan(objScanParams);
+			if (iSave > 0 && iSave + 1 < args.Length)
+				objReader.Serialize(args[iSave + 1]);
+			ReadFolders(objReader, objPrinter, objGetParams);
+			if (args.Contains("get"))
+				GetAgain((IReader2)objReader, objPrinter, objGetParams);
+			Console.WriteLine("count: " + objPrinter.m_iCount);
+			return 0;
+		}
+
+		/// <summary>resume SESSION DEST [TYPE]: a saved session replayed, then its folders read again.</summary>
+		private static int Resume(string[] args)
+		{
+			if (args.Length < 3)
+			{
+				Console.Error.WriteLine("usage: Start.exe resume SESSION DEST [TYPE]");
+				return 2;
+			}
+			DeSerialiseParams objParams = new DeSerialiseParams { m_strDeserialiseFilePath = args[1], m_strDestinationPath = args[2], m_strType = args.Length > 3 ? args[3] : null };
+			IReader objReader = new EDBFactory().CreateInstance(objParams, READER_KEY);
+			if (objReader == null)
+			{
+				Console.WriteLine("could not open " + args[1]);
+				return 1;
+			}
+			Printer objPrinter = new Printer();
+			objPrinter.Attach(objReader);
+			objReader.GetAllMailBoxes();
+			foreach (Mailbox objMailbox in objPrinter.m_lstMailboxes.ToArray())
+				objReader.GetAllFolders(objMailbox.m_objMailboxID);
+			ReadFolders(objReader, objPrinter, new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = Mode.Object });
+			Console.WriteLine("count: " + objPrinter.m_iCount);
+			return 0;
+		}
+
+		private static void ReadFolders(IReader p_objReader, Printer p_objPrinter, GetParams p_objGetParams)
+		{
+			foreach (FolderID objFolderID in p_objPrinter.m_lstFolders.ToArray())
+				((IReader2)p_objReader).GetFolderItems(p_objGetParams, objFolderID);
+		}
+
+		/// <summary>Each item reported fetched again by its id and printed a second time.</summary>
+		private static void GetAgain(IReader2 p_objReader, Printer p_objPrinter, GetParams p_objGetParams)
+		{
+			Console.WriteLine("get:");
+			foreach (object objId in p_objPrinter.m_lstItemIds.ToArray())
+			{
+				if (objId is MailID)
+					p_objPrinter.Mail(p_objReader.GetMail(p_objGetParams, (MailID)objId));
+				else if (objId is ContactID)
+					p_objPrinter.Contact(p_objReader.GetContact(p_objGetParams, (ContactID)objId));
+				else if (objId is AppointmentID)
+					p_objPrinter.Calendar(p_objReader.GetCalendar(p_objGetParams, (AppointmentID)objId));
+				else if (objId is TaskID)
+					p_objPrinter.Task(p_objReader.GetTask(p_objGetParams, (TaskID)objId));
+				else if (objId is NoteID)
+					p_objPrinter.Note(p_objReader.GetNote(p_objGetParams, (NoteID)objId));
+				else if (objId is JournalID)
+					p_objPrinter.Journal(p_objReader.GetJournal(p_objGetParams, (JournalID)objId));
+			}
+		}
+	}
+}

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using TORTEZA.MailExaminerCommon;
+using TORTEZA.Reader;
+using TORTEZA.Reader.Reader2;
+using TORTEZA.SysMessagingItems;
+
+namespace Start
+{
+	/// <summary>
+	/// Prints one line per thing a reader's events report, and keeps the folders and item ids
+	/// reported so the commands can read the folders and fetch the items again.
+	/// </summary>
+	internal class Printer
+	{
+		internal readonly List<Mailbox> m_lstMailboxes = new List<Mailbox>();
+		internal readonly List<FolderID> m_lstFolders = new List<FolderID>();
+		internal readonly List<object> m_lstItemIds = new List<object>();
+		internal int m_iCount;
+
+		internal void Attach(IReader p_objReader)
+		{
+			p_objReader.eGetMailbox += Mailbox;
+			p_objReader.eGetFolder += Folder;
+			p_objReader.eGetMail += Mail;
+			p_objReader.eGetAttachment += Attachment;
+			IReader2 objReader2 = p_objReader as IReader2;
+			if (objReader2 == null)
+				return;
+			objReader2.eventContactFound += Contact;
+			objReader2.eventCalendarFound += Calendar;
+			objReader2.eventTaskFound += Task;
+			objReader2.eventNoteFound += Note;
+			objReader2.eventJournalFound += Journal;
+		}
+
+		private void Line(string p_strText)
+		{
+			m_iCount++;
+			Console.WriteLine(p_strText);
+		}
+
+		internal void Mailbox(object p_objMailbox)
+		{
+			Mailbox objMailbox = (Mailbox)p_objMailbox;
+			m_lstMailboxes.Add(objMailbox);
+			Line("mailbox: " + objMailbox.m_strMailboxName + (objMailbox.m_isPublicStore ? " (public)" : string.Empty));
+		}
+
+		internal void Folder(object p_objFolder)
+		{
+			Folder objFolder = (Folder)p_objFolder;
+			if (!m_lstFolders.Contains(objFolder.m_objFolderID))
+				m_lstFolders.Add(objFolder.m_objFolderID);
+			Line("folder: " + (string.IsNullOrEmpty(objFolder.m_folderPath) ? objFolder.m_strFolderName : objFolder.m_folderPath) + " [" + (FolderType)objFolder.m_objFolderID.m_FolderType + "]");
+		}
+
+		internal void Mail(Mail p_objMail)
+		{
+			m_lstItemIds.Add(p_objMail.m_objMailID);
+			int iAttachments = p_objMail.Attachments == null ? 0 : p_objMail.Attachments.Count;
+			Line("mail: from " + p_objMail.SenderEmailAddress + " | to " + p_objMail.To + (string.IsNullOrEmpty(p_objMail.CC) ? string.Empty : " | cc " + p_objMail.CC) + " | subject " + p_objMail.Subject + " | body " + (p_objMail.Body ?? string.Empty).Length + " chars | attachments " + iAttachments);
+			if (p_objMail.Attachments != null && p_objMail.Attachments.Count > 0 && p_objMail.Attachments[0] is Attachment && ((Attachment)p_objMail.Attachments[0]).AsArray != null)
+			{
+				foreach (Attachment objAttachment in p_objMail.Attachments)
+					Attachment(objAttachment);
+			}
+		}
+
+		internal void Attachment(Attachment p_objAttachment)
+		{
+			Line("  attachment: " + p_objAttachment.FileName + " | " + (p_objAttachment.AsArray != null ? p_objAttachment.AsArray.Length : p_objAttachment.FileSize) + " bytes" + (p_objAttachment.Hidden ? " | inline" : string.Empty) + (p_objAttachment.IsEmbeded ? " | embedded" : string.Empty));
+		}
+
+		internal void Contact(ContactItem p_objContact)
+		{
+			m_lstItemIds.Add(p_objContact.Contact_ID);
+			Line("contact: " + p_objContact.FullName + " | " + p_objContact.Email1Address + " | phone " + (p_objContact.BusinessTelephoneNumber ?? p_objContact.MobileTelephoneNumber ?? p_objContact.HomeTelephoneNumber));
+		}
+
+		internal void Calendar(AppointmentItem p_objAppointment)
+		{
+			m_lstItemIds.Add(p_objAppointment.Appointment_ID);
+			Line("calendar: " + p_objAppointment.Subject + " | " + p_objAppointment.Start.ToString("yyyy-MM-dd HH:mm") + " - " + p_objAppointment.End.ToString("yyyy-MM-dd HH:mm") + " | " + p_objAppointment.Location + (p_objAppointment.IsRecurring ? " | " + p_objAppointment.RecurrenceString : string.Empty));
+		}
+
+		internal void Task(TaskItem p_objTask)
+		{
+			m_lstItemIds.Add(p_objTask.Task_ID);
+			Line("task: " + p_objTask.Subject + " | due " + p_objTask.DueDate.ToString("yyyy-MM-dd") + " | " + p_objTask.Status + " | " + p_objTask.PercentComplete + "%");
+		}
+
+		internal void Note(NoteItem p_objNote)
+		{
+			m_lstItemIds.Add(p_objNote.Note_ID);
+			Line("note: colour " + p_objNote.Color + " | " + p_objNote.Body);
+		}
+
+		internal void Journal(JournalItem p_objJournal)
+		{
+			m_lstItemIds.Add(p_objJournal.Journal_ID);
+			Line("journal: " + p_objJournal.Type + " | " + p_objJournal.Subject + " | " + p_objJournal.Start.ToString("yyyy-MM-dd HH:mm") + " | " + p_objJournal.Duration + " min");
+		}
+	}
+}
