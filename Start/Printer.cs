@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
@@ -17,6 +18,8 @@ namespace Start
 		internal readonly List<FolderID> m_lstFolders = new List<FolderID>();
 		internal readonly List<object> m_lstItemIds = new List<object>();
 		internal int m_iCount;
+		/// <summary>Deepens the attachment lines of an attached message's own parts.</summary>
+		private string m_strIndent = string.Empty;
 
 		internal void Attach(IReader p_objReader)
 		{
@@ -60,7 +63,7 @@ namespace Start
 			m_lstItemIds.Add(p_objMail.m_objMailID);
 			int iAttachments = p_objMail.Attachments == null ? 0 : p_objMail.Attachments.Count;
 			Line("mail: from " + p_objMail.SenderEmailAddress + " | to " + p_objMail.To + (string.IsNullOrEmpty(p_objMail.CC) ? string.Empty : " | cc " + p_objMail.CC) + " | subject " + p_objMail.Subject + " | body " + (p_objMail.Body ?? string.Empty).Length + " chars | attachments " + iAttachments);
-			if (p_objMail.Attachments != null && p_objMail.Attachments.Count > 0 && p_objMail.Attachments[0] is Attachment && ((Attachment)p_objMail.Attachments[0]).AsArray != null)
+			if (p_objMail.Attachments != null && p_objMail.Attachments.OfType<Attachment>().Any(a => a.AsArray != null || a.EmbeddedMessage is Mail))
 			{
 				foreach (Attachment objAttachment in p_objMail.Attachments)
 					Attachment(objAttachment);
@@ -69,7 +72,14 @@ namespace Start
 
 		internal void Attachment(Attachment p_objAttachment)
 		{
-			Line("  attachment: " + p_objAttachment.FileName + " | " + (p_objAttachment.AsArray != null ? p_objAttachment.AsArray.Length : p_objAttachment.FileSize) + " bytes" + (p_objAttachment.Hidden ? " | inline" : string.Empty) + (p_objAttachment.IsEmbeded ? " | embedded" : string.Empty));
+			Mail objEmbedded = p_objAttachment.EmbeddedMessage as Mail;
+			Line("  " + m_strIndent + "attachment: " + p_objAttachment.FileName + " | " + (p_objAttachment.AsArray != null ? p_objAttachment.AsArray.Length : (objEmbedded != null && p_objAttachment.FileSize == 0 ? objEmbedded.Size : p_objAttachment.FileSize)) + " bytes" + (p_objAttachment.Hidden ? " | inline" : string.Empty) + (p_objAttachment.IsEmbeded ? " | embedded" : string.Empty));
+			if (objEmbedded == null || objEmbedded.Attachments == null)
+				return;
+			m_strIndent += "  ";
+			foreach (Attachment objInner in objEmbedded.Attachments)
+				Attachment(objInner);
+			m_strIndent = m_strIndent.Substring(2);
 		}
 
 		internal void Contact(ContactItem p_objContact)

@@ -18,10 +18,12 @@ namespace Start
 					return Vmdk(args);
 				case "edb":
 					return Edb(args);
+				case "eml":
+					return Eml(args);
 				case "resume":
 					return Resume(args);
 				default:
-					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | edb FILE DEST [TYPE] [advance] [eml] [get] [save SESSION] | resume SESSION DEST [TYPE]");
+					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | eml FOLDER DEST [get] | edb FILE DEST [TYPE] [advance] [eml] [get] [save SESSION] | resume SESSION DEST [TYPE]");
 					return 2;
 			}
 		}
