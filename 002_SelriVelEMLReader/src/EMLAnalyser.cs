@@ -37,9 +37,7 @@ namespace SelriVel.EMLReader
         /// </summary>
         static Dictionary<string, DataTable> m_FolderId_DTMailId_MailPath = new Dictionary<string, DataTable>();
         /// <summary>
-        /// Static running count returned by GetFolderItemsOnDemand. The overload taking GetParams
-        /// resets it to zero first; the overload taking a bool flag adds to whatever total is
-        /// already there.
+        /// Static count returned by GetFolderItemsOnDemand. Both overloads reset it to zero first.
         /// </summary>
         public static uint f_retItems = 0;
         #endregion MemberVariables
@@ -796,8 +794,8 @@ namespace SelriVel.EMLReader
         /// <summary>
         /// Fills a Mail from an attached message. Its attachment ids are taken from table rows that
         /// match the parent mail id, kind, Index1 (the parent position) and Index2 (the inner
-        /// position). When no row matches, the id stays unset; with p_isAddToDT that unset id is
-        /// what is then stored.
+        /// position). When no row matches yet (the first scan), a new GUID is the id, and with
+        /// p_isAddToDT that id is what is then stored.
         /// </summary>
         private void SetEmbededMsgProperty(ref Mail p_objSysMail, Chilkat.Email p_objChilkatMail , string p_strParentmailId , string p_strMailPath , int p_iAttachIndex ,bool p_isAddToDT)
         {
@@ -894,6 +892,7 @@ namespace SelriVel.EMLReader
 
 
                             objAttachmentId = new AttachmentID();
+                            objAttachmentId.m_strAttachmentID = Guid.NewGuid().ToString();
 
                             // Built as plain text, so a quote character in a mail id would break
                             // the filter expression.
@@ -965,6 +964,7 @@ namespace SelriVel.EMLReader
                             objAttachment.Hidden = true;
 
                             objAttachmentId = new AttachmentID();
+                            objAttachmentId.m_strAttachmentID = Guid.NewGuid().ToString();
                             objDataRow = m_attachmentDTObj.Select("MailId = '" + p_strParentmailId + "' AND AttachmentType ='" + AttachmentType.EMBEBED_INLINE.ToString() + "' AND Index1=" + p_iAttachIndex.ToString() + "AND Index2 =" + i.ToString());
 
                             if (objDataRow.Length > 0)
@@ -1790,8 +1790,8 @@ namespace SelriVel.EMLReader
         }
 
         /// <summary>
-        /// Reloads every mail recorded for a folder and raises MailFound for each one. It returns
-        /// the shared running total, which this overload does not reset, so it grows across calls.
+        /// Resets the shared total, reloads every mail recorded for a folder and raises MailFound
+        /// for each one. It returns the number of mails raised.
         /// </summary>
         public uint GetFolderItemsOnDemand(TORTEZA.SysMessagingItems.FolderID p_objFolderId, bool p_bCreateEml)
         {
@@ -1800,7 +1800,7 @@ namespace SelriVel.EMLReader
             Mail objMail = null;
             try
             {
-                
+                f_retItems = 0;
                 if (Constant_Holder.IsStopedProcess)
                     return f_retItems;
 
@@ -2037,7 +2037,7 @@ namespace SelriVel.EMLReader
                             objAttachment.FileSize = arrAttachmentData.Length;
                             objAttachment.DisplayName = strAttchmentName;
                             objAttachment.ContentID = email.GetRelatedContentID(iAttachmentIndex);
-                            objAttachment.Hidden = false;
+                            objAttachment.Hidden = true;
                             objAttachment.Attachment_ID = p_objAttachmentID;
                         }
                         else if (AttachmentType.NORMAL.ToString() == (string) objDataRowArr[0][3])
@@ -2051,7 +2051,7 @@ namespace SelriVel.EMLReader
                             objAttachment.FileSize = arrAttachmentData.Length;
                             objAttachment.DisplayName = strAttchmentName;
                             objAttachment.ContentID = email.GetAttachmentContentID(iAttachmentIndex);
-                            objAttachment.Hidden = true;
+                            objAttachment.Hidden = false;
                             objAttachment.Attachment_ID = p_objAttachmentID;
                         }
                         else if (AttachmentType.EMBEBED.ToString() == (string) objDataRowArr[0][3])
@@ -2075,7 +2075,7 @@ namespace SelriVel.EMLReader
                             objAttachment.FileSize = arrAttachmentData.Length;
                             objAttachment.DisplayName = strAttchmentName;
                             objAttachment.ContentID = objAttachedMessage.GetRelatedContentID(iEmbededIndex);
-                            objAttachment.Hidden = false;
+                            objAttachment.Hidden = true;
                             objAttachment.Attachment_ID = p_objAttachmentID;
 
                         }
@@ -2091,7 +2091,7 @@ namespace SelriVel.EMLReader
                             objAttachment.FileSize = arrAttachmentData.Length;
                             objAttachment.DisplayName = strAttchmentName;
                             objAttachment.ContentID = objAttachedMessage.GetAttachmentContentID(iEmbededIndex);
-                            objAttachment.Hidden = true;
+                            objAttachment.Hidden = false;
                             objAttachment.Attachment_ID = p_objAttachmentID;
 
                         }
