@@ -1530,8 +1530,8 @@ namespace SelriVel.EMLReader
                     //For that we will loof if there is any .account file inside the folder.
                     
                     //Populating folder maping
-                    if (System.IO.File.Exists(m_strEMLFolderPathForEMLS + @"Mail.MSMessageStore"))
-                        GetFolderMapping(m_strEMLFolderPathForEMLS + @"Mail.MSMessageStore");
+                    if (System.IO.File.Exists(Path.Combine(m_strEMLFolderPathForEMLS, @"Mail.MSMessageStore")))
+                        GetFolderMapping(Path.Combine(m_strEMLFolderPathForEMLS, @"Mail.MSMessageStore"));
 
                     // Total count over all subdirectories, used as the progress denominator. It is
                     // taken before IsStopedProcess is cleared and before scanning, so files added
