@@ -51,8 +51,16 @@ namespace Tests.EdbGen
 			return new byte[] { 0x7F }.Concat(p_arrId).Concat(new byte[] { 0x08 }).ToArray();
 		}
 
-		/// <summary>Writes the store as DIR/priv1.edb and returns its path.</summary>
-		public static string Write(string p_strDir)
+		/// <summary>Writes the store (the tables of Tables(), or those given) as DIR/priv1.edb and returns its path.</summary>
+		public static string Write(string p_strDir, List<EseTable> p_lstTables = null)
+		{
+			string l_strPath = Path.Combine(p_strDir, "priv1.edb");
+			new EseWriter(4096, 40).Write(l_strPath, p_lstTables ?? Tables());
+			return l_strPath;
+		}
+
+		/// <summary>The store's tables: Mailbox, Folders, Msg, 1-23 and the view tables 1-21 and 1-22.</summary>
+		public static List<EseTable> Tables()
 		{
 			byte[] l_arrMailbox = Id(0x10);
 			EseTable l_objMailbox = new EseTable("Mailbox").Col(1, "Q6764", JetType.Binary, 8).Col(128, "S3001", JetType.Text)
@@ -90,9 +98,7 @@ namespace Tests.EdbGen
 						"N67b4", Recipients(l_objMail), "N67b6", Sender(l_objMail), "L3fde", 1252);
 				}
 			}
-			string l_strPath = Path.Combine(p_strDir, "priv1.edb");
-			new EseWriter(4096, 40).Write(l_strPath, l_lstTables);
-			return l_strPath;
+			return l_lstTables;
 		}
 
 		/// <summary>
