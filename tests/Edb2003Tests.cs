@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using TORTEZA.MailExaminerCommon;
+using TORTEZA.Reader;
+using TORTEZA.Reader.Reader2;
+using TORTEZA.SysMessagingItems;
+using Tests.EdbGen;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>Reads a generated Exchange 2003 store through EDBFactory as the start's edb command does.</summary>
+	public class Edb2003Tests : IDisposable
+	{
+		private const string c_strReaderKey = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
+		private readonly string m_strFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+		public Edb2003Tests()
+		{
+			Directory.CreateDirectory(m_strFolder);
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(m_strFolder, true);
+		}
+
+		[Fact]
+		public void FactoryReportsMailboxFoldersMailsAndAttachments()
+		{
+			IReader l_objReader = new EdbEngine.EDBFactory().CreateInstance(Edb2003Store.Write(m_strFolder), m_strFolder, c_strReaderKey);
+			List<string> l_lstMailboxes = new List<string>(), l_lstFolders = new List<string>(), l_lstMails = new List<string>(), l_lstBodies = new List<string>(), l_lstAttachments = new List<string>();
+			List<FolderID> l_lstFolderIds = new List<FolderID>();
+			l_objReader.eGetMailbox += m => l_lstMailboxes.Add(((Mailbox)m).m_strMailboxName);
+			l_objReader.eGetFolder += f => { l_lstFolderIds.Add(((Folder)f).m_objFolderID); l_lstFolders.Add(((Folder)f).m_strFolderName); };
+			l_objReader.eGetMail += m => { l_lstMails.Add(string.Join("|", m.SenderEmailAddress, m.Subject, m.To, m.CC, m.Attachments == null ? 0 : m.Attachments.Count)); l_lstBodies.Add(m.Body.Length + "|" + m.Body); };
+			l_objReader.eGetAttachment += a => l_lstAttachments.Add(a.FileName + "|" + a.FileSize);
+			GetParams l_objGetParams = new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = Mode.Object };
+
+			Assert.True(l_objReader.Scan(new ScanParams(ScanType.QuickScan, 1, Mode.Object, new CheckItemType { bChkAll = true }, l_objGetParams)));
+			foreach (FolderID l_objFolderID in l_lstFolderIds.ToList())
+				((IReader2)l_objReader).GetFolderItems(l_objGetParams, l_objFolderID);
+
+			Assert.Equal(new[] { Edb2003Store.MailboxName }, l_lstMailboxes);
+			Assert.Equal(Edb2003Store.FolderNames, l_lstFolders);
+			Assert.Equal(Edb2003Store.Mails.Select(m => string.Join("|", m.From, m.Subject, m.To, m.Cc, m.Attachments.Length)), l_lstMails);
+			Assert.Equal(Edb2003Store.Mails.Select(m => m.Body.Length + "|" + m.Body), l_lstBodies);
+			Assert.Equal(Edb2003Store.Mails.SelectMany(m => m.Attachments).Select(a => a.Key + "|" + a.Value.Length), l_lstAttachments);
+		}
+	}
+}
