@@ -58,7 +58,8 @@ namespace Tests.EdbGen
 	/// Writes an ESE database (format 0x620, revision 9, small-page layout: flags in the page tags, XOR page checksums):
 	/// file header and shadow, the database root (page 1), the catalog MSysObjects (page 4) and its shadow (page 24),
 	/// then per table a B+ tree of records and, for long values stored apart, a long-value tree.
-	/// A tree is a root leaf, or a root branch over linked leaves.
+	/// A tree is a root leaf, or a root branch over linked leaves. 8 KB pages take the same layout; the large-page
+	/// record format of 16 and 32 KB stores (15-bit tags, node flags in the key word, ECC checksums) is not written yet.
 	/// </summary>
 	internal class EseWriter
 	{
@@ -87,7 +88,7 @@ namespace Tests.EdbGen
 			LongValueChunk = (p_iPageSize - p_iHeaderSize - 64) & ~3;
 		}
 
-		/// <summary>Width of a fixed value of the type (0 for Text and Binary, whose width the column gives).</summary>
+		/// <summary>Width of a fixed value of the type; 255 (the most) for Text and Binary, 0 for the long types.</summary>
 		public static int TypeSize(int p_iType)
 		{
 			switch (p_iType)
