@@ -18,6 +18,8 @@ namespace Start
 		internal readonly List<FolderID> m_lstFolders = new List<FolderID>();
 		internal readonly List<object> m_lstItemIds = new List<object>();
 		internal int m_iCount;
+		/// <summary>True where the reader reports attachments through their own event, so a mail line does not list them again.</summary>
+		private bool m_bAttachmentEvents;
 		/// <summary>Deepens the attachment lines of an attached message's own parts.</summary>
 		private string m_strIndent = string.Empty;
 
@@ -27,6 +29,7 @@ namespace Start
 			p_objReader.eGetFolder += Folder;
 			p_objReader.eGetMail += Mail;
 			p_objReader.eGetAttachment += Attachment;
+			m_bAttachmentEvents = true;
 			IReader2 objReader2 = p_objReader as IReader2;
 			if (objReader2 == null)
 				return;
@@ -63,7 +66,7 @@ namespace Start
 			m_lstItemIds.Add(p_objMail.m_objMailID);
 			int iAttachments = p_objMail.Attachments == null ? 0 : p_objMail.Attachments.Count;
 			Line("mail: from " + p_objMail.SenderEmailAddress + " | to " + p_objMail.To + (string.IsNullOrEmpty(p_objMail.CC) ? string.Empty : " | cc " + p_objMail.CC) + " | subject " + p_objMail.Subject + " | body " + (p_objMail.Body ?? string.Empty).Length + " chars | attachments " + iAttachments);
-			if (p_objMail.Attachments != null && p_objMail.Attachments.OfType<Attachment>().Any(a => a.AsArray != null || a.EmbeddedMessage is Mail))
+			if (!m_bAttachmentEvents && p_objMail.Attachments != null && p_objMail.Attachments.OfType<Attachment>().Any(a => a.AsArray != null || a.EmbeddedMessage is Mail))
 			{
 				foreach (Attachment objAttachment in p_objMail.Attachments)
 					Attachment(objAttachment);

@@ -3174,7 +3174,9 @@ namespace PrinoVex.Recovery.Edb
                     strVal = GetColumnValue(btColVal, p_strColtype, p_isCompressed);
                 else
                     strVal = "Unknown";
-                p_intRecSize = strVal.Length / 2;
+                // The next segment starts after this one's bytes: the hex string of a binary value
+                // has two characters a byte, a decoded text does not.
+                p_intRecSize = p_strColtype.EndsWith("Text") ? btColVal.Length : strVal.Length / 2;
             }
             catch (Exception exc)
             {
