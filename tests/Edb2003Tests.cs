@@ -49,5 +49,47 @@ namespace Tests
 			Assert.Equal(Edb2003Store.Mails.Select(m => m.Body.Length + "|" + m.Body), l_lstBodies);
 			Assert.Equal(Edb2003Store.Mails.SelectMany(m => m.Attachments).Select(a => a.Key + "|" + a.Value.Length), l_lstAttachments);
 		}
+
+		[Theory]
+		[InlineData(4096, 40, "2003")]
+		[InlineData(8192, 40, "2007")]
+		[InlineData(16384, 80, "2010")]
+		[InlineData(32768, 80, "2013")]
+		public void FactoryChoosesTheVersionByPageSize(int p_iPageSize, int p_iHeaderSize, string p_strVersion)
+		{
+			string l_strPath = Path.Combine(m_strFolder, "priv1.edb");
+			new EseWriter(p_iPageSize, p_iHeaderSize).Write(l_strPath, Edb2003Store.Tables());
+			Assert.Equal(p_strVersion, new EdbEngine.EDBFactory().CreateInstance(l_strPath, m_strFolder, c_strReaderKey).GetReaderSubType());
+		}
+
+		[Fact]
+		public void FactoryRefusesAWrongKeyAndAFileThatIsNoStore()
+		{
+			string l_strStore = Edb2003Store.Write(m_strFolder);
+			Assert.Null(new EdbEngine.EDBFactory().CreateInstance(l_strStore, m_strFolder, "{00000000-0000-0000-0000-000000000000}"));
+			string l_strText = Path.Combine(m_strFolder, "text.edb");
+			File.WriteAllText(l_strText, "not a database");
+			Assert.Null(new EdbEngine.EDBFactory().CreateInstance(l_strText, m_strFolder, c_strReaderKey));
+		}
+
+		[Fact]
+		public void MailWithoutItsBodyColumnIsStillRead()
+		{
+			List<EseTable> l_lstTables = Edb2003Store.Tables();
+			l_lstTables.First(t => t.Name == "Msg").Rows[1].Value.Remove("S1000");
+			IReader l_objReader = new EdbEngine.EDBFactory().CreateInstance(Edb2003Store.Write(m_strFolder, l_lstTables), m_strFolder, c_strReaderKey);
+			List<FolderID> l_lstFolderIds = new List<FolderID>();
+			List<Mail> l_lstMails = new List<Mail>();
+			l_objReader.eGetFolder += f => l_lstFolderIds.Add(((Folder)f).m_objFolderID);
+			l_objReader.eGetMail += m => l_lstMails.Add(m);
+			GetParams l_objGetParams = new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = Mode.Object };
+			l_objReader.Scan(new ScanParams(ScanType.QuickScan, 1, Mode.Object, new CheckItemType { bChkAll = true }, l_objGetParams));
+			foreach (FolderID l_objFolderID in l_lstFolderIds.ToList())
+				((IReader2)l_objReader).GetFolderItems(l_objGetParams, l_objFolderID);
+			Assert.Equal(Edb2003Store.Mails.Select(m => m.Subject), l_lstMails.Select(m => m.Subject));
+			Assert.True(string.IsNullOrEmpty(l_lstMails[1].Body));
+			Assert.Equal(Edb2003Store.Mails[1].To, l_lstMails[1].To);
+			Assert.Equal(Edb2003Store.Mails[2].Body, l_lstMails[2].Body);
+		}
 	}
 }

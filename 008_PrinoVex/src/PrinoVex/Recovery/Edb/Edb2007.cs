@@ -1529,7 +1529,7 @@ if (p_oGetParams != null)
         //
         public string GetReaderSubType()
         {
-            return "2003";
+            return "2007";
         }
 
         //

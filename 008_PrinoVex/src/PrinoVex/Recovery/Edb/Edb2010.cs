@@ -1704,7 +1704,7 @@ namespace PrinoVex.Recovery.Edb
 
         public string GetReaderSubType()
         {
-            return "2003";
+            return "2010";
         }
 
         public Guid GetReaderGuid()

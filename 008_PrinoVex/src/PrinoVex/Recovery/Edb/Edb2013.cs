@@ -1842,7 +1842,7 @@ namespace PrinoVex.Recovery.Edb
         /// <returns>list of subtypes</returns>
         public string GetReaderSubType()
         {
-            return "2003";
+            return "2013";
         }
         /// <summary>
         /// Gets the ThumbPrint for the Reader Object
