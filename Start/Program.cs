@@ -16,8 +16,9 @@ namespace Start
 			{
 				case "vmdk":
 					return Vmdk(args);
+				case "export-options": return ExportOptions(args);
 				default:
-					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT");
+					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | export-options [PDF|EXCHANGE|Office365]");
 					return 2;
 			}
 		}

@@ -1,6 +1,6 @@
 using TORTEZA.Writer.SysWriterCommon;
-using ExportModule.Classes.Commons;
-using ExportModule.Settings;
+using static ExportModule.Classes.Commons;
+using static ExportModule.Settings;
 using ExportModule.UserControls;
 using Logger;
 using System;

@@ -5,9 +5,9 @@ using System.Windows.Forms;
 using System.Linq;
 using System.Text;
 using Logger;
-using ExportModule.Classes.Commons;
+using static ExportModule.Classes.Commons;
 using System.Xml;
-using Settings;
+using static ExportModule.Settings;
 
 namespace ExportModule.UserControls
 {
@@ -221,6 +221,7 @@ namespace ExportModule.UserControls
             {
                 // With the filter off, no range is required, so any earlier invalid flag is
                 // cleared.
+                GeneralSettings.m_bApplyDateFilter = false;
                 m_bInvalidSettings = false;
                 Constant.m_IsInvalidSettings = false;
             }

@@ -1,3 +1,4 @@
+using static ExportModule.Classes.Commons;
 namespace ExportModule.UserControls
 {
     partial class NamingConvention

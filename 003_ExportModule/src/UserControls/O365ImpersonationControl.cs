@@ -5,9 +5,9 @@ using System.Windows.Forms;
 using System.Data;
 using System.Xml;
 using ExportModule.Classes;
-using ExportModule.Classes.Commons;
+using static ExportModule.Classes.Commons;
 using CustomControls;
-using Settings;
+using static ExportModule.Settings;
 using ExportModule.Classes;
 
 using System.Resources;
@@ -166,7 +166,7 @@ namespace ExportModule.UserControls
             {
             set
                 {
-                this.sysLblAdminPass.Text = value;
+                this.sysTxtAdminPass.Text = value;
                 }
             }
         internal string lbl_AdminEmailText
@@ -307,8 +307,6 @@ namespace ExportModule.UserControls
                 this.linkLabel1Text = ClassObjects.ResourceStrManager.GetString("O365IMPERSONATIONCONTROL_LINKLABEL1", Strings.AppLanguage);
                 this.sysLblAdminPassText =  ClassObjects.ResourceStrManager.GetString("O365IMPERSONATIONCONTROL_SYSLBLADMINPASS", Strings.AppLanguage);
                 this.sysLblAdminNameText = ClassObjects.ResourceStrManager.GetString("O365IMPERSONATIONCONTROL_SYSLBLADMINNAME", Strings.AppLanguage);
-                // This setter writes to sysLblAdminPass, so the value loaded here replaces the one
-                // loaded two lines above for that same label.
                 this.sysTxApplicationIDText = ClassObjects.ResourceStrManager.GetString("O365IMPERSONATIONCONTROL_SYSTXTADMINPASS", Strings.AppLanguage);
                 this.lbl_AdminEmailText = ClassObjects.ResourceStrManager.GetString("O365IMPERSONATIONCONTROL_SYSLBLADMINEMAIL", Strings.AppLanguage);
                 this.lbl_ApplicationIDText = ClassObjects.ResourceStrManager.GetString("O365IMPERSONATIONCONTROL_SYSLBLAPPID", Strings.AppLanguage);

@@ -327,9 +327,8 @@ namespace ExportModule.UserControls
                 colorDlg.AllowFullOpen = false;
                 colorDlg.AnyColor = false;
                 colorDlg.SolidColorOnly = false;
-                // The dialog result is not checked, so Cancel still applies the dialog's current
-                // colour, which is black for a new dialog.
-                colorDlg.ShowDialog();
+                // Cancel keeps the colour chosen before.
+                if (colorDlg.ShowDialog() != DialogResult.OK) return;
                 if (mRegex.IsMatch(colorDlg.Color.Name))
                 {
                     SysUtil.ShowAlert("PrinoVex ", Settings.Constant.m_Product, ExportModule.Classes.Commons.ClassObjects.ResourceStrManager.GetString("PAPERPREFERENCE_COLORNOTELABLE1", ExportModule.Classes.Commons.Strings.AppLanguage), Choice.OK, IconType.Information);

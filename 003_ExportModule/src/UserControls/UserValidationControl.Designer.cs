@@ -60,6 +60,8 @@ namespace ExportModule.UserControls
             this.sysGrpUserValidate.Controls.Add(this.sysLblError);
             this.sysGrpUserValidate.Controls.Add(this.sysBtnValidate);
             this.sysGrpUserValidate.Controls.Add(this.sysTextBoxSamActName);
+            this.sysGrpUserValidate.Controls.Add(this.sysTxtPass);
+            this.sysGrpUserValidate.Controls.Add(this.sysLblPass);
             this.sysGrpUserValidate.Dock = System.Windows.Forms.DockStyle.Fill;
             this.sysGrpUserValidate.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.sysGrpUserValidate.ForeColor = System.Drawing.Color.MidnightBlue;

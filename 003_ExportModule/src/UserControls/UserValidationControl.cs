@@ -1,5 +1,5 @@
 using ExportModule.Classes;
-using ExportModule.Classes.Commons;
+using static ExportModule.Classes.Commons;
 using ExportModule.Presenter;
 using Logger;
 using System;
