@@ -27,7 +27,8 @@ namespace SysFramework.Tools.SysGroupBox
 			Size l_objText = TextRenderer.MeasureText(Text, Font);
 			int l_iTop = l_objText.Height / 2;
 			e.Graphics.Clear(BackColor);
-			e.Graphics.DrawRectangle(new Pen(m_objBorderColor), 0, l_iTop, Width - 1, Height - l_iTop - 1);
+			using (Pen l_objPen = new Pen(m_objBorderColor))
+				e.Graphics.DrawRectangle(l_objPen, 0, l_iTop, Width - 1, Height - l_iTop - 1);
 			TextRenderer.DrawText(e.Graphics, Text, Font, new Rectangle(6, 0, l_objText.Width, l_objText.Height), ForeColor, BackColor);
 		}
 	}

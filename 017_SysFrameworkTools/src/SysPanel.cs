@@ -45,7 +45,10 @@ namespace SysFramework.Tools.SysPanel
 		{
 			base.OnPaint(e);
 			if (m_enumBorder == MyEnum.mewBorder)
-				e.Graphics.DrawRectangle(new Pen(Color.FromArgb(190, 218, 255)), 0, 0, Width - 1, Height - 1);
+			{
+				using (Pen l_objPen = new Pen(Color.FromArgb(190, 218, 255)))
+					e.Graphics.DrawRectangle(l_objPen, 0, 0, Width - 1, Height - 1);
+			}
 			if (m_blCurledEdge)
 			{
 				Point[] l_arrCorner = { new Point(Width - 16, Height - 1), new Point(Width - 1, Height - 16), new Point(Width - 16, Height - 16) };

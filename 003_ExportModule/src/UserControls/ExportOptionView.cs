@@ -34,8 +34,9 @@ namespace ExportModule.UserControls
 			Settings.XMLDoc.m_xmlDoc.Load(Settings.XMLDoc.m_strBasicExportSettings);
 			if (ClassObjects.ResourceStrManager == null)
 				ClassObjects.ResourceStrManager = new ClassResourceManager(GetType().Namespace + ".ExportModule", typeof(ExportOptionView).Assembly);
-			// The user is checked against a mailbox of the export: one row stands for it, and a
-			// server sign-in made before the options hold its credentials (none here).
+			// The user validation writes the address it finds into the row of the mailbox exported,
+			// and for Exchange starts from the credentials of the server sign-in made before the
+			// options; where the host made neither, an empty row and empty credentials stand in.
 			if (Settings.GeneralSettings.m_dtMailboxInfo.Rows.Count == 0)
 				Settings.GeneralSettings.m_dtMailboxInfo.Rows.Add(Settings.GeneralSettings.m_dtMailboxInfo.NewRow());
 			if (p_enumExportAs == Settings.ExportAs.EXCHANGE && Settings.GeneralSettings.m_objExchangeUserCredentials == null)
