@@ -22,8 +22,10 @@ namespace Start
 					return Eml(args);
 				case "resume":
 					return Resume(args);
+				case "export-options":
+					return ExportOptions(args);
 				default:
-					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | eml FOLDER DEST [get] | edb FILE DEST [TYPE] [advance] [eml] [get] [save SESSION] | resume SESSION DEST [TYPE]");
+					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | eml FOLDER DEST [get] | edb FILE DEST [TYPE] [advance] [eml] [get] [save SESSION] | resume SESSION DEST [TYPE] | export-options [PDF|EXCHANGE|Office365]");
 					return 2;
 			}
 		}
