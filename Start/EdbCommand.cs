@@ -75,14 +75,20 @@ namespace Start
 				((IReader2)p_objReader).GetFolderItems(p_objGetParams, objFolderID);
 		}
 
-		/// <summary>Each item reported fetched again by its id and printed a second time.</summary>
+		/// <summary>
+		/// Each item and attachment reported fetched again by its id and printed a second time; then the ids of each
+		/// kind handed to its ...List call, whose events print the items once more, and the number it returns.
+		/// </summary>
 		private static void GetAgain(IReader2 p_objReader, Printer p_objPrinter, GetParams p_objGetParams)
 		{
+			object[] arrIds = p_objPrinter.m_lstItemIds.ToArray();
 			Console.WriteLine("get:");
-			foreach (object objId in p_objPrinter.m_lstItemIds.ToArray())
+			foreach (object objId in arrIds)
 			{
 				if (objId is MailID)
 					p_objPrinter.Mail(p_objReader.GetMail(p_objGetParams, (MailID)objId));
+				else if (objId is AttachmentID)
+					p_objPrinter.Attachment(((IReader)p_objReader).GetAttachment((AttachmentID)objId));
 				else if (objId is ContactID)
 					p_objPrinter.Contact(p_objReader.GetContact(p_objGetParams, (ContactID)objId));
 				else if (objId is AppointmentID)
@@ -94,6 +100,14 @@ namespace Start
 				else if (objId is JournalID)
 					p_objPrinter.Journal(p_objReader.GetJournal(p_objGetParams, (JournalID)objId));
 			}
+			Console.WriteLine("list:");
+			Console.WriteLine("mail list: " + p_objReader.GetMailList(p_objGetParams, arrIds.OfType<MailID>().ToArray()));
+			Console.WriteLine("attachment list: " + ((IReader)p_objReader).GetAttachmentsFromAttachmentIds(arrIds.OfType<AttachmentID>().ToArray()));
+			Console.WriteLine("contact list: " + p_objReader.GetContactList(p_objGetParams, arrIds.OfType<ContactID>().ToArray()));
+			Console.WriteLine("calendar list: " + p_objReader.GetCalendarList(p_objGetParams, arrIds.OfType<AppointmentID>().ToArray()));
+			Console.WriteLine("task list: " + p_objReader.GetTaskList(p_objGetParams, arrIds.OfType<TaskID>().ToArray()));
+			Console.WriteLine("note list: " + p_objReader.GetNoteList(p_objGetParams, arrIds.OfType<NoteID>().ToArray()));
+			Console.WriteLine("journal list: " + p_objReader.GetJournalList(p_objGetParams, arrIds.OfType<JournalID>().ToArray()));
 		}
 	}
 }

@@ -75,6 +75,7 @@ namespace Start
 
 		internal void Attachment(Attachment p_objAttachment)
 		{
+			m_lstItemIds.Add(p_objAttachment.Attachment_ID);
 			Mail objEmbedded = p_objAttachment.EmbeddedMessage as Mail;
 			Line("  " + m_strIndent + "attachment: " + p_objAttachment.FileName + " | " + (p_objAttachment.AsArray != null ? p_objAttachment.AsArray.Length : (objEmbedded != null && p_objAttachment.FileSize == 0 ? objEmbedded.Size : p_objAttachment.FileSize)) + " bytes" + (p_objAttachment.Hidden ? " | inline" : string.Empty) + (p_objAttachment.IsEmbeded ? " | embedded" : string.Empty));
 			if (objEmbedded == null || objEmbedded.Attachments == null)
@@ -88,7 +89,12 @@ namespace Start
 		internal void Contact(ContactItem p_objContact)
 		{
 			m_lstItemIds.Add(p_objContact.Contact_ID);
-			Line("contact: " + p_objContact.FullName + " | " + p_objContact.Email1Address + " | phone " + (p_objContact.BusinessTelephoneNumber ?? p_objContact.MobileTelephoneNumber ?? p_objContact.HomeTelephoneNumber));
+			Line("contact: " + p_objContact.FullName + " | " + p_objContact.Email1Address + Phone("business", p_objContact.BusinessTelephoneNumber) + Phone("mobile", p_objContact.MobileTelephoneNumber) + Phone("home", p_objContact.HomeTelephoneNumber));
+		}
+
+		private static string Phone(string p_strKind, string p_strNumber)
+		{
+			return string.IsNullOrEmpty(p_strNumber) ? string.Empty : " | " + p_strKind + " " + p_strNumber;
 		}
 
 		internal void Calendar(AppointmentItem p_objAppointment)
@@ -106,13 +112,13 @@ namespace Start
 		internal void Note(NoteItem p_objNote)
 		{
 			m_lstItemIds.Add(p_objNote.Note_ID);
-			Line("note: colour " + p_objNote.Color + " | " + p_objNote.Body);
+			Line("note: colour " + p_objNote.Color + " | " + (string.IsNullOrEmpty(p_objNote.Body) ? p_objNote.HTMLBody : p_objNote.Body));
 		}
 
 		internal void Journal(JournalItem p_objJournal)
 		{
 			m_lstItemIds.Add(p_objJournal.Journal_ID);
-			Line("journal: " + p_objJournal.Type + " | " + p_objJournal.Subject + " | " + p_objJournal.Start.ToString("yyyy-MM-dd HH:mm") + " | " + p_objJournal.Duration + " min");
+			Line("journal: " + (p_objJournal.Type ?? p_objJournal.EntryID) + " | " + p_objJournal.Subject + " | " + p_objJournal.Start.ToString("yyyy-MM-dd HH:mm") + " | " + p_objJournal.Duration + " min");
 		}
 	}
 }

@@ -2928,6 +2928,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventContactFound != null)))
 						{
 							eventContactFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}
@@ -2951,6 +2952,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventCalendarFound != null)))
 						{
 							eventCalendarFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}
@@ -2975,6 +2977,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventNoteFound != null)))
 						{
 							eventNoteFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}
@@ -2999,6 +3002,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventTaskFound != null)))
 						{
 							eventTaskFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}
@@ -3023,6 +3027,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventJournalFound != null)))
 						{
 							eventJournalFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}

@@ -1558,7 +1558,8 @@ namespace PrinoVex.Recovery.Edb
                 else
                     throw new EdbException(0xE0000069, "Could not find view table : " + strViewTable + "for table name " + strFolderName);
 
-                ((EdbMailbox)m_appVariables.hshMailbox[m_strMailboxId]).m_isViewTablePopulation = false;
+                if (!m_appVariables.isPublicFolderScan)
+                    ((EdbMailbox)m_appVariables.hshMailbox[m_strMailboxId]).m_isViewTablePopulation = false;
                 // After reading, these per-folder entries are removed, so the returned DataTable
                 // stays the only reference to them. A second call reads the table again.
                 m_appVariables.FolderIdToMailboxMap.Remove(strFolderID);

@@ -383,14 +383,13 @@ namespace PrinoVex.Recovery.Edb
                                 #endregion
                                 }
                                 break;
-                            case "IPM.Contact":
+                            case "IPM.Contact" when p_objTable.m_strTableName.StartsWith("SimpleContact"):
                                 m_oEdbContact = new EdbContact(m_appVariables);
                                 m_oEdbContact.m_edbMessageOffset = p_edbMessageOffset;
 
                                 strIndirectMessageID = string.Empty;
-                                // Contacts from this branch are keyed by RowId, not N67b0. On a
-                                // non-2013 database a row without RowId throws inside getItemID,
-                                // and the contact is skipped.
+                                // Windows Live contacts (SimpleContact tables) are keyed by RowId;
+                                // Exchange contacts take the default branch and its N67b0 key.
                                 strIndirectMessageID = getItemID(ref p_dictColVal, "RowId", strMailboxIdFor2013);
 
                                 if (!string.IsNullOrEmpty(strIndirectMessageID))
@@ -426,7 +425,7 @@ namespace PrinoVex.Recovery.Edb
                                 }
                                 break;
 
-                            case "IPM.Appointment":
+                            case "IPM.Appointment" when p_objTable.m_strTableName.StartsWith("Calendar") || p_objTable.m_strTableName.Equals("RecurItem", StringComparison.CurrentCultureIgnoreCase):
                                 m_oEdbCalendar = new EdbCalendar(m_appVariables);
                                 m_oEdbCalendar.m_edbMessageOffset = p_edbMessageOffset;
 
@@ -576,7 +575,7 @@ namespace PrinoVex.Recovery.Edb
                                 }
                                 break;
 
-                            //Derived message classes are matched by their base type
+                            //Derived message classes are matched by their base type, as are Exchange contacts and appointments
                             default:
                                 if (p_strType.Contains(".Note"))
                                 {
