@@ -37,22 +37,24 @@ namespace Start
 			objReader.Scan(objScanParams);
 			if (iSave > 0 && iSave + 1 < args.Length)
 				objReader.Serialize(args[iSave + 1]);
-			ReadFolders(objReader, objPrinter, objGetParams);
+			// An advance scan reads each folder's items itself.
+			if (objScanParams.m_objScanType != ScanType.AdvanceScan)
+				ReadFolders(objReader, objPrinter, objGetParams);
 			if (args.Contains("get"))
 				GetAgain((IReader2)objReader, objPrinter, objGetParams);
 			Console.WriteLine("count: " + objPrinter.m_iCount);
 			return 0;
 		}
 
-		/// <summary>resume SESSION DEST [TYPE]: a saved session replayed, then its folders read again.</summary>
+		/// <summary>resume SESSION DEST TYPE: a saved session replayed, then its folders read again (the factory opens a session only of a type given).</summary>
 		private static int Resume(string[] args)
 		{
-			if (args.Length < 3)
+			if (args.Length < 4)
 			{
-				Console.Error.WriteLine("usage: Start.exe resume SESSION DEST [TYPE]");
+				Console.Error.WriteLine("usage: Start.exe resume SESSION DEST 2003|2007|2010");
 				return 2;
 			}
-			DeSerialiseParams objParams = new DeSerialiseParams { m_strDeserialiseFilePath = args[1], m_strDestinationPath = args[2], m_strType = args.Length > 3 ? args[3] : null };
+			DeSerialiseParams objParams = new DeSerialiseParams { m_strDeserialiseFilePath = args[1], m_strDestinationPath = args[2], m_strType = args[3] };
 			IReader objReader = new EDBFactory().CreateInstance(objParams, READER_KEY);
 			if (objReader == null)
 			{

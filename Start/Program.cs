@@ -25,7 +25,7 @@ namespace Start
 				case "export-options":
 					return ExportOptions(args);
 				default:
-					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | eml FOLDER DEST [get] | edb FILE DEST [TYPE] [advance] [eml] [get] [save SESSION] | resume SESSION DEST [TYPE] | export-options [PDF|EXCHANGE|Office365]");
+					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | eml FOLDER DEST [get] | edb FILE DEST [TYPE] [advance] [eml] [get] [save SESSION] | resume SESSION DEST TYPE | export-options [PDF|EXCHANGE|Office365]");
 					return 2;
 			}
 		}

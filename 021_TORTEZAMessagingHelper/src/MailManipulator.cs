@@ -45,7 +45,10 @@ namespace TORTEZA.MessagingHelper
 			objMessage.Body = objBody.ToMessageBody();
 
 			string strPath = Path.IsPathRooted(p_strEmlFilePath) || string.IsNullOrEmpty(p_strDestFolderPath) ? p_strEmlFilePath : Path.Combine(p_strDestFolderPath, p_strEmlFilePath);
-			objMessage.WriteTo(strPath);
+			// Lines end in CR LF as RFC 5322 has them (MimeKit's default is the platform's), so text parts keep their bytes.
+			FormatOptions objFormat = FormatOptions.Default.Clone();
+			objFormat.NewLineFormat = NewLineFormat.Dos;
+			objMessage.WriteTo(objFormat, strPath);
 		}
 
 		private static void AddAddresses(InternetAddressList p_objList, string p_strAddresses, string p_strName)

@@ -7,6 +7,7 @@ using System.Numerics;
 
 namespace Oyster.Math
 {
+	[Serializable]
 	public sealed class IntX : IComparable
 	{
 		#region MemberVariables

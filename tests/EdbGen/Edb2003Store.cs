@@ -59,8 +59,8 @@ namespace Tests.EdbGen
 			return l_strPath;
 		}
 
-		/// <summary>The store's tables: Mailbox, Folders, Msg, 1-23 and the view tables 1-21 and 1-22.</summary>
-		public static List<EseTable> Tables()
+		/// <summary>The store's tables: Mailbox, Folders, Msg, 1-23 and the view tables 1-21 and 1-22, holding Mails or the mails given.</summary>
+		public static List<EseTable> Tables(IEnumerable<MailSpec> p_lstMails = null)
 		{
 			byte[] l_arrMailbox = Id(0x10);
 			EseTable l_objMailbox = new EseTable("Mailbox").Col(1, "Q6764", JetType.Binary, 8).Col(128, "S3001", JetType.Text)
@@ -81,7 +81,7 @@ namespace Tests.EdbGen
 				EseTable l_objView = new EseTable("1-" + (0x21 + l_iFolder).ToString("X")).Col(1, "Be1b", JetType.Bit).Col(2, "Q6748", JetType.Binary, 8)
 					.Col(3, "N67b0", JetType.Binary, 8).Col(128, "Se1d", JetType.Text).Col(129, "S42", JetType.Text).Col(256, "S1a", JetType.Text);
 				l_lstTables.Add(l_objView);
-				foreach (MailSpec l_objMail in Mails.Where(m => m.Folder == FolderNames[l_iFolder]))
+				foreach (MailSpec l_objMail in (p_lstMails ?? Mails).Where(m => m.Folder == FolderNames[l_iFolder]))
 				{
 					byte[] l_arrIndex = Id(++l_iMessage);
 					l_objView.Row(Key(l_arrIndex), "Be1b", l_objMail.Attachments.Length > 0, "Q6748", l_arrFolder, "N67b0", l_arrIndex,

@@ -76,6 +76,9 @@ namespace Tests.EdbGen
 		/// <summary>Size of one long-value segment.</summary>
 		public int LongValueChunk;
 
+		/// <summary>The root page of each table written, by table name.</summary>
+		public readonly Dictionary<string, int> RootPages = new Dictionary<string, int>();
+
 		/// <summary>The catalog's own layout (fixed columns 1 to 7, the name as variable column 128).</summary>
 		private static readonly EseTable s_objCatalog = new EseTable("MSysObjects")
 			.Col(1, "ObjidTable", JetType.Long).Col(2, "Type", JetType.Short).Col(3, "Id", JetType.Long).Col(4, "ColtypOrPgnoFDP", JetType.Long)
@@ -114,7 +117,7 @@ namespace Tests.EdbGen
 				List<KeyValuePair<byte[], byte[]>> l_lstLongValues = new List<KeyValuePair<byte[], byte[]>>();
 				List<KeyValuePair<byte[], byte[]>> l_lstRecords = l_objTable.Rows
 					.Select(r => new KeyValuePair<byte[], byte[]>(r.Key, Record(l_objTable, r.Value, l_lstLongValues))).ToList();
-				int l_iRoot = NewPage();
+				int l_iRoot = RootPages[l_objTable.Name] = NewPage();
 				WriteTree(l_iRoot, l_iTableObjid, l_lstRecords, 0);
 				l_lstCatalog.Add(CatalogRow(l_iTableObjid, 1, l_iTableObjid, l_iRoot, 80, 0, 1, l_objTable.Name));
 				foreach (EseColumn l_objColumn in l_objTable.Columns)
