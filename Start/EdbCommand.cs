@@ -13,12 +13,12 @@ namespace Start
 		/// <summary>The reader key the readers' host passes to their constructors.</summary>
 		private const string READER_KEY = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
 
-		/// <summary>edb FILE DEST [2003|2007|2010|2013] [advance] [eml] [save SESSION]</summary>
+		/// <summary>edb FILE DEST [2003|2007|2010|2013] [advance] [eml] [get] [save SESSION]</summary>
 		private static int Edb(string[] args)
 		{
 			if (args.Length < 3)
 			{
-				Console.Error.WriteLine("usage: Start.exe edb FILE DEST [2003|2007|2010|2013] [advance] [eml] [save SESSION]");
+				Console.Error.WriteLine("usage: Start.exe edb FILE DEST [2003|2007|2010|2013] [advance] [eml] [get] [save SESSION]");
 				return 2;
 			}
 			string strType = args.Skip(3).FirstOrDefault(a => a == "2003" || a == "2007" || a == "2010" || a == "2013");
