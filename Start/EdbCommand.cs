@@ -84,13 +84,14 @@ namespace Start
 		private static void GetAgain(IReader2 p_objReader, Printer p_objPrinter, GetParams p_objGetParams)
 		{
 			object[] arrIds = p_objPrinter.m_lstItemIds.ToArray();
+			AttachmentID[] arrAttachmentIds = p_objPrinter.m_lstAttachmentIds.ToArray();
 			Console.WriteLine("get:");
+			foreach (AttachmentID objAttachmentID in arrAttachmentIds)
+				p_objPrinter.Attachment(((IReader)p_objReader).GetAttachment(objAttachmentID));
 			foreach (object objId in arrIds)
 			{
 				if (objId is MailID)
 					p_objPrinter.Mail(p_objReader.GetMail(p_objGetParams, (MailID)objId));
-				else if (objId is AttachmentID)
-					p_objPrinter.Attachment(((IReader)p_objReader).GetAttachment((AttachmentID)objId));
 				else if (objId is ContactID)
 					p_objPrinter.Contact(p_objReader.GetContact(p_objGetParams, (ContactID)objId));
 				else if (objId is AppointmentID)
@@ -104,7 +105,7 @@ namespace Start
 			}
 			Console.WriteLine("list:");
 			Console.WriteLine("mail list: " + p_objReader.GetMailList(p_objGetParams, arrIds.OfType<MailID>().ToArray()));
-			Console.WriteLine("attachment list: " + ((IReader)p_objReader).GetAttachmentsFromAttachmentIds(arrIds.OfType<AttachmentID>().ToArray()));
+			Console.WriteLine("attachment list: " + ((IReader)p_objReader).GetAttachmentsFromAttachmentIds(arrAttachmentIds));
 			Console.WriteLine("contact list: " + p_objReader.GetContactList(p_objGetParams, arrIds.OfType<ContactID>().ToArray()));
 			Console.WriteLine("calendar list: " + p_objReader.GetCalendarList(p_objGetParams, arrIds.OfType<AppointmentID>().ToArray()));
 			Console.WriteLine("task list: " + p_objReader.GetTaskList(p_objGetParams, arrIds.OfType<TaskID>().ToArray()));

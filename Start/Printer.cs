@@ -17,6 +17,8 @@ namespace Start
 		internal readonly List<Mailbox> m_lstMailboxes = new List<Mailbox>();
 		internal readonly List<FolderID> m_lstFolders = new List<FolderID>();
 		internal readonly List<object> m_lstItemIds = new List<object>();
+		/// <summary>Ids of the attachments reported (an attached message's own parts left out).</summary>
+		internal readonly List<AttachmentID> m_lstAttachmentIds = new List<AttachmentID>();
 		internal int m_iCount;
 		/// <summary>True where the reader reports attachments through their own event, so a mail line does not list them again.</summary>
 		private bool m_bAttachmentEvents;
@@ -75,7 +77,8 @@ namespace Start
 
 		internal void Attachment(Attachment p_objAttachment)
 		{
-			m_lstItemIds.Add(p_objAttachment.Attachment_ID);
+			if (m_strIndent.Length == 0)
+				m_lstAttachmentIds.Add(p_objAttachment.Attachment_ID);
 			Mail objEmbedded = p_objAttachment.EmbeddedMessage as Mail;
 			Line("  " + m_strIndent + "attachment: " + p_objAttachment.FileName + " | " + (p_objAttachment.AsArray != null ? p_objAttachment.AsArray.Length : (objEmbedded != null && p_objAttachment.FileSize == 0 ? objEmbedded.Size : p_objAttachment.FileSize)) + " bytes" + (p_objAttachment.Hidden ? " | inline" : string.Empty) + (p_objAttachment.IsEmbeded ? " | embedded" : string.Empty));
 			if (objEmbedded == null || objEmbedded.Attachments == null)
