@@ -123,8 +123,7 @@ namespace Tests
 			l_objResumed.eGetMailbox += m => l_lstMailboxes.Add((Mailbox)m);
 			l_objResumed.eGetFolder += f => l_lstFolderIds.Add(((Folder)f).m_objFolderID);
 			Assert.Equal(1u, l_objResumed.GetAllMailBoxes());
-			foreach (Mailbox l_objMailbox in l_lstMailboxes)
-				l_objResumed.GetAllFolders(l_objMailbox.m_objMailboxID);
+			Assert.Equal((uint)Edb2003Store.FolderNames.Length, l_objResumed.GetAllFolders(l_lstMailboxes[0].m_objMailboxID));
 			foreach (FolderID l_objFolderID in l_lstFolderIds)
 				((IReader2)l_objResumed).GetFolderItems(new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = Mode.Object }, l_objFolderID);
 

@@ -279,6 +279,8 @@ namespace PrinoVex.Recovery.Edb
 		public uint GetAllFolders(MailboxID p_objMailBoxId)
 		{
 			uint muiMailBoxItemsCnt = 0;
+			FolderFound objCounter = f => muiMailBoxItemsCnt++;
+			eGetFolder += objCounter;
 			try
 			{
 				readMailboxFolders(this.m_appVariables.isPublicFolderScan, false, true, p_objMailBoxId.m_strMailboxID);
@@ -288,6 +290,7 @@ namespace PrinoVex.Recovery.Edb
 				log.Error(ex.Message);
 				log.Error(ex.StackTrace.ToString());
 			}
+			eGetFolder -= objCounter;
 			return muiMailBoxItemsCnt;
 		}
 		#endregion GetAllFolders end here
