@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.Linq;
 using EdbEngine;
+using PrinoVex.Recovery.Edb;
+using SelriVel.ESEDBViewer;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
@@ -24,7 +27,8 @@ namespace Start
 			string strType = args.Skip(3).FirstOrDefault(a => a == "2003" || a == "2007" || a == "2010" || a == "2013");
 			int iSave = Array.IndexOf(args, "save");
 			EDBFactory objFactory = new EDBFactory();
-			IReader objReader = strType == null ? objFactory.CreateInstance(args[1], args[2], READER_KEY) : objFactory.CreateInstance(args[1], args[2], strType, READER_KEY);
+			Func<IReader> fnCreate = () => strType == null ? objFactory.CreateInstance(args[1], args[2], READER_KEY) : objFactory.CreateInstance(args[1], args[2], strType, READER_KEY);
+			IReader objReader = fnCreate();
 			if (objReader == null)
 			{
 				Console.WriteLine("could not open " + args[1]);
@@ -34,7 +38,18 @@ namespace Start
 			objPrinter.Attach(objReader);
 			GetParams objGetParams = new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = args.Contains("eml") ? Mode.ObjectAndEmlFile : Mode.Object };
 			ScanParams objScanParams = new ScanParams(args.Contains("advance") ? ScanType.AdvanceScan : ScanType.QuickScan, 1, objGetParams.EnumMode, new CheckItemType { bChkAll = true }, objGetParams);
+			bool bWindowsLive = objReader.GetReaderSubType() == "2007";
+			if (bWindowsLive)
+				SetWindowsLiveScan(false);
 			objReader.Scan(objScanParams);
+			if (bWindowsLive && objPrinter.m_iCount == 0)
+			{
+				// Nothing came as contacts: a new reader reads the file as a calendar database.
+				SetWindowsLiveScan(true);
+				objReader = fnCreate();
+				objPrinter.Attach(objReader);
+				objReader.Scan(objScanParams);
+			}
 			if (iSave > 0 && iSave + 1 < args.Length)
 				objReader.Serialize(args[iSave + 1]);
 			ReadFolders(objReader, objPrinter, objGetParams);
@@ -42,6 +57,22 @@ namespace Start
 				GetAgain((IReader2)objReader, objPrinter, objGetParams);
 			Console.WriteLine("count: " + objPrinter.m_iCount);
 			return 0;
+		}
+
+		/// <summary>
+		/// Edb2007 reads Windows Live contact and calendar databases under the state that their host,
+		/// EDBAnalyser, sets before each file: the kind of database, a folder for the item ids, the lists
+		/// that drop repeated items, and the item maps emptied.
+		/// </summary>
+		internal static void SetWindowsLiveScan(bool p_bCalendar)
+		{
+			ID_Maintainer.m_IsScanForCalender = p_bCalendar;
+			ID_Maintainer.m_objHashValueStorerForArrayList = new ArrayList();
+			ID_Maintainer.m_objHashValueStorerForCalender = new ArrayList();
+			ID_Maintainer.m_CurrentFolderMaintainer = new Folder { m_strFolderName = p_bCalendar ? "Calendar" : "Contacts",
+				m_objFolderID = new FolderID { m_strFolderID = Guid.NewGuid().ToString(), m_FolderType = (int)(p_bCalendar ? FolderType.Calendar : FolderType.Contacts) } };
+			EdbContact.m_hshContactMap.Clear();
+			EdbCalendar.m_hshCalendarMap.Clear();
 		}
 
 		/// <summary>resume SESSION DEST [TYPE]: a saved session replayed, then its folders read again.</summary>

@@ -261,6 +261,7 @@ namespace SelriVel.ESEDBViewer
                 PrinoVex.Recovery.Edb.EdbCalendar.m_hshCalendarMap.Clear();
 
                 ReadFoldersMappingFromMsMesssageStore(m_msMesssageStorePath);
+                m_bResult = true;
             }
             catch (Exception f_objEx)
             {
@@ -371,9 +372,8 @@ namespace SelriVel.ESEDBViewer
                         {
                             MailExaminerCommon.ClsFolderCompletion l_objClsFolderCompomission = new MailExaminerCommon.ClsFolderCompletion();
                             l_objClsFolderCompomission.m_objFolderID = m_objFolder.m_objFolderID;
-                            // This count is the number of queued files, not the number of
-                            // appointments found.
-                            l_objClsFolderCompomission.m_uiFolderItemsCnt = (uint)m_objFolderPathMaintainerForCalenders.Count;
+                            // This count is the number of appointments found.
+                            l_objClsFolderCompomission.m_uiFolderItemsCnt = m_intCalenderItemsCountMaintainer;
                             eFolderItemCompletionForCalender(l_objClsFolderCompomission);
                         }
 
@@ -520,6 +520,7 @@ namespace SelriVel.ESEDBViewer
                         {
                             MailExaminerCommon.ClsFolderCompletion l_objClsFolderCompomission = new MailExaminerCommon.ClsFolderCompletion();
                             l_objClsFolderCompomission.m_objFolderID = m_objFolder.m_objFolderID;
+                            l_objClsFolderCompomission.m_uiFolderItemsCnt = m_intContactItemsCountMaintainer;
                             eFolderItemCompletionForContact(l_objClsFolderCompomission);
                         }
 
