@@ -23,6 +23,13 @@ namespace Tests.EdbGen
 		public bool IsText { get { return Type == JetType.Text || Type == JetType.LongText; } }
 	}
 
+	/// <summary>A tagged value written as it is after the flag byte given (for example 0x02, compressed), never stored apart.</summary>
+	internal class TaggedValue
+	{
+		public byte Flag;
+		public byte[] Data;
+	}
+
 	/// <summary>A table as data: its columns and its rows (a key and values by column name).</summary>
 	internal class EseTable
 	{
@@ -58,8 +65,10 @@ namespace Tests.EdbGen
 	/// Writes an ESE database (format 0x620, revision 9, small-page layout: flags in the page tags, XOR page checksums):
 	/// file header and shadow, the database root (page 1), the catalog MSysObjects (page 4) and its shadow (page 24),
 	/// then per table a B+ tree of records and, for long values stored apart, a long-value tree.
-	/// A tree is a root leaf, or a root branch over linked leaves. 8 KB pages take the same layout; the large-page
-	/// record format of 16 and 32 KB stores (15-bit tags, node flags in the key word, ECC checksums) is not written yet.
+	/// A tree is a root leaf, or a root branch over linked leaves. 8 KB pages take the same layout. With an 80-byte page
+	/// header (the 16 and 32 KB stores of format revision 0x11 and later) the large-page layout is written: tags of 15-bit
+	/// size and offset with no flags (node flags would stand in the top bits of the key-length word; none are written),
+	/// the page number again at 64 in the extended header, and a flag byte before every tagged value.
 	/// </summary>
 	internal class EseWriter
 	{
@@ -67,6 +76,7 @@ namespace Tests.EdbGen
 		private const int c_iPageRoot = 1, c_iPageLeaf = 2, c_iPageBranch = 4, c_iPageLongValue = 0x80, c_iPageRecordFormat = 0x800;
 
 		private readonly int m_iPageSize, m_iHeaderSize;
+		private readonly bool m_bLargePage;
 		private readonly Dictionary<int, byte[]> m_dicPages = new Dictionary<int, byte[]>();
 		private int m_iNextPage = 5;
 
@@ -79,6 +89,9 @@ namespace Tests.EdbGen
 		/// <summary>The root page of each table written, by table name.</summary>
 		public readonly Dictionary<string, int> RootPages = new Dictionary<string, int>();
 
+		/// <summary>Format revision in the file header: 9 for the small-page layout, 0x11 (Exchange 2010) for the large one.</summary>
+		public int FormatRevision;
+
 		/// <summary>The catalog's own layout (fixed columns 1 to 7, the name as variable column 128).</summary>
 		private static readonly EseTable s_objCatalog = new EseTable("MSysObjects")
 			.Col(1, "ObjidTable", JetType.Long).Col(2, "Type", JetType.Short).Col(3, "Id", JetType.Long).Col(4, "ColtypOrPgnoFDP", JetType.Long)
@@ -88,6 +101,8 @@ namespace Tests.EdbGen
 		{
 			m_iPageSize = p_iPageSize;
 			m_iHeaderSize = p_iHeaderSize;
+			m_bLargePage = p_iHeaderSize == 80;
+			FormatRevision = m_bLargePage ? 0x11 : 9;
 			LongValueChunk = (p_iPageSize - p_iHeaderSize - 64) & ~3;
 		}
 
@@ -140,7 +155,7 @@ namespace Tests.EdbGen
 			Put(l_arrHeader, 16, 1, 8);
 			Put(l_arrHeader, 52, 3, 4);
 			Put(l_arrHeader, 212, l_iObjid, 4);
-			Put(l_arrHeader, 232, 9, 4);
+			Put(l_arrHeader, 232, FormatRevision, 4);
 			Put(l_arrHeader, 236, m_iPageSize, 4);
 			Put(l_arrHeader, 0, Checksum(l_arrHeader), 4);
 
@@ -176,6 +191,8 @@ namespace Tests.EdbGen
 		/// <summary>The bytes of a value as the column stores it.</summary>
 		private static byte[] Encode(EseColumn p_objColumn, object p_objValue)
 		{
+			if (p_objValue is TaggedValue)
+				return ((TaggedValue)p_objValue).Data;
 			if (p_objValue is byte[])
 				return (byte[])p_objValue;
 			if (p_objValue is string)
@@ -189,7 +206,8 @@ namespace Tests.EdbGen
 		/// A record: last fixed id, last variable id, offset of the variable area; the fixed values in id order and the NULL
 		/// bitmap; the variable end offsets (0x8000 for NULL) and values; the tagged directory (id, offset, 0x4000 when a flag
 		/// byte leads the value) and values. Long values carry flag 0x01 inline, or flag 0x04 and a long-value id when longer
-		/// than LongValueInlineMost (then written into p_lstLongValues).
+		/// than LongValueInlineMost (then written into p_lstLongValues). On large pages every tagged value has a flag byte
+		/// (0 for the other types) and the offsets no 0x4000; a value given as a TaggedValue keeps its own flag byte.
 		/// </summary>
 		private byte[] Record(EseTable p_objTable, Dictionary<string, object> p_dicValues, List<KeyValuePair<byte[], byte[]>> p_lstLongValues)
 		{
@@ -234,17 +252,23 @@ namespace Tests.EdbGen
 			{
 				byte[] l_arrValue = l_dicData[l_iId];
 				bool l_bFlag = l_dicColumns[l_iId].IsLong;
+				TaggedValue l_objOwnFlag = p_dicValues[l_dicColumns[l_iId].Name] as TaggedValue;
 				Write(l_objRecord, l_iId, 2);
-				Write(l_objRecord, (4 * l_lstTagged.Count + (int)l_objTagged.Length) | (l_bFlag ? 0x4000 : 0), 2);
-				if (l_bFlag && l_arrValue.Length > (p_lstLongValues == null ? int.MaxValue : LongValueInlineMost))
+				Write(l_objRecord, (4 * l_lstTagged.Count + (int)l_objTagged.Length) | (l_bFlag && !m_bLargePage ? 0x4000 : 0), 2);
+				if (l_objOwnFlag != null)
+				{
+					l_objTagged.WriteByte(l_objOwnFlag.Flag);
+					l_objTagged.Write(l_arrValue, 0, l_arrValue.Length);
+				}
+				else if (l_bFlag && l_arrValue.Length > (p_lstLongValues == null ? int.MaxValue : LongValueInlineMost))
 				{
 					l_objTagged.WriteByte(0x04);
 					Write(l_objTagged, StoreApart(l_arrValue, p_lstLongValues), 4);
 				}
 				else
 				{
-					if (l_bFlag)
-						l_objTagged.WriteByte(0x01);
+					if (l_bFlag || m_bLargePage)
+						l_objTagged.WriteByte(l_bFlag ? (byte)0x01 : (byte)0);
 					l_objTagged.Write(l_arrValue, 0, l_arrValue.Length);
 				}
 			}
@@ -315,7 +339,7 @@ namespace Tests.EdbGen
 			return p_arrNode.Skip(2).Take(p_arrNode[0] | p_arrNode[1] << 8).ToArray();
 		}
 
-		/// <summary>A page: header (checksum, page number, previous and next page, owning object, free space, tag count, flags), values from the body start, tags (size, offset) from the page end backwards, tag 0 first.</summary>
+		/// <summary>A page: header (checksum, page number, previous and next page, owning object, free space, tag count, flags; on large pages the page number again at 64), values from the body start, tags (size, offset) from the page end backwards, tag 0 first.</summary>
 		private byte[] Page(int p_iPage, int p_iObjid, int p_iPrevious, int p_iNext, int p_iFlags, byte[] p_arrTag0, List<byte[]> p_lstValues)
 		{
 			byte[] l_arrPage = new byte[m_iPageSize];
@@ -335,6 +359,8 @@ namespace Tests.EdbGen
 			Put(l_arrPage, 32, l_iOffset, 2);
 			Put(l_arrPage, 34, l_iTag, 2);
 			Put(l_arrPage, 36, p_iFlags, 4);
+			if (m_bLargePage)
+				Put(l_arrPage, 64, p_iPage, 8);
 			Put(l_arrPage, 0, Checksum(l_arrPage), 4);
 			return l_arrPage;
 		}
