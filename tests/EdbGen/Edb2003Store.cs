@@ -105,7 +105,7 @@ namespace Tests.EdbGen
 		/// N67b4: recipient count and a word; then per recipient its kind (1 To, 2 CC), code page 1252, the size of
 		/// the rest, flag 0x10 and a zero byte, and the address in UTF-16 ending in a zero character.
 		/// </summary>
-		private static byte[] Recipients(MailSpec p_objMail)
+		internal static byte[] Recipients(MailSpec p_objMail)
 		{
 			List<KeyValuePair<int, string>> l_lstRecipients = p_objMail.To.Split(';').Select(a => new KeyValuePair<int, string>(1, a))
 				.Concat(p_objMail.Cc.Split(';').Select(a => new KeyValuePair<int, string>(2, a))).ToList();
@@ -126,7 +126,7 @@ namespace Tests.EdbGen
 		}
 
 		/// <summary>N67b6: four bytes, then the name and the address, each after its length byte.</summary>
-		private static byte[] Sender(MailSpec p_objMail)
+		internal static byte[] Sender(MailSpec p_objMail)
 		{
 			byte[] l_arrName = Encoding.GetEncoding(1252).GetBytes(p_objMail.FromName), l_arrAddress = Encoding.ASCII.GetBytes(p_objMail.From);
 			return new byte[4].Concat(new[] { (byte)l_arrName.Length }).Concat(l_arrName).Concat(new[] { (byte)l_arrAddress.Length }).Concat(l_arrAddress).ToArray();

@@ -3525,6 +3525,7 @@ namespace PrinoVex.Recovery.Edb
                     if (l_objContact != null && eventContactFound != null)
                     {
                         eventContactFound(l_objContact);
+                        l_returnStatus++;
                     }
                 }
             }
@@ -3553,6 +3554,7 @@ namespace PrinoVex.Recovery.Edb
                     if (l_objContact != null && eventCalendarFound != null)
                     {
                         eventCalendarFound(l_objContact);
+                        l_returnStatus++;
                     }
                 }
             }
