@@ -23,11 +23,12 @@ namespace Tests.EdbGen
 		public bool IsText { get { return Type == JetType.Text || Type == JetType.LongText; } }
 	}
 
-	/// <summary>A tagged value written as it is after the flag byte given (for example 0x02, compressed), never stored apart.</summary>
+	/// <summary>A tagged value written as it is after the flag byte given (for example 0x02, compressed), in the record or, with Apart, in the long-value tree.</summary>
 	internal class TaggedValue
 	{
 		public byte Flag;
 		public byte[] Data;
+		public bool Apart;
 	}
 
 	/// <summary>A table as data: its columns and its rows (a key and values by column name).</summary>
@@ -258,7 +259,10 @@ namespace Tests.EdbGen
 				if (l_objOwnFlag != null)
 				{
 					l_objTagged.WriteByte(l_objOwnFlag.Flag);
-					l_objTagged.Write(l_arrValue, 0, l_arrValue.Length);
+					if (l_objOwnFlag.Apart)
+						Write(l_objTagged, StoreApart(l_arrValue, p_lstLongValues), 4);
+					else
+						l_objTagged.Write(l_arrValue, 0, l_arrValue.Length);
 				}
 				else if (l_bFlag && l_arrValue.Length > (p_lstLongValues == null ? int.MaxValue : LongValueInlineMost))
 				{
