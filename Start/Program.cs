@@ -20,12 +20,14 @@ namespace Start
 					return Edb(args);
 				case "eml":
 					return Eml(args);
+				case "wlm":
+					return Wlm(args);
 				case "resume":
 					return Resume(args);
 				case "export-options":
 					return ExportOptions(args);
 				default:
-					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | eml FOLDER DEST [get] | edb FILE DEST [TYPE] [advance] [eml] [get] [save SESSION] | resume SESSION DEST [TYPE] | export-options [PDF|EXCHANGE|Office365]");
+					Console.Error.WriteLine("usage: Start.exe vmdk FOLDER OFFSET COUNT | eml FOLDER DEST [get] | wlm FOLDER DEST [CALENDAR_DIR [CONTACTS_DIR ...]] [get] | edb FILE DEST [TYPE] [advance] [eml] [get] [save SESSION] | resume SESSION DEST [TYPE] | export-options [PDF|EXCHANGE|Office365]");
 					return 2;
 			}
 		}
