@@ -621,13 +621,13 @@ namespace SelriVel.WindowsLiveMailReader
                             //scan other folders here
                             m_objEdbDataBaseAnalser.Scan();
                         }
-                        // Both branches of Scan store the open folder table under
-                        // m_CurrentMailbox, which is set by p_objEmlFileAnalser_MailboxFound. If
-                        // no mailbox was ever reported, m_CurrentMailbox is null here, the outer
-                        // catch logs the error, and retValue stays false.
-                        m_strMailboxId_DTFolderId_FolderObj.Add(m_CurrentMailbox.m_objMailboxID.m_strMailboxID, m_DTFolderId_FolderObj);
-                        m_DTFolderId_FolderObj = null;
                     }
+                    // Both branches of Scan store the open folder table under
+                    // m_CurrentMailbox, which is set by p_objEmlFileAnalser_MailboxFound. If
+                    // no mailbox was ever reported, m_CurrentMailbox is null here, the outer
+                    // catch logs the error, and retValue stays false.
+                    m_strMailboxId_DTFolderId_FolderObj.Add(m_CurrentMailbox.m_objMailboxID.m_strMailboxID, m_DTFolderId_FolderObj);
+                    m_DTFolderId_FolderObj = null;
                     retValue = true;
                 }
             }
