@@ -279,6 +279,8 @@ namespace PrinoVex.Recovery.Edb
 		public uint GetAllFolders(MailboxID p_objMailBoxId)
 		{
 			uint muiMailBoxItemsCnt = 0;
+			FolderFound objCounter = f => muiMailBoxItemsCnt++;
+			eGetFolder += objCounter;
 			try
 			{
 				readMailboxFolders(this.m_appVariables.isPublicFolderScan, false, true, p_objMailBoxId.m_strMailboxID);
@@ -288,6 +290,7 @@ namespace PrinoVex.Recovery.Edb
 				log.Error(ex.Message);
 				log.Error(ex.StackTrace.ToString());
 			}
+			eGetFolder -= objCounter;
 			return muiMailBoxItemsCnt;
 		}
 		#endregion GetAllFolders end here
@@ -2928,6 +2931,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventContactFound != null)))
 						{
 							eventContactFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}
@@ -2951,6 +2955,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventCalendarFound != null)))
 						{
 							eventCalendarFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}
@@ -2975,6 +2980,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventNoteFound != null)))
 						{
 							eventNoteFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}
@@ -2999,6 +3005,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventTaskFound != null)))
 						{
 							eventTaskFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}
@@ -3023,6 +3030,7 @@ namespace PrinoVex.Recovery.Edb
 						if (((eventJournalFound != null)))
 						{
 							eventJournalFound(objItem);
+							uiMesgCnt += 1;
 						}
 					}
 				}
