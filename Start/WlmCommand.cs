@@ -55,10 +55,19 @@ namespace Start
 				Console.WriteLine("folder items: " + objReader.GetFolderItems(objGetParams, objFolderID));
 			if (args.Contains("get"))
 			{
-				// The ids the folders handed out, each fetched again
-				objPrinter.m_lstItemIds.RemoveRange(0, iScannedItems);
-				MailID[] arrMailIds = objPrinter.m_lstItemIds.OfType<MailID>().ToArray();
-				GetAgain(objReader, objPrinter, objGetParams);
+				// The ids the folders handed out, each fetched again, then the mails as one list and their attachments
+				object[] arrIds = objPrinter.m_lstItemIds.Skip(iScannedItems).ToArray();
+				Console.WriteLine("get:");
+				foreach (object objId in arrIds)
+				{
+					if (objId is MailID)
+						objPrinter.Mail(objReader.GetMail(objGetParams, (MailID)objId));
+					else if (objId is ContactID)
+						objPrinter.Contact(objReader.GetContact(objGetParams, (ContactID)objId));
+					else if (objId is AppointmentID)
+						objPrinter.Calendar(objReader.GetCalendar(objGetParams, (AppointmentID)objId));
+				}
+				MailID[] arrMailIds = arrIds.OfType<MailID>().ToArray();
 				Console.WriteLine("mail list: " + objReader.GetMailList(objGetParams, arrMailIds));
 				foreach (Attachment objAttachment in arrMailIds.SelectMany(m => dictAttachmentIds[m]).Select(objReader1.GetAttachment).Where(a => a != null))
 					objPrinter.Attachment(objAttachment);
