@@ -8,6 +8,7 @@ using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
 using TORTEZA.SysMessagingItems;
+using Tests.EdbGen;
 using Xunit;
 
 namespace Tests
@@ -27,6 +28,8 @@ namespace Tests
 		private readonly List<Mailbox> m_lstMailboxes = new List<Mailbox>();
 		private readonly List<Folder> m_lstFolders = new List<Folder>();
 		private readonly List<Mail> m_lstMails = new List<Mail>();
+		private readonly List<ContactItem> m_lstContacts = new List<ContactItem>();
+		private readonly List<AppointmentItem> m_lstAppointments = new List<AppointmentItem>();
 
 		public WindowsLiveMailTests()
 		{
@@ -65,7 +68,18 @@ namespace Tests
 			((IReader)objReader).eGetMailbox += o => m_lstMailboxes.Add((Mailbox)o);
 			((IReader)objReader).eGetFolder += o => m_lstFolders.Add((Folder)o);
 			((IReader)objReader).eGetMail += m_lstMails.Add;
+			objReader.eventContactFound += m_lstContacts.Add;
+			objReader.eventCalendarFound += m_lstAppointments.Add;
 			return objReader;
+		}
+
+		/// <summary>The calendar folder (calendar.edb) and the contacts folder (contacts.edb one level down), as Windows Live keeps them.</summary>
+		private string[] WriteDatabases()
+		{
+			string strCalendars = Path.Combine(m_strTemp, "Calendars"), strContacts = Path.Combine(m_strTemp, "Contacts");
+			WindowsLiveStores.WriteDatabase(Path.Combine(strCalendars, "calendar.edb"), WindowsLiveStores.CalendarTables());
+			WindowsLiveStores.WriteDatabase(Path.Combine(strContacts, "account", "contacts.edb"), WindowsLiveStores.ContactTables());
+			return new[] { strCalendars, strContacts };
 		}
 
 		private static GetParams Params()
@@ -84,6 +98,8 @@ namespace Tests
 			m_lstMailboxes.Clear();
 			m_lstFolders.Clear();
 			m_lstMails.Clear();
+			m_lstContacts.Clear();
+			m_lstAppointments.Clear();
 			Dictionary<string, uint> dictCounts = new Dictionary<string, uint> { { "mailboxes", ((IReader)p_objReader).GetAllMailBoxes() } };
 			foreach (Mailbox objMailbox in m_lstMailboxes.ToArray())
 				dictCounts[objMailbox.m_strMailboxName] = ((IReader)p_objReader).GetAllFolders(objMailbox.m_objMailboxID);
@@ -106,9 +122,25 @@ namespace Tests
 		}
 
 		[Fact]
+		public void StoreWithContactsAndCalendarIsReadThroughTheFactory()
+		{
+			IReader2 objReader = Create(WriteDatabases());
+			Assert.True(Scan(objReader));
+			Dictionary<string, uint> dictCounts = ReadBack(objReader);
+			Assert.Equal(new Dictionary<string, uint> { { "mailboxes", 2 }, { "alice@example.com", 2 }, { "Other Folders", 4 },
+				{ @"\alice@example.com\inbox", 1 }, { @"\alice@example.com\sent", 1 }, { @"\Other Folders\store", 0 }, { @"\Other Folders\store\loose", 1 },
+				{ @"\Other Folders\Contact", 3 }, { @"\Other Folders\Calendar", 2 } }, dictCounts);
+			Assert.Equal(new[] { (int)FolderType.CONTACT, (int)FolderType.CALENDER }, m_lstFolders.Skip(4).Select(f => f.m_objFolderID.m_FolderType));
+			Assert.Equal(new[] { "Lunch", "Old news", "Re: Lunch" }, m_lstMails.Select(m => m.Subject).OrderBy(s => s));
+			Assert.Equal(WindowsLiveStores.Contacts.Select(c => c.FullName + "|" + c.Email).OrderBy(s => s), m_lstContacts.Select(c => c.FullName + "|" + c.Email1Address).OrderBy(s => s));
+			Assert.Equal(WindowsLiveStores.Appointments.Select(a => a.Subject + "|" + a.Start).OrderBy(s => s), m_lstAppointments.Select(a => a.Subject + "|" + a.Start).OrderBy(s => s));
+			Assert.Equal(2u, ((IReader)objReader).GetFolderItems(m_lstFolders[5].m_objFolderID));
+		}
+
+		[Fact]
 		public void ItemsAreFetchedAgainById()
 		{
-			IReader2 objReader = Create();
+			IReader2 objReader = Create(WriteDatabases());
 			Scan(objReader);
 			ReadBack(objReader);
 			MailID[] arrIds = m_lstMails.Select(m => m.m_objMailID).ToArray();
@@ -120,6 +152,22 @@ namespace Tests
 			Attachment objMenu = ((IReader)objReader).GetAttachment(((Attachment)objLunch.Attachments[0]).Attachment_ID);
 			Assert.Equal("menu.txt", objMenu.FileName);
 			Assert.Equal("soup", Encoding.ASCII.GetString(objMenu.AsArray));
+			Assert.All(m_lstContacts, c => Assert.Same(c, objReader.GetContact(Params(), c.Contact_ID)));
+			Assert.All(m_lstAppointments, a => Assert.Same(a, objReader.GetCalendar(Params(), a.Appointment_ID)));
+			Assert.Equal(3, m_lstContacts.Count);
+		}
+
+		[Fact]
+		public void AReaderResetAndScannedAgainReadsItsContactsAndCalendarAgain()
+		{
+			IReader2 objReader = Create(WriteDatabases());
+			Scan(objReader);
+			((IReader)objReader).Reset();
+			m_lstContacts.Clear();
+			m_lstAppointments.Clear();
+			Assert.True(Scan(objReader));
+			Assert.Equal(3, m_lstContacts.Count);
+			Assert.Equal(2, m_lstAppointments.Count);
 		}
 
 		[Fact]

@@ -393,7 +393,7 @@ namespace SelriVel.WindowsLiveMailReader
             try
             {
                 TORTEZA.SysMessagingItems.FolderType folderType = (TORTEZA.SysMessagingItems.FolderType)p_objFolderIds.m_FolderType;
-                // Contact and calendar folders only raise events and always return 0. Only EMAIL
+                // Contact and calendar folders raise their items and return how many. EMAIL
                 // folders return a count, which comes from the EML analyser.
                 if (folderType == TORTEZA.SysMessagingItems.FolderType.CONTACT)
                 {
@@ -408,6 +408,7 @@ namespace SelriVel.WindowsLiveMailReader
 
                                 if (eventContactFound != null)
                                     eventContactFound(p_objContactItem);
+                                returnValue++;
                             }
                         }
                     }
@@ -425,6 +426,7 @@ namespace SelriVel.WindowsLiveMailReader
 
                                 if (eventCalendarFound != null)
                                     eventCalendarFound(p_objCalendarItem);
+                                returnValue++;
                             }
                         }
                     }
@@ -520,12 +522,12 @@ namespace SelriVel.WindowsLiveMailReader
             try
             {
                 // If Scan never ran, the analysers are null, the first Reset throws, and
-                // m_StopProcess stays false because the empty catch skips it.
+                // m_StopProcess stays as it was because the empty catch skips it.
                 m_objEmlFileAnalser.Reset();
                 m_objEdbDataBaseAnalser.Reset();
-                // Setting this makes any later contact and calendar scan on this instance skip the
-                // database scan.
-                m_StopProcess = true;
+                // Clearing this lets a later Scan on this instance read the contacts and calendar
+                // again.
+                m_StopProcess = false;
             }
             catch (Exception ex)
             {
@@ -613,7 +615,7 @@ namespace SelriVel.WindowsLiveMailReader
                         // "Other Folders" one, so contacts and calendars are attached to it.
                         m_objEdbDataBaseAnalser = new SelriVel.ESEDBViewer.EDBAnalyser(contactsPath, calenderPath, m_objReaderGUID, m_strDestFolderPath, CONSTANT_HOLDER.m_MailBoxId);
                         RegisterEventsForEDBReader(m_objEdbDataBaseAnalser);
-                        // A stop or reset during the EML scan sets m_StopProcess, so the contact
+                        // A stop during the EML scan sets m_StopProcess, so the contact
                         // and calendar scan is skipped. The folder table is still filed under the
                         // current mailbox below.
                         if (!m_StopProcess)
@@ -1282,7 +1284,7 @@ namespace SelriVel.WindowsLiveMailReader
             {
                 TORTEZA.SysMessagingItems.FolderType folderType = (TORTEZA.SysMessagingItems.FolderType)p_objFolderIds.m_FolderType;
                 // This has the same dispatch as the IReader overload. Contact and calendar
-                // branches return 0, and EMAIL passes the get parameters to the EML analyser.
+                // branches count their items, and EMAIL passes the get parameters to the EML analyser.
                 if (folderType == TORTEZA.SysMessagingItems.FolderType.CONTACT)
                 {
                     if (m_strFolderId_ArrayList_ContactId.ContainsKey(p_objFolderIds.m_strFolderID))
@@ -1296,6 +1298,7 @@ namespace SelriVel.WindowsLiveMailReader
 
                                 if (eventContactFound != null)
                                     eventContactFound(p_objContactItem);
+                                returnValue++;
                             }
                         }
                     }
@@ -1313,6 +1316,7 @@ namespace SelriVel.WindowsLiveMailReader
 
                                 if (eventCalendarFound != null)
                                     eventCalendarFound(p_objCalendarItem);
+                                returnValue++;
                             }
                         }
                     }
