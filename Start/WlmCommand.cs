@@ -45,14 +45,14 @@ namespace Start
 			GetParams objGetParams = new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = Mode.Object };
 			Console.WriteLine("scan: " + objReader1.Scan(new ScanParams(ScanType.QuickScan, 1, Mode.Object, new CheckItemType { bChkAll = true }, objGetParams)));
 			int iScanned = objPrinter.m_lstMailboxes.Count;
-			List<FolderID> lstFolders = new List<FolderID>();
-			objReader1.eGetFolder += objFolder => lstFolders.Add(((Folder)objFolder).m_objFolderID);
+			List<Folder> lstFolders = new List<Folder>();
+			objReader1.eGetFolder += objFolder => lstFolders.Add((Folder)objFolder);
 			Console.WriteLine("mailboxes: " + objReader1.GetAllMailBoxes());
 			foreach (Mailbox objMailbox in objPrinter.m_lstMailboxes.Skip(iScanned).ToArray())
 				Console.WriteLine("folders of " + objMailbox.m_strMailboxName + ": " + objReader1.GetAllFolders(objMailbox.m_objMailboxID));
 			int iScannedItems = objPrinter.m_lstItemIds.Count;
-			foreach (FolderID objFolderID in lstFolders.ToArray())
-				Console.WriteLine("folder items: " + objReader.GetFolderItems(objGetParams, objFolderID));
+			foreach (Folder objFolder in lstFolders.ToArray())
+				Console.WriteLine("items of " + objFolder.m_folderPath + ": " + objReader.GetFolderItems(objGetParams, objFolder.m_objFolderID));
 			if (args.Contains("get"))
 			{
 				// The ids the folders handed out, each fetched again, then the mails as one list and their attachments
