@@ -119,7 +119,21 @@ namespace Start
 			Console.WriteLine("get:");
 			foreach (AttachmentID objAttachmentID in arrAttachmentIds)
 				p_objPrinter.Attachment(((IReader)p_objReader).GetAttachment(objAttachmentID));
-			foreach (object objId in arrIds)
+			GetEach(p_objReader, p_objPrinter, p_objGetParams, arrIds);
+			Console.WriteLine("list:");
+			Console.WriteLine("mail list: " + p_objReader.GetMailList(p_objGetParams, arrIds.OfType<MailID>().ToArray()));
+			Console.WriteLine("attachment list: " + ((IReader)p_objReader).GetAttachmentsFromAttachmentIds(arrAttachmentIds));
+			Console.WriteLine("contact list: " + p_objReader.GetContactList(p_objGetParams, arrIds.OfType<ContactID>().ToArray()));
+			Console.WriteLine("calendar list: " + p_objReader.GetCalendarList(p_objGetParams, arrIds.OfType<AppointmentID>().ToArray()));
+			Console.WriteLine("task list: " + p_objReader.GetTaskList(p_objGetParams, arrIds.OfType<TaskID>().ToArray()));
+			Console.WriteLine("note list: " + p_objReader.GetNoteList(p_objGetParams, arrIds.OfType<NoteID>().ToArray()));
+			Console.WriteLine("journal list: " + p_objReader.GetJournalList(p_objGetParams, arrIds.OfType<JournalID>().ToArray()));
+		}
+
+		/// <summary>Each item of the ids fetched again by its id and printed a second time.</summary>
+		private static void GetEach(IReader2 p_objReader, Printer p_objPrinter, GetParams p_objGetParams, object[] p_arrIds)
+		{
+			foreach (object objId in p_arrIds)
 			{
 				if (objId is MailID)
 					p_objPrinter.Mail(p_objReader.GetMail(p_objGetParams, (MailID)objId));
@@ -134,14 +148,6 @@ namespace Start
 				else if (objId is JournalID)
 					p_objPrinter.Journal(p_objReader.GetJournal(p_objGetParams, (JournalID)objId));
 			}
-			Console.WriteLine("list:");
-			Console.WriteLine("mail list: " + p_objReader.GetMailList(p_objGetParams, arrIds.OfType<MailID>().ToArray()));
-			Console.WriteLine("attachment list: " + ((IReader)p_objReader).GetAttachmentsFromAttachmentIds(arrAttachmentIds));
-			Console.WriteLine("contact list: " + p_objReader.GetContactList(p_objGetParams, arrIds.OfType<ContactID>().ToArray()));
-			Console.WriteLine("calendar list: " + p_objReader.GetCalendarList(p_objGetParams, arrIds.OfType<AppointmentID>().ToArray()));
-			Console.WriteLine("task list: " + p_objReader.GetTaskList(p_objGetParams, arrIds.OfType<TaskID>().ToArray()));
-			Console.WriteLine("note list: " + p_objReader.GetNoteList(p_objGetParams, arrIds.OfType<NoteID>().ToArray()));
-			Console.WriteLine("journal list: " + p_objReader.GetJournalList(p_objGetParams, arrIds.OfType<JournalID>().ToArray()));
 		}
 	}
 }

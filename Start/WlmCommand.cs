@@ -58,15 +58,7 @@ namespace Start
 				// The ids the folders handed out, each fetched again, then the mails as one list and their attachments
 				object[] arrIds = objPrinter.m_lstItemIds.Skip(iScannedItems).ToArray();
 				Console.WriteLine("get:");
-				foreach (object objId in arrIds)
-				{
-					if (objId is MailID)
-						objPrinter.Mail(objReader.GetMail(objGetParams, (MailID)objId));
-					else if (objId is ContactID)
-						objPrinter.Contact(objReader.GetContact(objGetParams, (ContactID)objId));
-					else if (objId is AppointmentID)
-						objPrinter.Calendar(objReader.GetCalendar(objGetParams, (AppointmentID)objId));
-				}
+				GetEach(objReader, objPrinter, objGetParams, arrIds);
 				MailID[] arrMailIds = arrIds.OfType<MailID>().ToArray();
 				Console.WriteLine("mail list: " + objReader.GetMailList(objGetParams, arrMailIds));
 				foreach (Attachment objAttachment in arrMailIds.SelectMany(m => dictAttachmentIds[m]).Select(objReader1.GetAttachment).Where(a => a != null))
