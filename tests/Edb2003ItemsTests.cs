@@ -13,21 +13,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>Contacts, appointments, tasks, notes and journal entries of a generated Exchange 2003 store, fetched again by id, and the public-folder store, read through EDBFactory as the start's edb command does.</summary>
-	public class Edb2003ItemsTests : IDisposable
+	public class Edb2003ItemsTests : StoreTest
 	{
-		private const string c_strReaderKey = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
-		private readonly string m_strFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		private readonly GetParams m_objGetParams = new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = Mode.Object };
-
-		public Edb2003ItemsTests()
-		{
-			Directory.CreateDirectory(m_strFolder);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(m_strFolder, true);
-		}
 
 		/// <summary>Everything a reader's events report, in order.</summary>
 		private class Events

@@ -12,20 +12,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>Reads a generated Exchange 2003 store through EDBFactory as the start's edb command does.</summary>
-	public class Edb2003Tests : IDisposable
+	public class Edb2003Tests : StoreTest
 	{
-		private const string c_strReaderKey = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
-		private readonly string m_strFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-
-		public Edb2003Tests()
-		{
-			Directory.CreateDirectory(m_strFolder);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(m_strFolder, true);
-		}
 
 		[Fact]
 		public void FactoryReportsMailboxFoldersMailsAndAttachments()

@@ -12,47 +12,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>Reads a generated Exchange 2010 store (32 KB pages) through EDBFactory with the type "2010", as the start's edb command does.</summary>
-	public class Edb2010Tests : IDisposable
+	public class Edb2010Tests : StoreTest
 	{
-		private const string c_strReaderKey = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
-		private readonly string m_strFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		private readonly GetParams m_objGetParams = new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = Mode.Object };
-
-		public Edb2010Tests()
-		{
-			Directory.CreateDirectory(m_strFolder);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(m_strFolder, true);
-		}
-
-		/// <summary>The reader, the mailboxes and folders it reported and the items and attachments, in order.</summary>
-		private class Events
-		{
-			public IReader2 Reader;
-			public readonly List<string> Mailboxes = new List<string>(), Folders = new List<string>();
-			public readonly List<object> Items = new List<object>();
-		}
-
-		/// <summary>Scans the store as Exchange 2010 and reads every folder reported.</summary>
-		private Events Read(string p_strPath)
-		{
-			IReader l_objReader = new EdbEngine.EDBFactory().CreateInstance(p_strPath, m_strFolder, "2010", c_strReaderKey);
-			Events l_objEvents = new Events { Reader = (IReader2)l_objReader };
-			List<FolderID> l_lstFolderIds = new List<FolderID>();
-			l_objReader.eGetMailbox += m => l_objEvents.Mailboxes.Add(((Mailbox)m).m_strMailboxName);
-			l_objReader.eGetFolder += f => { l_lstFolderIds.Add(((Folder)f).m_objFolderID); l_objEvents.Folders.Add(((Folder)f).m_folderPath + "|" + ((Folder)f).m_objFolderID.m_FolderType); };
-			l_objReader.eGetMail += l_objEvents.Items.Add;
-			l_objReader.eGetAttachment += l_objEvents.Items.Add;
-			l_objEvents.Reader.eventContactFound += l_objEvents.Items.Add;
-			l_objEvents.Reader.eventCalendarFound += l_objEvents.Items.Add;
-			Assert.True(l_objReader.Scan(new ScanParams(ScanType.QuickScan, 1, Mode.Object, new CheckItemType { bChkAll = true }, m_objGetParams)));
-			foreach (FolderID l_objFolderID in l_lstFolderIds)
-				l_objEvents.Reader.GetFolderItems(m_objGetParams, l_objFolderID);
-			return l_objEvents;
-		}
 
 		private static string Line(object p_objItem)
 		{
@@ -86,7 +47,7 @@ namespace Tests
 		[Fact]
 		public void FactoryWithTheType2010ReportsMailboxesFoldersMailsContactAndAppointment()
 		{
-			Events l_objEvents = Read(Edb2010Store.Write(m_strFolder));
+			StoreEvents l_objEvents = ReadStore(Edb2010Store.Write(m_strFolder), "2010");
 
 			Assert.Equal(Enumerable.Reverse(Edb2010Store.MailboxNames), l_objEvents.Mailboxes);
 			Assert.Equal(new[] { "\\\\Bob Baker\\Inbox|" + (int)FolderType.MailFolder, "\\\\Bob Baker\\Sent Items|" + (int)FolderType.MailFolder, "\\\\Alice Example\\Inbox|" + (int)FolderType.MailFolder,
@@ -97,7 +58,7 @@ namespace Tests
 		[Fact]
 		public void MailsAndAttachmentsAreFetchedAgainByTheirIds()
 		{
-			Events l_objEvents = Read(Edb2010Store.Write(m_strFolder));
+			StoreEvents l_objEvents = ReadStore(Edb2010Store.Write(m_strFolder), "2010");
 			Mail[] l_arrMails = l_objEvents.Items.OfType<Mail>().ToArray();
 			Attachment[] l_arrAttachments = l_objEvents.Items.OfType<Attachment>().ToArray();
 
@@ -108,7 +69,7 @@ namespace Tests
 		[Fact]
 		public void ContactAndCalendarListsCountTheItemsTheyReport()
 		{
-			Events l_objEvents = Read(Edb2010Store.Write(m_strFolder));
+			StoreEvents l_objEvents = ReadStore(Edb2010Store.Write(m_strFolder), "2010");
 			ContactID[] l_arrContacts = l_objEvents.Items.OfType<ContactItem>().Select(c => c.Contact_ID).ToArray();
 			AppointmentID[] l_arrAppointments = l_objEvents.Items.OfType<AppointmentItem>().Select(a => a.Appointment_ID).ToArray();
 			l_objEvents.Items.Clear();
@@ -133,7 +94,7 @@ namespace Tests
 			l_arrFile[l_iNode + 1] |= 0x40;
 			File.WriteAllBytes(l_strPath, l_arrFile);
 
-			Events l_objEvents = Read(l_strPath);
+			StoreEvents l_objEvents = ReadStore(l_strPath, "2010");
 
 			Assert.Equal(ExpectedItems().Where(l => !l.Contains(Edb2010Store.Mails[1].Subject)), l_objEvents.Items.Select(Line));
 		}

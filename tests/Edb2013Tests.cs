@@ -13,48 +13,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>Reads a generated Exchange 2013 database (32 KB pages) through EDBFactory as the start's edb command does.</summary>
-	public class Edb2013Tests : IDisposable
+	public class Edb2013Tests : StoreTest
 	{
-		private const string c_strReaderKey = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
-		private readonly string m_strFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		private readonly GetParams m_objGetParams = new GetParams { AttachFilter = new AttachFilterOptions(), EnumMode = Mode.Object };
-
-		public Edb2013Tests()
-		{
-			Directory.CreateDirectory(m_strFolder);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(m_strFolder, true);
-		}
-
-		/// <summary>The reader, the mailboxes and folders it reported and the items and attachments, in order.</summary>
-		private class Events
-		{
-			public IReader2 Reader;
-			public readonly List<string> Mailboxes = new List<string>(), Folders = new List<string>();
-			public readonly List<object> Items = new List<object>();
-		}
-
-		/// <summary>Opens the store (with the type given, else by its header), scans it and reads every folder reported.</summary>
-		private Events Read(string p_strPath, string p_strType = null)
-		{
-			EdbEngine.EDBFactory l_objFactory = new EdbEngine.EDBFactory();
-			IReader l_objReader = p_strType == null ? l_objFactory.CreateInstance(p_strPath, m_strFolder, c_strReaderKey) : l_objFactory.CreateInstance(p_strPath, m_strFolder, p_strType, c_strReaderKey);
-			Events l_objEvents = new Events { Reader = (IReader2)l_objReader };
-			List<FolderID> l_lstFolderIds = new List<FolderID>();
-			l_objReader.eGetMailbox += m => l_objEvents.Mailboxes.Add(((Mailbox)m).m_strMailboxName);
-			l_objReader.eGetFolder += f => { l_lstFolderIds.Add(((Folder)f).m_objFolderID); l_objEvents.Folders.Add(((Folder)f).m_folderPath + "|" + ((Folder)f).m_objFolderID.m_FolderType); };
-			l_objReader.eGetMail += l_objEvents.Items.Add;
-			l_objReader.eGetAttachment += l_objEvents.Items.Add;
-			l_objEvents.Reader.eventContactFound += l_objEvents.Items.Add;
-			l_objEvents.Reader.eventCalendarFound += l_objEvents.Items.Add;
-			Assert.True(l_objReader.Scan(new ScanParams(ScanType.QuickScan, 1, Mode.Object, new CheckItemType { bChkAll = true }, m_objGetParams)));
-			foreach (FolderID l_objFolderID in l_lstFolderIds)
-				l_objEvents.Reader.GetFolderItems(m_objGetParams, l_objFolderID);
-			return l_objEvents;
-		}
 
 		private static string Line(object p_objItem)
 		{
@@ -93,7 +53,7 @@ namespace Tests
 		[Fact]
 		public void FactoryChoosesEdb2013ByTheHeaderAndReportsMailboxFoldersMailsContactAndAppointment()
 		{
-			Events l_objEvents = Read(Edb2013Store.Write(m_strFolder));
+			StoreEvents l_objEvents = ReadStore(Edb2013Store.Write(m_strFolder));
 
 			Assert.Equal("2013", ((IReader)l_objEvents.Reader).GetReaderSubType());
 			Assert.Equal(new[] { Edb2013Store.MailboxName }, l_objEvents.Mailboxes);
@@ -104,7 +64,7 @@ namespace Tests
 		[Fact]
 		public void TheType2013ReadsTheSame()
 		{
-			Events l_objEvents = Read(Edb2013Store.Write(m_strFolder), "2013");
+			StoreEvents l_objEvents = ReadStore(Edb2013Store.Write(m_strFolder), "2013");
 
 			Assert.Equal(new[] { Edb2013Store.MailboxName }, l_objEvents.Mailboxes);
 			Assert.Equal(s_arrFolders, l_objEvents.Folders);
@@ -114,7 +74,7 @@ namespace Tests
 		[Fact]
 		public void MailsAndAttachmentsAreFetchedAgainByTheirIds()
 		{
-			Events l_objEvents = Read(Edb2013Store.Write(m_strFolder));
+			StoreEvents l_objEvents = ReadStore(Edb2013Store.Write(m_strFolder));
 			Mail[] l_arrMails = l_objEvents.Items.OfType<Mail>().ToArray();
 			Attachment[] l_arrAttachments = l_objEvents.Items.OfType<Attachment>().ToArray();
 
@@ -138,7 +98,7 @@ namespace Tests
 			byte[] l_arrData = p_bXpress ? EseCompression.CompressXpress(Encoding.ASCII.GetBytes(Edb2013Store.CompressedBody)) : EseCompression.Compress7Bit(Edb2013Store.CompressedBody);
 			l_lstTables.First(t => t.Name == "Message_101").Rows[1].Value["NativeBody"] = new TaggedValue { Flag = (byte)p_iFlag, Data = l_arrData, Apart = p_bApart };
 
-			Events l_objEvents = Read(Edb2013Store.Write(m_strFolder, l_lstTables));
+			StoreEvents l_objEvents = ReadStore(Edb2013Store.Write(m_strFolder, l_lstTables));
 
 			Assert.Equal(Edb2013Store.CompressedBody, l_objEvents.Items.OfType<Mail>().ElementAt(1).Body);
 		}
@@ -149,7 +109,7 @@ namespace Tests
 			List<EseTable> l_lstTables = Edb2013Store.Tables();
 			l_lstTables.First(t => t.Name == "ExtendedPropertyNameMapping_101").Rows.Clear();
 
-			Events l_objEvents = Read(Edb2013Store.Write(m_strFolder, l_lstTables));
+			StoreEvents l_objEvents = ReadStore(Edb2013Store.Write(m_strFolder, l_lstTables));
 
 			Assert.Equal("contact|" + string.Join("|", Edb2013Store.Contact.Select((v, i) => i == 3 ? null : v)), Line(l_objEvents.Items.OfType<ContactItem>().Single()));
 		}
@@ -166,7 +126,7 @@ namespace Tests
 				new object[] { 0x0C1F, "/O=EXAMPLE/OU=FIRST ADMINISTRATIVE GROUP/CN=RECIPIENTS/CN=BOB" }, new object[] { 0x5D01, l_objMail.From } };
 			l_lstTables.First(t => t.Name == "Message_101").Rows[0].Value["PropertyBlob"] = Edb2013Store.PropertyBlob((p_bReversed ? Enumerable.Reverse(l_arrProperties) : l_arrProperties).SelectMany(p => p).ToArray());
 
-			Events l_objEvents = Read(Edb2013Store.Write(m_strFolder, l_lstTables));
+			StoreEvents l_objEvents = ReadStore(Edb2013Store.Write(m_strFolder, l_lstTables));
 
 			Assert.Equal(ExpectedItems().ElementAt(1), Line(l_objEvents.Items.OfType<Mail>().First()));
 		}

@@ -13,25 +13,13 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>The EDB jobs beyond a plain read, on generated Exchange 2003 stores: advance scan, .eml output, save and resume.</summary>
-	public class EdbAdvanceTests : IDisposable
+	public class EdbAdvanceTests : StoreTest
 	{
-		private const string c_strReaderKey = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
-		private readonly string m_strFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
 		/// <summary>The store's mails and thirty short notes in the Inbox, so that Msg takes several leaf pages under a branch page.</summary>
 		internal static readonly MailSpec[] ManyMails = Edb2003Store.Mails.Concat(Enumerable.Range(1, 30).Select(i => new MailSpec {
 			Folder = "Inbox", Subject = "Note " + i, FromName = "Dave Dean", From = "dave@example.org", To = "alice@example.com", Cc = "bob.baker@example.com",
 			Body = string.Concat(Enumerable.Repeat("Note " + i + ": the room is booked for the review. ", 6)) })).ToArray();
-
-		public EdbAdvanceTests()
-		{
-			Directory.CreateDirectory(m_strFolder);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(m_strFolder, true);
-		}
 
 		/// <summary>Writes DIR/priv1.edb holding ManyMails, with the branch page over the Msg table's leaves overwritten by zeros.</summary>
 		internal static string WriteDamagedStore(string p_strDir)

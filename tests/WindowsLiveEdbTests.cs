@@ -19,21 +19,14 @@ namespace Tests
 	/// In the EMLAnalyser collection: the folder mapping it reads and the readers' item maps are shared by the process.
 	/// </summary>
 	[Collection("EMLAnalyser")]
-	public class WindowsLiveEdbTests : IDisposable
+	public class WindowsLiveEdbTests : StoreTest
 	{
-		private const string c_strReaderKey = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
-		private readonly string m_strFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
-		public WindowsLiveEdbTests()
-		{
-			Directory.CreateDirectory(m_strFolder);
-		}
-
-		public void Dispose()
+		public override void Dispose()
 		{
 			foreach (KeyValuePair<string, string> l_objFolder in WindowsLiveStores.StoreFolders)
 				FolderMapper.FolderMappedDictionary.Remove(l_objFolder.Key);
-			Directory.Delete(m_strFolder, true);
+			base.Dispose();
 		}
 
 		private static string Contact(ContactItem p_objContact)
