@@ -15,7 +15,6 @@ namespace Tests
 	/// <summary>Contacts, appointments, tasks, notes and journal entries of a generated Exchange 2003 store, fetched again by id, and the public-folder store, read through EDBFactory as the start's edb command does.</summary>
 	public class Edb2003ItemsTests : StoreTest
 	{
-
 		/// <summary>Everything a reader's events report, in order.</summary>
 		private class Events
 		{

@@ -14,7 +14,6 @@ namespace Tests
 	/// <summary>Reads a generated Exchange 2003 store through EDBFactory as the start's edb command does.</summary>
 	public class Edb2003Tests : StoreTest
 	{
-
 		[Fact]
 		public void FactoryReportsMailboxFoldersMailsAndAttachments()
 		{

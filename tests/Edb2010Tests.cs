@@ -14,7 +14,6 @@ namespace Tests
 	/// <summary>Reads a generated Exchange 2010 store (32 KB pages) through EDBFactory with the type "2010", as the start's edb command does.</summary>
 	public class Edb2010Tests : StoreTest
 	{
-
 		private static string Line(object p_objItem)
 		{
 			Mail l_objMail = p_objItem as Mail;

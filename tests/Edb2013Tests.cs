@@ -15,7 +15,6 @@ namespace Tests
 	/// <summary>Reads a generated Exchange 2013 database (32 KB pages) through EDBFactory as the start's edb command does.</summary>
 	public class Edb2013Tests : StoreTest
 	{
-
 		private static string Line(object p_objItem)
 		{
 			Mail l_objMail = p_objItem as Mail;

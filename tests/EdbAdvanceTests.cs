@@ -15,7 +15,6 @@ namespace Tests
 	/// <summary>The EDB jobs beyond a plain read, on generated Exchange 2003 stores: advance scan, .eml output, save and resume.</summary>
 	public class EdbAdvanceTests : StoreTest
 	{
-
 		/// <summary>The store's mails and thirty short notes in the Inbox, so that Msg takes several leaf pages under a branch page.</summary>
 		internal static readonly MailSpec[] ManyMails = Edb2003Store.Mails.Concat(Enumerable.Range(1, 30).Select(i => new MailSpec {
 			Folder = "Inbox", Subject = "Note " + i, FromName = "Dave Dean", From = "dave@example.org", To = "alice@example.com", Cc = "bob.baker@example.com",

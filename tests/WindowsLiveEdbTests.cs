@@ -21,7 +21,6 @@ namespace Tests
 	[Collection("EMLAnalyser")]
 	public class WindowsLiveEdbTests : StoreTest
 	{
-
 		public override void Dispose()
 		{
 			foreach (KeyValuePair<string, string> l_objFolder in WindowsLiveStores.StoreFolders)

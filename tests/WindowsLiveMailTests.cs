@@ -19,10 +19,8 @@ namespace Tests
 	/// attached, Scan, then the reads by mailbox, folder and id.
 	/// </summary>
 	[Collection("EMLAnalyser")]
-	public class WindowsLiveMailTests : IDisposable
+	public class WindowsLiveMailTests : StoreTest
 	{
-		private const string c_strReaderKey = "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}";
-		private readonly string m_strTemp = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 		private readonly string m_strRoot;
 		private readonly string m_strDest;
 		private readonly List<Mailbox> m_lstMailboxes = new List<Mailbox>();
@@ -33,19 +31,14 @@ namespace Tests
 
 		public WindowsLiveMailTests()
 		{
-			m_strRoot = Path.Combine(m_strTemp, "store");
-			m_strDest = Path.Combine(m_strTemp, "dest");
+			m_strRoot = Path.Combine(m_strFolder, "store");
+			m_strDest = Path.Combine(m_strFolder, "dest");
 			Directory.CreateDirectory(m_strDest);
 			Write("acct/x.oeaccount", "<?xml version=\"1.0\"?>\n<MessageAccount><SMTP_Email_Address>alice@example.com</SMTP_Email_Address></MessageAccount>\n");
 			Write("acct/inbox/lunch.eml", "From: Bob <bob@example.com>\nTo: alice@example.com\nSubject: Lunch\nMIME-Version: 1.0\nContent-Type: multipart/mixed; boundary=\"b\"\n\n"
 				+ "--b\nContent-Type: text/plain\n\nLunch at noon?\n--b\nContent-Type: text/plain; name=\"menu.txt\"\nContent-Disposition: attachment; filename=\"menu.txt\"\n\nsoup\n--b--\n");
 			Write("acct/sent/reply.eml", "From: alice@example.com\nTo: bob@example.com\nSubject: Re: Lunch\n\nYes.\n");
 			Write("loose/old.eml", "From: frank@example.com\nTo: alice@example.com\nSubject: Old news\n\nOld.\n");
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(m_strTemp, true);
 		}
 
 		private void Write(string p_strPath, string p_strText)
@@ -76,7 +69,7 @@ namespace Tests
 		/// <summary>The calendar folder (calendar.edb) and the contacts folder (contacts.edb one level down), as Windows Live keeps them.</summary>
 		private string[] WriteDatabases()
 		{
-			string strCalendars = Path.Combine(m_strTemp, "Calendars"), strContacts = Path.Combine(m_strTemp, "Contacts");
+			string strCalendars = Path.Combine(m_strFolder, "Calendars"), strContacts = Path.Combine(m_strFolder, "Contacts");
 			WindowsLiveStores.WriteDatabase(Path.Combine(strCalendars, "calendar.edb"), WindowsLiveStores.CalendarTables());
 			WindowsLiveStores.WriteDatabase(Path.Combine(strContacts, "account", "contacts.edb"), WindowsLiveStores.ContactTables());
 			return new[] { strCalendars, strContacts };
