@@ -174,12 +174,34 @@ namespace Tests
 			Assert.True(Settings.GeneralSettings.m_UseImpersonationO365);
 			Find<TextBox>("sysTxtAdminName").Text = "admin@example.test";
 			TextBox l_txtAppId = Find<TextBox>("sysTxtAdminPass");
-			l_txtAppId.Text = AppId;
-			Find<Button>("btn_Validate").PerformClick();
-			Assert.True(Settings.GeneralSettings.m_bIsvalidAdminCredentials);
 			l_txtAppId.Text = "00000000-0000-0000-0000-000000000000";
 			Find<Button>("btn_Validate").PerformClick();
 			Assert.False(Settings.GeneralSettings.m_bIsvalidAdminCredentials);
+			// The user signs in as the admin validated, so without the right id it is refused.
+			Assert.False(Validate("alice", ""));
+			l_txtAppId.Text = AppId;
+			Find<Button>("btn_Validate").PerformClick();
+			Assert.True(Settings.GeneralSettings.m_bIsvalidAdminCredentials);
+			Assert.True(Validate("alice", ""));
+			Assert.Equal("alice", Settings.GeneralSettings.m_strSamAccountName);
+		}
+
+		[Fact]
+		public void DateRangesThatShareADateKeepOneStartAndEndEach()
+		{
+			Show(Settings.ExportAs.PDF);
+			Find<CheckBox>("checkBox_DateRange").Checked = true;
+			AddRange(new DateTime(2025, 1, 1), new DateTime(2025, 1, 31));
+			AddRange(new DateTime(2025, 3, 1), new DateTime(2025, 3, 31));
+			AddRange(new DateTime(2025, 1, 1), new DateTime(2025, 2, 28));
+			Assert.Equal(new[] { 1, 3, 1 }, Settings.GeneralSettings.FromDateRange.Select(p_dt => p_dt.Month));
+			Assert.Equal(new[] { 1, 3, 2 }, Settings.GeneralSettings.ToDateRange.Select(p_dt => p_dt.Month));
+			DataGridView l_objGrid = Find<DataGridView>("DataGrid_DateRange");
+			l_objGrid.ClearSelection();
+			l_objGrid.Rows[2].Selected = true;
+			Find<Button>("btnRemoveDateRange").PerformClick();
+			Assert.Equal(new[] { 1, 3 }, Settings.GeneralSettings.FromDateRange.Select(p_dt => p_dt.Month));
+			Assert.Equal(new[] { 1, 3 }, Settings.GeneralSettings.ToDateRange.Select(p_dt => p_dt.Month));
 		}
 
 		#region Helpers

@@ -17,6 +17,7 @@ namespace ExportModule.UserControls
             {
                 components.Dispose();
             }
+            DateRange.EventAddDateRange -= AddDateRange;
             base.Dispose(disposing);
         }
 

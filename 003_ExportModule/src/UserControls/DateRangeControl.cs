@@ -44,8 +44,8 @@ namespace ExportModule.UserControls
                 btnRemoveDateRange.Enabled = true;
             }
 
-            // Subscribes to a static event; every instance built with this constructor receives
-            // each range added from the dialog.
+            // Subscribes to a static event until the control is disposed; every live instance
+            // built with this constructor receives each range added from the dialog.
             DateRange.EventAddDateRange += new DateRange.addDateRange(AddDateRange);
                      
             m_objLogFile = new ExceptionLogger("DateRangeControl");
@@ -98,15 +98,9 @@ namespace ExportModule.UserControls
                 GeneralSettings.countDateRange++;
                 DataGrid_DateRange.Rows.Add(new object[] { startdate , enddate });
                 btnRemoveDateRange.Enabled = true;
-                // A start or end date already in the shared list is not added again, so those
-                // lists can end up shorter than the grid, which shows one row per added range.
-                if (!GeneralSettings.FromDateRange.Contains(startdate))
-                {
-                    GeneralSettings.FromDateRange.Add(startdate);
-                }
-
-                if (!GeneralSettings.ToDateRange.Contains(enddate))
-                    GeneralSettings.ToDateRange.Add(enddate);
+                // One start and one end per range, in the grid's order, even where ranges share a date.
+                GeneralSettings.FromDateRange.Add(startdate);
+                GeneralSettings.ToDateRange.Add(enddate);
 
                 m_bInvalidSettings = false;
                 Constant.m_IsInvalidSettings = false;
@@ -130,16 +124,13 @@ namespace ExportModule.UserControls
             {
 
 
-                // Rows are removed by index as the loop walks the selection; the cell values are
-                // read from the row object after removal, so it must still hold its start and end
-                // dates.
+                // Rows are removed by index as the loop walks the selection; the shared lists keep
+                // one entry per row, so the same index is dropped from each before the row goes.
                 foreach (DataGridViewRow item in this.DataGrid_DateRange.SelectedRows)
                 {
+                    GeneralSettings.FromDateRange.RemoveAt(item.Index);
+                    GeneralSettings.ToDateRange.RemoveAt(item.Index);
                     DataGrid_DateRange.Rows.RemoveAt(item.Index);
-                    // Removes only the first matching date from each list, so two ranges that
-                    // share a start date are not both dropped from the settings.
-                    GeneralSettings.FromDateRange.Remove((DateTime)item.Cells[0].Value);
-                    GeneralSettings.ToDateRange.Remove((DateTime)item.Cells[1].Value);
                 }
 
                 // An empty grid with the filter on leaves nothing to export by, so the settings

@@ -384,6 +384,10 @@ namespace ExportModule.UserControls
                             
                         
                         }
+                        // The user validation signs in as the admin last validated here.
+                        if (Settings.GeneralSettings.m_objO365UserCredentials == null)
+                            Settings.GeneralSettings.m_objO365UserCredentials = objUserCredentials;
+                        Settings.GeneralSettings.m_objO365UserCredentials.UserAdmin = new Credentials(this.sysTxtAdminName.Text, this.sysTxtAdminPass.Text);
                         this.sysLblPlzwait.Visible = false;
                         this.sysValidationPicBx.Visible = true;
                         if (m_bIsValidAdminCredentials)
