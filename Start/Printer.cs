@@ -67,7 +67,7 @@ namespace Start
 		{
 			m_lstItemIds.Add(p_objMail.m_objMailID);
 			int iAttachments = p_objMail.Attachments == null ? 0 : p_objMail.Attachments.Count;
-			Line("mail: from " + p_objMail.SenderEmailAddress + " | to " + p_objMail.To + (string.IsNullOrEmpty(p_objMail.CC) ? string.Empty : " | cc " + p_objMail.CC) + " | subject " + p_objMail.Subject + " | body " + (p_objMail.Body ?? string.Empty).Length + " chars | attachments " + iAttachments);
+			Line("mail: from " + p_objMail.SenderEmailAddress + " | to " + p_objMail.To + (string.IsNullOrEmpty(p_objMail.CC) ? string.Empty : " | cc " + p_objMail.CC) + " | subject " + p_objMail.Subject + " | body " + (p_objMail.Body ?? string.Empty).Length + " chars" + (p_objMail.ByteArrHtmlBody == null ? string.Empty : " | html " + p_objMail.ByteArrHtmlBody.Length + " bytes") + " | attachments " + iAttachments);
 			if (!m_bAttachmentEvents && p_objMail.Attachments != null && p_objMail.Attachments.OfType<Attachment>().Any(a => a.AsArray != null || a.EmbeddedMessage is Mail))
 			{
 				foreach (Attachment objAttachment in p_objMail.Attachments)

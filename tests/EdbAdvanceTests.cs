@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using MimeKit;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
@@ -70,18 +72,52 @@ namespace Tests
 			Assert.Equal(Lines(ManyMails), Lines(l_lstAdvance));
 		}
 
+		/// <summary>DEST is given relative to the current folder, as a user types it: the readers' DEST\name is used as it is.</summary>
 		[Fact]
 		public void EmlModeWritesOneOpenableEmlPerMail()
 		{
-			string l_strDest = Path.Combine(m_strFolder, "out");
+			string l_strDest = Path.Combine(Path.GetFileName(m_strFolder), "out");
 			Directory.CreateDirectory(l_strDest);
 			Read(new EdbEngine.EDBFactory().CreateInstance(Edb2003Store.Write(m_strFolder), l_strDest, c_strReaderKey), ScanType.QuickScan, Mode.ObjectAndEmlFile);
 
 			List<MimeMessage> l_lstMessages = Directory.GetFiles(l_strDest, "*.eml").Select(f => MimeMessage.Load(f)).ToList();
+			Directory.Delete(Path.GetFileName(m_strFolder), true);
 			Assert.Equal(Edb2003Store.Mails.Select(m => string.Join("|", m.From, m.To.Replace(';', ','), m.Cc, m.Subject, m.Body.Replace("\r\n", "\n").TrimEnd(), string.Join(",", m.Attachments.Select(a => a.Key + ":" + Convert.ToBase64String(a.Value))))).OrderBy(s => s),
 				l_lstMessages.Select(m => string.Join("|", string.Join(",", m.From.Mailboxes.Select(a => a.Address)), string.Join(",", m.To.Mailboxes.Select(a => a.Address)),
 					string.Join(",", m.Cc.Mailboxes.Select(a => a.Address)), m.Subject, m.TextBody.Replace("\r\n", "\n").TrimEnd(),
 					string.Join(",", m.Attachments.OfType<MimePart>().Select(a => a.FileName + ":" + Convert.ToBase64String(Content(a)))))).OrderBy(s => s));
+		}
+
+		[Fact]
+		public void EmlKeepsTheBytesOfATextAttachmentWithBareLineFeeds()
+		{
+			byte[] l_arrLog = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Range(1, 40).Select(i => "day " + i + ": backup ok\n")));
+			Mail l_objMail = new Mail { Subject = "Logs", Attachments = new ArrayList { new Attachment { FileName = "year.log", AsArray = l_arrLog } } };
+			string l_strEml = Path.Combine(m_strFolder, "logs.eml");
+			new TORTEZA.MessagingHelper.MailManipulator().convertEmailItemToEml(ref l_objMail, l_strEml, m_strFolder);
+			Assert.Equal(l_arrLog, Content(MimeMessage.Load(l_strEml).Attachments.OfType<MimePart>().Single()));
+		}
+
+		/// <summary>A mail whose body is only HTML (N1013, in the mail's code page 1252): the start's mail line gives its size and the .eml holds it.</summary>
+		[Fact]
+		public void StartShowsAndWritesAnHtmlBody()
+		{
+			const string c_strHtml = "<p>Gr\u00fc\u00dfe aus M\u00fcnchen, caf\u00e9 at ten.</p>";
+			List<EseTable> l_lstTables = Edb2003Store.Tables();
+			l_lstTables.First(t => t.Name == "Msg").Col(261, "N1013", JetType.LongBinary).Rows[1].Value["N1013"] = Encoding.GetEncoding(1252).GetBytes(c_strHtml);
+			StringWriter l_objOut = new StringWriter();
+			TextWriter l_objConsole = Console.Out;
+			Console.SetOut(l_objOut);
+			try
+			{
+				typeof(EdbEngine.EDBFactory).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "edb", Edb2003Store.Write(m_strFolder, l_lstTables), m_strFolder, "eml" } });
+			}
+			finally
+			{
+				Console.SetOut(l_objConsole);
+			}
+			Assert.Contains("subject Lunch on Friday? | body 0 chars | html " + c_strHtml.Length + " bytes | attachments 0", l_objOut.ToString());
+			Assert.Contains(c_strHtml, string.Concat(Directory.GetFiles(m_strFolder, "*.eml").Select(f => MimeMessage.Load(f).HtmlBody)));
 		}
 
 		private static byte[] Content(MimePart p_objPart)

@@ -29,7 +29,7 @@ namespace TORTEZA.MessagingHelper
 
 			BodyBuilder objBody = new BodyBuilder();
 			objBody.TextBody = p_objMailItem.Body;
-			objBody.HtmlBody = p_objMailItem.HTMLBody;
+			objBody.HtmlBody = p_objMailItem.HTMLBody ?? (p_objMailItem.ByteArrHtmlBody == null ? null : System.Text.Encoding.GetEncoding(p_objMailItem.InternetCodepage > 0 ? p_objMailItem.InternetCodepage : 65001).GetString(p_objMailItem.ByteArrHtmlBody));
 			if (p_objMailItem.Attachments != null)
 			{
 				foreach (object objItem in p_objMailItem.Attachments)
@@ -38,14 +38,15 @@ namespace TORTEZA.MessagingHelper
 					if (objAttachment == null || objAttachment.AsArray == null)
 						continue;
 					MimeEntity objEntity = objBody.Attachments.Add(string.IsNullOrEmpty(objAttachment.FileName) ? "attachment" : objAttachment.FileName, objAttachment.AsArray);
+					((MimePart)objEntity).ContentTransferEncoding = ContentEncoding.Base64;
 					if (!string.IsNullOrEmpty(objAttachment.ContentID))
 						objEntity.ContentId = objAttachment.ContentID;
 				}
 			}
 			objMessage.Body = objBody.ToMessageBody();
 
-			string strPath = Path.IsPathRooted(p_strEmlFilePath) || string.IsNullOrEmpty(p_strDestFolderPath) ? p_strEmlFilePath : Path.Combine(p_strDestFolderPath, p_strEmlFilePath);
-			// Lines end in CR LF as RFC 5322 has them (MimeKit's default is the platform's), so text parts keep their bytes.
+			string strPath = p_strEmlFilePath.IndexOfAny(new char[] { '\\', '/' }) >= 0 || string.IsNullOrEmpty(p_strDestFolderPath) ? p_strEmlFilePath : Path.Combine(p_strDestFolderPath, p_strEmlFilePath);
+			// Lines end in CR LF as RFC 5322 has them (MimeKit's default is the platform's); attachments go in base64, so they keep their bytes.
 			FormatOptions objFormat = FormatOptions.Default.Clone();
 			objFormat.NewLineFormat = NewLineFormat.Dos;
 			objMessage.WriteTo(objFormat, strPath);
