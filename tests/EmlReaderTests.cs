@@ -183,6 +183,16 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnAttachedMessageHasTheSizeItHasInTheFile()
+		{
+			string strReport = REPORT.Replace("\n", "\r\n");
+			Write("acct/inbox/report.eml", strReport);
+			Scan();
+			Mail objInner = (Mail)Part(m_lstMails.Single(m => m.Subject == "Quarterly report"), "forwarded.eml").EmbeddedMessage;
+			Assert.Equal(strReport.IndexOf("\r\n--mixed--") - strReport.IndexOf("From: Erin"), objInner.Size);
+		}
+
+		[Fact]
 		public void FilesThatAreNotMailsAndEmptyFoldersArePassedOver()
 		{
 			File.WriteAllBytes(Path.Combine(m_strRoot, "loose", "broken.eml"), new byte[] { 0, 1, 2, 0xFF, 0xFE, 10 });

@@ -24,6 +24,10 @@ namespace Chilkat
 		List<MimePart> m_lstRelated = new List<MimePart>();
 		List<MessagePart> m_lstAttachedMessages = new List<MessagePart>();
 		/// <summary>
+		/// Each attached message's bytes as the loaded mail holds them.
+		/// </summary>
+		Dictionary<MessagePart, byte[]> m_dicAttachedBytes = new Dictionary<MessagePart, byte[]>();
+		/// <summary>
 		/// Set by the writing members; SaveEml then builds the body from the parts held here.
 		/// </summary>
 		bool m_bBodyChanged = false;
@@ -211,7 +215,11 @@ namespace Chilkat
 		private void Load(byte[] p_btMime)
 		{
 			using (MemoryStream l_objStream = new MemoryStream(p_btMime))
-				m_objMessage = MimeMessage.Load(l_objStream);
+			{
+				MimeParser l_objParser = new MimeParser(l_objStream, MimeFormat.Entity);
+				l_objParser.MimeMessageEnd += (s, e) => { if (e.Parent != null) m_dicAttachedBytes[e.Parent] = p_btMime.Skip((int)e.BeginOffset).Take((int)(e.EndOffset - e.BeginOffset)).ToArray(); };
+				m_objMessage = l_objParser.ParseMessage();
+			}
 			m_iSize = p_btMime.Length;
 			SortParts(m_objMessage.Body, false);
 		}
@@ -387,17 +395,13 @@ namespace Chilkat
 		}
 
 		/// <summary>
-		/// A new Email parsed from the attached message's own bytes, so disposing it leaves this
-		/// one whole; its Size is the attached message's length.
+		/// A new Email parsed from the attached message's own bytes as the file holds them, so
+		/// disposing it leaves this one whole; its Size is their length.
 		/// </summary>
 		public Email GetAttachedMessage(int i)
 		{
 			Email l_objEmail = new Email();
-			using (MemoryStream l_objStream = new MemoryStream())
-			{
-				m_lstAttachedMessages[i].Message.WriteTo(l_objStream);
-				l_objEmail.Load(l_objStream.ToArray());
-			}
+			l_objEmail.Load(m_dicAttachedBytes[m_lstAttachedMessages[i]]);
 			return l_objEmail;
 		}
 
