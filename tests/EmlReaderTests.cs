@@ -183,6 +183,13 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnAttachedMessageFetchedByIdIsPrintedWithItsSubjectAndSize()
+		{
+			int iSize = REPORT.IndexOf("\n--mixed--") - REPORT.IndexOf("From: Erin");
+			Assert.Contains("  attachment: Original plan | " + iSize + " bytes | embedded" + Environment.NewLine, Tests.EdbGen.StoreTest.RunStart("eml", m_strRoot, m_strDest, "get"));
+		}
+
+		[Fact]
 		public void AnAttachedMessageHasTheSizeItHasInTheFile()
 		{
 			string strReport = REPORT.Replace("\n", "\r\n");

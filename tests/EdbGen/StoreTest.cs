@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
@@ -24,6 +25,23 @@ namespace Tests.EdbGen
 		public virtual void Dispose()
 		{
 			Directory.Delete(m_strFolder, true);
+		}
+
+		/// <summary>The start run with the arguments given, as a user runs it; what it printed.</summary>
+		internal static string RunStart(params string[] p_arrArgs)
+		{
+			TextWriter l_objOut = Console.Out;
+			StringWriter l_objPrinted = new StringWriter();
+			Console.SetOut(l_objPrinted);
+			try
+			{
+				typeof(EdbEngine.EDBFactory).Assembly.GetType("Start.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { p_arrArgs });
+			}
+			finally
+			{
+				Console.SetOut(l_objOut);
+			}
+			return l_objPrinted.ToString();
 		}
 
 		/// <summary>The reader, the mailboxes and folders it reported and the items and attachments, in order.</summary>
