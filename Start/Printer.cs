@@ -60,7 +60,7 @@ namespace Start
 			Folder objFolder = (Folder)p_objFolder;
 			if (!m_lstFolders.Contains(objFolder.m_objFolderID))
 				m_lstFolders.Add(objFolder.m_objFolderID);
-			Line("folder: " + (string.IsNullOrEmpty(objFolder.m_folderPath) ? objFolder.m_strFolderName : objFolder.m_folderPath) + " [" + (FolderType)objFolder.m_objFolderID.m_FolderType + "]");
+			Line("folder: " + (string.IsNullOrEmpty(objFolder.m_folderPath) ? objFolder.m_strFolderName : objFolder.m_folderPath) + (string.IsNullOrEmpty(objFolder.m_folderPath) || string.IsNullOrEmpty(objFolder.m_strFolderName) || objFolder.m_folderPath.EndsWith(@"\" + objFolder.m_strFolderName, StringComparison.Ordinal) ? string.Empty : " (" + objFolder.m_strFolderName + ")") + " [" + (FolderType)objFolder.m_objFolderID.m_FolderType + "]");
 		}
 
 		internal void Mail(Mail p_objMail)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using SelriVel.ESEDBViewer;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
@@ -39,6 +40,13 @@ namespace Tests
 				+ "--b\nContent-Type: text/plain\n\nLunch at noon?\n--b\nContent-Type: text/plain; name=\"menu.txt\"\nContent-Disposition: attachment; filename=\"menu.txt\"\n\nsoup\n--b--\n");
 			Write("acct/sent/reply.eml", "From: alice@example.com\nTo: bob@example.com\nSubject: Re: Lunch\n\nYes.\n");
 			Write("loose/old.eml", "From: frank@example.com\nTo: alice@example.com\nSubject: Old news\n\nOld.\n");
+		}
+
+		public override void Dispose()
+		{
+			foreach (KeyValuePair<string, string> objFolder in WindowsLiveStores.StoreFolders)
+				FolderMapper.FolderMappedDictionary.Remove(objFolder.Key);
+			base.Dispose();
 		}
 
 		private void Write(string p_strPath, string p_strText)
@@ -171,6 +179,17 @@ namespace Tests
 			m_lstMailboxes.Clear();
 			Assert.True(Scan(objReader));
 			Assert.Equal(new[] { "alice@example.com", "Other Folders" }, m_lstMailboxes.Select(m => m.m_strMailboxName));
+		}
+
+		[Fact]
+		public void FolderLinesShowTheNamesOfTheWindowsMailStore()
+		{
+			WindowsLiveStores.WriteDatabase(Path.Combine(m_strRoot, "Mail.MSMessageStore"), WindowsLiveStores.FolderStoreTables());
+			Write("acct/fol0002/fol0003/old.eml", "From: bob@example.com\nSubject: Archived\n\nOld.\n");
+			string strPrinted = RunStart("wlm", m_strRoot, m_strDest);
+			Assert.Contains(@"folder: \alice@example.com\fol0002 (Sent items) [", strPrinted);
+			Assert.Contains(@"folder: \alice@example.com\fol0002\fol0003 (Archive 2023) [", strPrinted);
+			Assert.Contains(@"folder: \alice@example.com\inbox [", strPrinted);
 		}
 
 		[Fact]
