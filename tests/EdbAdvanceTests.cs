@@ -105,18 +105,8 @@ namespace Tests
 			const string c_strHtml = "<p>Gr\u00fc\u00dfe aus M\u00fcnchen, caf\u00e9 at ten.</p>";
 			List<EseTable> l_lstTables = Edb2003Store.Tables();
 			l_lstTables.First(t => t.Name == "Msg").Col(261, "N1013", JetType.LongBinary).Rows[1].Value["N1013"] = Encoding.GetEncoding(1252).GetBytes(c_strHtml);
-			StringWriter l_objOut = new StringWriter();
-			TextWriter l_objConsole = Console.Out;
-			Console.SetOut(l_objOut);
-			try
-			{
-				typeof(EdbEngine.EDBFactory).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "edb", Edb2003Store.Write(m_strFolder, l_lstTables), m_strFolder, "eml" } });
-			}
-			finally
-			{
-				Console.SetOut(l_objConsole);
-			}
-			Assert.Contains("subject Lunch on Friday? | body 0 chars | html " + c_strHtml.Length + " bytes | attachments 0", l_objOut.ToString());
+			string l_strOut = RunStart("edb", Edb2003Store.Write(m_strFolder, l_lstTables), m_strFolder, "eml");
+			Assert.Contains("subject Lunch on Friday? | body 0 chars | html " + c_strHtml.Length + " bytes | attachments 0", l_strOut);
 			Assert.Contains(c_strHtml, string.Concat(Directory.GetFiles(m_strFolder, "*.eml").Select(f => MimeMessage.Load(f).HtmlBody)));
 		}
 
