@@ -72,7 +72,7 @@ namespace Start
 			ID_Maintainer.m_objHashValueStorerForArrayList = new ArrayList();
 			ID_Maintainer.m_objHashValueStorerForCalender = new ArrayList();
 			ID_Maintainer.m_CurrentFolderMaintainer = new Folder { m_strFolderName = p_bCalendar ? "Calendar" : "Contacts",
-				m_objFolderID = new FolderID { m_strFolderID = Guid.NewGuid().ToString(), m_FolderType = (int)(p_bCalendar ? FolderType.Calendar : FolderType.Contacts) } };
+				m_objFolderID = new FolderID { m_strFolderID = Guid.NewGuid().ToString(), m_FolderType = (int)(p_bCalendar ? FolderType.Calendar : FolderType.Contacts), m_objMailboxId = new MailboxID { m_strMailboxID = Guid.NewGuid().ToString() } } };
 			EdbContact.m_hshContactMap.Clear();
 			EdbCalendar.m_hshCalendarMap.Clear();
 		}

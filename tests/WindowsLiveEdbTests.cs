@@ -75,6 +75,22 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheStartsGetPrintsEachContactAndCalendarItemAgain()
+		{
+			string l_strContacts = WindowsLiveStores.WriteDatabase(Path.Combine(m_strFolder, "contacts.edb"), WindowsLiveStores.ContactTables());
+			string l_strCalendar = WindowsLiveStores.WriteDatabase(Path.Combine(m_strFolder, "calendar.edb"), WindowsLiveStores.CalendarTables());
+
+			foreach (string l_strPath in new[] { l_strContacts, l_strCalendar })
+			{
+				string[] l_arrLines = RunStart("edb", l_strPath, m_strFolder, "2007", "get");
+				string[] l_arrItems = l_arrLines.TakeWhile(l => l != "get:").ToArray();
+				Assert.Equal(l_strPath == l_strContacts ? WindowsLiveStores.Contacts.Length : WindowsLiveStores.Appointments.Length, l_arrItems.Length);
+				Assert.Equal(l_arrItems, l_arrLines.Skip(l_arrItems.Length + 1).Take(l_arrItems.Length));
+				Assert.Equal("exit 0", l_arrLines.Last());
+			}
+		}
+
+		[Fact]
 		public void AContactRepeatedUnderAnotherRowIdIsReportedOnce()
 		{
 			List<EseTable> l_lstTables = WindowsLiveStores.ContactTables();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
 using TORTEZA.Reader.Reader2;
@@ -24,6 +25,23 @@ namespace Tests.EdbGen
 		public virtual void Dispose()
 		{
 			Directory.Delete(m_strFolder, true);
+		}
+
+		/// <summary>Runs a command of the start in this process: the lines it prints, then "exit" and the code it returns.</summary>
+		protected static string[] RunStart(params string[] p_arrArgs)
+		{
+			TextWriter l_objOut = Console.Out;
+			StringWriter l_objWriter = new StringWriter();
+			Console.SetOut(l_objWriter);
+			try
+			{
+				object l_objCode = typeof(EdbEngine.EDBFactory).Assembly.GetType("Start.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { p_arrArgs });
+				return (l_objWriter + "exit " + l_objCode).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+			}
+			finally
+			{
+				Console.SetOut(l_objOut);
+			}
 		}
 
 		/// <summary>The reader, the mailboxes and folders it reported and the items and attachments, in order.</summary>

@@ -688,8 +688,10 @@ namespace PrinoVex.Recovery.Edb
                     {
                         f_edbMsgOffset = m_masterMessageOffsetHash[f_calendarId]
                                                             as EdbEngine.EdbMessageOffset;
-                        EdbCalendar.m_hshCalendarMap[f_calendarId] =
-                                                enmMessageRecoveryAs.RECOVER_AS_EDB_MESSAGE_OBJ;
+                        // A Windows Live calendar database has no folders: the item its scan left in the map is kept and given back below.
+                        if (!(EdbCalendar.m_hshCalendarMap[f_calendarId] is EdbCalendar))
+                            EdbCalendar.m_hshCalendarMap[f_calendarId] =
+                                                    enmMessageRecoveryAs.RECOVER_AS_EDB_MESSAGE_OBJ;
                         if (f_edbMsgOffset != null)
                             getMessageFromOffset(f_edbMsgOffset, f_calendarId);
                         f_edbFolder = findFolder(f_mailBoxId, f_folderId);
@@ -707,6 +709,8 @@ namespace PrinoVex.Recovery.Edb
                                                             enmHashMap.CALENDAR);
                             }
                         }
+                        else if (EdbCalendar.m_hshCalendarMap[f_calendarId] is EdbCalendar)
+                            f_oGenMsgItem = ((EdbCalendar)EdbCalendar.m_hshCalendarMap[f_calendarId]).m_oCalendar;
                         if (f_oGenMsgItem == null)
                             return null;
 
@@ -817,8 +821,10 @@ namespace PrinoVex.Recovery.Edb
                     {
                         f_edbMsgOffset = m_masterMessageOffsetHash[f_contactId]
                                                             as EdbEngine.EdbMessageOffset;
-                        EdbContact.m_hshContactMap[f_contactId] =
-                                                enmMessageRecoveryAs.RECOVER_AS_EDB_MESSAGE_OBJ;
+                        // A Windows Live contacts database has no folders: the contact its scan left in the map is kept and given back below.
+                        if (!(EdbContact.m_hshContactMap[f_contactId] is EdbContact))
+                            EdbContact.m_hshContactMap[f_contactId] =
+                                                    enmMessageRecoveryAs.RECOVER_AS_EDB_MESSAGE_OBJ;
                         if (f_edbMsgOffset != null)
                             getMessageFromOffset(f_edbMsgOffset, f_contactId);
                         f_edbFolder = findFolder(f_mailBoxId, f_folderId);
@@ -836,6 +842,8 @@ namespace PrinoVex.Recovery.Edb
                                                             enmHashMap.CONTACT);
                             }
                         }
+                        else if (EdbContact.m_hshContactMap[f_contactId] is EdbContact)
+                            f_oGenMsgItem = ((EdbContact)EdbContact.m_hshContactMap[f_contactId]).m_oContact;
                         if (f_oGenMsgItem == null)
                             return null;
                         checkEmbededAttachment(ref f_oGenMsgItem);
