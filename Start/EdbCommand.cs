@@ -29,7 +29,8 @@ namespace Start
 			EDBFactory objFactory = new EDBFactory();
 			Func<IReader> fnCreate = () => strType == null ? objFactory.CreateInstance(args[1], args[2], READER_KEY) : objFactory.CreateInstance(args[1], args[2], strType, READER_KEY);
 			IReader objReader = fnCreate();
-			if (objReader == null)
+			// With a type the factory builds the reader without opening the file: the file is tried as the form without a type tries it.
+			if (objReader == null || strType != null && objFactory.CreateInstance(args[1], args[2], READER_KEY) == null)
 			{
 				Console.WriteLine("could not open " + args[1]);
 				return 1;

@@ -60,6 +60,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheStartReportsAFileItCannotReadWithATypeButNotAStoreWithNothingInIt()
+		{
+			string l_strText = Path.Combine(m_strFolder, "text.edb"), l_strEmpty = Path.Combine(m_strFolder, "empty.edb");
+			File.WriteAllText(l_strText, "not a database");
+			new EseWriter(4096, 40).Write(l_strEmpty, new List<EseTable>());
+
+			foreach (string l_strType in new[] { "2003", "2007", "2010", "2013" })
+			{
+				Assert.Equal(new[] { "could not open " + l_strText, "exit 1" }, RunStart("edb", l_strText, m_strFolder, l_strType));
+				Assert.Equal(new[] { "count: 0", "exit 0" }, RunStart("edb", l_strEmpty, m_strFolder, l_strType));
+			}
+		}
+
+		[Fact]
 		public void MailWithoutItsBodyColumnIsStillRead()
 		{
 			List<EseTable> l_lstTables = Edb2003Store.Tables();
