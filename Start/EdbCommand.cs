@@ -83,7 +83,7 @@ namespace Start
 		{
 			if (args.Length < 4)
 			{
-				Console.Error.WriteLine("usage: Start.exe resume SESSION DEST 2003|2007|2010");
+				Console.Error.WriteLine("usage: Start.exe resume SESSION DEST 2003|2007|2010|2013");
 				return 2;
 			}
 			DeSerialiseParams objParams = new DeSerialiseParams { m_strDeserialiseFilePath = args[1], m_strDestinationPath = args[2], m_strType = args[3] };

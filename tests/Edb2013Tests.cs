@@ -81,6 +81,16 @@ namespace Tests
 			Assert.Equal(l_arrAttachments.Select(Line), l_arrAttachments.Select(a => Line(((IReader)l_objEvents.Reader).GetAttachment(a.Attachment_ID))));
 		}
 
+		[Fact]
+		public void TheStartResumesASaved2013SessionWithTheSameMailboxFoldersAndItems()
+		{
+			string l_strSession = Path.Combine(m_strFolder, "session.bin");
+			string[] l_arrScan = RunStart("edb", Edb2013Store.Write(m_strFolder), m_strFolder, "2013", "save", l_strSession);
+
+			Assert.Equal("count: " + (1 + s_arrFolders.Length + ExpectedItems().Count()), l_arrScan[l_arrScan.Length - 2]);
+			Assert.Equal(l_arrScan, RunStart("resume", l_strSession, m_strFolder, "2013"));
+		}
+
 		/// <summary>
 		/// The compressed body of the second mail in the other forms the reader decodes: in the record under the
 		/// compressed flag as 7-bit ASCII; in the long-value tree with no compressed flag, where a NativeBody that does

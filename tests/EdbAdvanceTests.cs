@@ -117,7 +117,7 @@ namespace Tests
 			Assert.Equal(l_lstFirst, l_lstResumed);
 			Assert.Equal(Edb2003Store.Mails.Length + Edb2003Store.FolderNames.Length + 1, l_lstResumed.Count);
 			Assert.Equal(l_objFirst.GetReaderGuid(), l_objResumed.GetReaderGuid());
-			l_objParams.m_strType = "2013";
+			l_objParams.m_strType = "2016";
 			Assert.Null(new EdbEngine.EDBFactory().CreateInstance(l_objParams, c_strReaderKey));
 		}
 

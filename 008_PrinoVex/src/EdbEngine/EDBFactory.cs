@@ -250,8 +250,8 @@ namespace EdbEngine
                             {
                                 if (!string.IsNullOrEmpty(p_oInstanceParams.m_objDeSerialiseParams.m_strType))
                                 {
-                                    // Saved session data is only accepted for "2003", "2007" and
-                                    // "2010". Any other type, "2013" included, throws and then
+                                    // Saved session data is only accepted for "2003", "2007",
+                                    // "2010" and "2013". Any other type throws and then
                                     // returns null.
                                     switch (p_oInstanceParams.m_objDeSerialiseParams.m_strType.ToUpper())
                                     {
@@ -263,6 +263,9 @@ namespace EdbEngine
                                             break;
                                         case "2010":
                                             oEDBEngineParam = new Edb2010(p_oInstanceParams.m_objDeSerialiseParams, 32768, p_oInstanceParams.m_strkey);
+                                            break;
+                                        case "2013":
+                                            oEDBEngineParam = new Edb2013(p_oInstanceParams.m_objDeSerialiseParams, 32768, p_oInstanceParams.m_strkey);
                                             break;
                                         default:
                                             throw new EdbException(3758096394u, "Unknown EDB file format with Size " + 0.ToString());
