@@ -29,7 +29,8 @@ namespace Start
 			EDBFactory objFactory = new EDBFactory();
 			Func<IReader> fnCreate = () => strType == null ? objFactory.CreateInstance(args[1], args[2], READER_KEY) : objFactory.CreateInstance(args[1], args[2], strType, READER_KEY);
 			IReader objReader = fnCreate();
-			if (objReader == null)
+			// With a type the factory builds the reader without opening the file: the file is tried as the form without a type tries it.
+			if (objReader == null || strType != null && objFactory.CreateInstance(args[1], args[2], READER_KEY) == null)
 			{
 				Console.WriteLine("could not open " + args[1]);
 				return 1;
@@ -72,7 +73,7 @@ namespace Start
 			ID_Maintainer.m_objHashValueStorerForArrayList = new ArrayList();
 			ID_Maintainer.m_objHashValueStorerForCalender = new ArrayList();
 			ID_Maintainer.m_CurrentFolderMaintainer = new Folder { m_strFolderName = p_bCalendar ? "Calendar" : "Contacts",
-				m_objFolderID = new FolderID { m_strFolderID = Guid.NewGuid().ToString(), m_FolderType = (int)(p_bCalendar ? FolderType.Calendar : FolderType.Contacts) } };
+				m_objFolderID = new FolderID { m_strFolderID = Guid.NewGuid().ToString(), m_FolderType = (int)(p_bCalendar ? FolderType.Calendar : FolderType.Contacts), m_objMailboxId = new MailboxID { m_strMailboxID = Guid.NewGuid().ToString() } } };
 			EdbContact.m_hshContactMap.Clear();
 			EdbCalendar.m_hshCalendarMap.Clear();
 		}
@@ -82,7 +83,7 @@ namespace Start
 		{
 			if (args.Length < 4)
 			{
-				Console.Error.WriteLine("usage: Start.exe resume SESSION DEST 2003|2007|2010");
+				Console.Error.WriteLine("usage: Start.exe resume SESSION DEST 2003|2007|2010|2013");
 				return 2;
 			}
 			DeSerialiseParams objParams = new DeSerialiseParams { m_strDeserialiseFilePath = args[1], m_strDestinationPath = args[2], m_strType = args[3] };

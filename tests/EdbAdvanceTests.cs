@@ -105,8 +105,7 @@ namespace Tests
 			const string c_strHtml = "<p>Gr\u00fc\u00dfe aus M\u00fcnchen, caf\u00e9 at ten.</p>";
 			List<EseTable> l_lstTables = Edb2003Store.Tables();
 			l_lstTables.First(t => t.Name == "Msg").Col(261, "N1013", JetType.LongBinary).Rows[1].Value["N1013"] = Encoding.GetEncoding(1252).GetBytes(c_strHtml);
-			string l_strOut = RunStart("edb", Edb2003Store.Write(m_strFolder, l_lstTables), m_strFolder, "eml");
-			Assert.Contains("subject Lunch on Friday? | body 0 chars | html " + c_strHtml.Length + " bytes | attachments 0", l_strOut);
+			Assert.Contains("subject Lunch on Friday? | body 0 chars | html " + c_strHtml.Length + " bytes | attachments 0", string.Join("\n", RunStart("edb", Edb2003Store.Write(m_strFolder, l_lstTables), m_strFolder, "eml")));
 			Assert.Contains(c_strHtml, string.Concat(Directory.GetFiles(m_strFolder, "*.eml").Select(f => MimeMessage.Load(f).HtmlBody)));
 		}
 
@@ -143,7 +142,7 @@ namespace Tests
 			Assert.Equal(l_lstFirst, l_lstResumed);
 			Assert.Equal(Edb2003Store.Mails.Length + Edb2003Store.FolderNames.Length + 1, l_lstResumed.Count);
 			Assert.Equal(l_objFirst.GetReaderGuid(), l_objResumed.GetReaderGuid());
-			l_objParams.m_strType = "2013";
+			l_objParams.m_strType = "2016";
 			Assert.Null(new EdbEngine.EDBFactory().CreateInstance(l_objParams, c_strReaderKey));
 		}
 

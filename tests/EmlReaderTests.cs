@@ -186,7 +186,7 @@ namespace Tests
 		public void AnAttachedMessageFetchedByIdIsPrintedWithItsSubjectAndSize()
 		{
 			int iSize = REPORT.IndexOf("\n--mixed--") - REPORT.IndexOf("From: Erin");
-			Assert.Contains("  attachment: Original plan | " + iSize + " bytes | embedded" + Environment.NewLine, Tests.EdbGen.StoreTest.RunStart("eml", m_strRoot, m_strDest, "get"));
+			Assert.Contains("  attachment: Original plan | " + iSize + " bytes | embedded", Tests.EdbGen.StoreTest.RunStart("eml", m_strRoot, m_strDest, "get"));
 		}
 
 		[Fact]

@@ -186,7 +186,7 @@ namespace Tests
 		{
 			WindowsLiveStores.WriteDatabase(Path.Combine(m_strRoot, "Mail.MSMessageStore"), WindowsLiveStores.FolderStoreTables());
 			Write("acct/fol0002/fol0003/old.eml", "From: bob@example.com\nSubject: Archived\n\nOld.\n");
-			string strPrinted = RunStart("wlm", m_strRoot, m_strDest);
+			string strPrinted = string.Join("\n", RunStart("wlm", m_strRoot, m_strDest));
 			Assert.Contains(@"folder: \alice@example.com\fol0002 (Sent items) [", strPrinted);
 			Assert.Contains(@"folder: \alice@example.com\fol0002\fol0003 (Archive 2023) [", strPrinted);
 			Assert.Contains(@"folder: \alice@example.com\inbox [", strPrinted);

@@ -27,21 +27,21 @@ namespace Tests.EdbGen
 			Directory.Delete(m_strFolder, true);
 		}
 
-		/// <summary>The start run with the arguments given, as a user runs it; what it printed.</summary>
-		internal static string RunStart(params string[] p_arrArgs)
+		/// <summary>Runs a command of the start in this process: the lines it prints, then "exit" and the code it returns.</summary>
+		internal static string[] RunStart(params string[] p_arrArgs)
 		{
 			TextWriter l_objOut = Console.Out;
-			StringWriter l_objPrinted = new StringWriter();
-			Console.SetOut(l_objPrinted);
+			StringWriter l_objWriter = new StringWriter();
+			Console.SetOut(l_objWriter);
 			try
 			{
-				typeof(EdbEngine.EDBFactory).Assembly.GetType("Start.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { p_arrArgs });
+				object l_objCode = typeof(EdbEngine.EDBFactory).Assembly.GetType("Start.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { p_arrArgs });
+				return (l_objWriter + "exit " + l_objCode).Split(new[] { Environment.NewLine }, StringSplitOptions.None);
 			}
 			finally
 			{
 				Console.SetOut(l_objOut);
 			}
-			return l_objPrinted.ToString();
 		}
 
 		/// <summary>The reader, the mailboxes and folders it reported and the items and attachments, in order.</summary>
