@@ -24,6 +24,8 @@ namespace Start
 				Console.Error.WriteLine("usage: Start.exe edb FILE DEST [2003|2007|2010|2013] [advance] [eml] [get] [save SESSION]");
 				return 2;
 			}
+			// The readers write their .eml files and work files into DEST.
+			System.IO.Directory.CreateDirectory(args[2]);
 			string strType = args.Skip(3).FirstOrDefault(a => a == "2003" || a == "2007" || a == "2010" || a == "2013");
 			int iSave = Array.IndexOf(args, "save");
 			EDBFactory objFactory = new EDBFactory();

@@ -98,15 +98,15 @@ namespace Tests
 			Assert.Equal(l_arrLog, Content(MimeMessage.Load(l_strEml).Attachments.OfType<MimePart>().Single()));
 		}
 
-		/// <summary>A mail whose body is only HTML (N1013, in the mail's code page 1252): the start's mail line gives its size and the .eml holds it.</summary>
+		/// <summary>A mail whose body is only HTML (N1013, in the mail's code page 1252): the start's mail line gives its size and the .eml, in a DEST that the start makes, holds it.</summary>
 		[Fact]
 		public void StartShowsAndWritesAnHtmlBody()
 		{
 			const string c_strHtml = "<p>Gr\u00fc\u00dfe aus M\u00fcnchen, caf\u00e9 at ten.</p>";
 			List<EseTable> l_lstTables = Edb2003Store.Tables();
 			l_lstTables.First(t => t.Name == "Msg").Col(261, "N1013", JetType.LongBinary).Rows[1].Value["N1013"] = Encoding.GetEncoding(1252).GetBytes(c_strHtml);
-			Assert.Contains("subject Lunch on Friday? | body 0 chars | html " + c_strHtml.Length + " bytes | attachments 0", string.Join("\n", RunStart("edb", Edb2003Store.Write(m_strFolder, l_lstTables), m_strFolder, "eml")));
-			Assert.Contains(c_strHtml, string.Concat(Directory.GetFiles(m_strFolder, "*.eml").Select(f => MimeMessage.Load(f).HtmlBody)));
+			Assert.Contains("subject Lunch on Friday? | body 0 chars | html " + c_strHtml.Length + " bytes | attachments 0", string.Join("\n", RunStart("edb", Edb2003Store.Write(m_strFolder, l_lstTables), m_strFolder + "/new", "eml")));
+			Assert.Contains(c_strHtml, string.Concat(Directory.GetFiles(m_strFolder + "/new", "*.eml").Select(f => MimeMessage.Load(f).HtmlBody)));
 		}
 
 		private static byte[] Content(MimePart p_objPart)

@@ -86,6 +86,8 @@ namespace Tests
 				string[] l_arrItems = l_arrLines.TakeWhile(l => l != "get:").ToArray();
 				Assert.Equal(l_strPath == l_strContacts ? WindowsLiveStores.Contacts.Length : WindowsLiveStores.Appointments.Length, l_arrItems.Length);
 				Assert.Equal(l_arrItems, l_arrLines.Skip(l_arrItems.Length + 1).Take(l_arrItems.Length));
+				// The list call counts the items it reports.
+				Assert.Contains((l_strPath == l_strContacts ? "contact" : "calendar") + " list: " + l_arrItems.Length, l_arrLines);
 				Assert.Equal("exit 0", l_arrLines.Last());
 			}
 		}

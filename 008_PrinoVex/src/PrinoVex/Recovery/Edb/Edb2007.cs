@@ -3651,6 +3651,7 @@ if (p_oGetParams != null)
                     if ((f_objContactItem != null) && (eventContactFound != null))
                     {
                         eventContactFound(f_objContactItem);
+                        contactItemsCnt++;
                     }
                 }
             }
@@ -3670,6 +3671,7 @@ if (p_oGetParams != null)
                     if ((f_ObjCalendarItem != null) && (eventCalendarFound != null))
                     {
                         eventCalendarFound(f_ObjCalendarItem);
+                        calendarItemsCnt++;
                     }
                 }
             }
