@@ -34,8 +34,8 @@ namespace ExportModule.UserControls
         private System.Xml.XmlNodeList f_nodeList;
         private string[] f_colorCode;
         /// <summary>
-        /// Holds the result of the last validation attempt. A failed service call leaves this value
-        /// unchanged.
+        /// Holds the result of the last validation attempt. A failed service call sets this value
+        /// to false.
         /// </summary>
         private bool m_bIsValidAdminCredentials = false;
         #endregion
@@ -375,8 +375,8 @@ namespace ExportModule.UserControls
                         try
                         {
                             // An exception here is swallowed, and m_bIsValidAdminCredentials then
-                            // keeps its earlier value, so the image shown reflects the last
-                            // successful check.
+                            // stays false, so the invalid image is shown.
+                            m_bIsValidAdminCredentials = false;
                             m_bIsValidAdminCredentials = objOps.ValidateAdminWithClientId(this.sysTxtAdminName.Text, this.sysTxtAdminPass.Text);
                         }
                         catch (Exception err)
@@ -420,8 +420,8 @@ namespace ExportModule.UserControls
                         objUserCredentials.UserAdmin = new Credentials(this.sysTxtAdminName.Text, this.sysTxtAdminPass.Text);
 
                         // Unlike the call in the impersonation branch, this call is not wrapped in
-                        // its own try. If it throws, the outer catch shows the invalid image but
-                        // leaves Settings.GeneralSettings.m_bIsvalidAdminCredentials unchanged.
+                        // its own try. If it throws, the outer catch shows the invalid image and
+                        // sets Settings.GeneralSettings.m_bIsvalidAdminCredentials to false.
                         m_bIsValidAdminCredentials = objOps.ValidateOffice365EmailID(this.sysTxtAdminName.Text, objUserCredentials.UserAdmin.UserName, objUserCredentials.UserAdmin.Password, true);
                         try
                         {
@@ -458,7 +458,10 @@ namespace ExportModule.UserControls
             }
             catch (Exception err)
             {
+                m_bIsValidAdminCredentials = false;
                 this.sysValidationPicBx.Image = ExportModule.Properties.Resources.Invalid;
+                this.sysValidationPicBx.Visible = true;
+                Settings.GeneralSettings.m_bIsvalidAdminCredentials = false;
                 this.sysLblPlzwait.Visible = false;
             }
         }
