@@ -158,8 +158,10 @@ namespace TORTEZA.MailExaminerCommon
                File.Delete(p_FilePath);
                File.Move(temPath, p_FilePath);
            }
-           catch (Exception)
+           catch (Exception ex)
            {
+               m_objLogFile.LogError(CLASS_NAME, "EncryptXMLFile", ex.Message);
+               return false;
            }
            return true;
        }
@@ -180,8 +182,10 @@ namespace TORTEZA.MailExaminerCommon
                    fsread.Close();
                }
            }
-           catch (Exception)
+           catch (Exception ex)
            {
+               m_objLogFile.LogError(CLASS_NAME, "DecryptXMLFile", ex.Message);
+               returnString = string.Empty;
            }
            return returnString;
        }
