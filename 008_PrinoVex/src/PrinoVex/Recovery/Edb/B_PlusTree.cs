@@ -163,10 +163,8 @@ namespace PrinoVex.Recovery.Edb
 							pgPg = EdbHelper.GetEdbPageInstance(pgPg.m_pgHead.PreviousPageNumber, m_appVariables);
 						}
 
-						// The forward chain is walked only from the entry that is last in the list
-						// at that moment. Pages added by that walk extend the loop, which then
-						// checks their previous links.
-						if (intLoopCount + 1 == p_objPglst.Count)
+						// The forward chain is walked from every entry in the list. Pages added by
+						// that walk extend the loop, which then checks their previous links.
 						{
 							pgPg = EdbHelper.GetEdbPageInstance((int)p_objPglst[intLoopCount], m_appVariables);
 
@@ -283,11 +281,11 @@ namespace PrinoVex.Recovery.Edb
 									pgPgTemp				= EdbHelper.GetEdbPageInstance(brBranchRecord.m_intChildPgNo,m_appVariables);
 								
 									// A child with bit 1 set, or with bit 2 clear, is treated as a
-									// non-leaf. It is recursed into only when both page numbers
-									// are zero, so in effect a non-leaf child adds nothing here.
+									// non-leaf. It is recursed into unless it is page 0 or the
+									// current page itself.
 									if((pgPgTemp.m_pgHead.Flags & 1) == 1 || !((pgPgTemp.m_pgHead.Flags & 2) == 2))
 									{
-										if(p_intNodeId == brBranchRecord.m_intChildPgNo && brBranchRecord.m_intChildPgNo == 0)
+										if(p_intNodeId != brBranchRecord.m_intChildPgNo && brBranchRecord.m_intChildPgNo != 0)
 										{
 											leafNodeArry		= ReadBranchPageAdvance(brBranchRecord.m_intChildPgNo);
 											leafNodeList.AddRange(leafNodeArry);
@@ -707,13 +705,12 @@ namespace PrinoVex.Recovery.Edb
 							{
 								break;
 							}
-
-							// A tag that ScanPageTag rejects does not move the counter or the
-							// offset, so the loop keeps rereading the same entry until the stop
-							// event is raised.
-							labelCounter++;
-							intBytesToSkip += 4;
 						}
+
+						// A tag that ScanPageTag rejects is skipped, and the counter and the
+						// offset still move on to the next entry.
+						labelCounter++;
+						intBytesToSkip += 4;
 					}
 				}
 			}
