@@ -58,6 +58,7 @@ namespace Chilkat
 				MailboxAddress l_objFrom = m_objMessage.From.Mailboxes.FirstOrDefault();
 				return l_objFrom == null ? "" : l_objFrom.Name ?? "";
 			}
+			set { SetFrom(value, FromAddress); }
 		}
 
 		public string FromAddress
@@ -67,6 +68,7 @@ namespace Chilkat
 				MailboxAddress l_objFrom = m_objMessage.From.Mailboxes.FirstOrDefault();
 				return l_objFrom == null ? "" : l_objFrom.Address ?? "";
 			}
+			set { SetFrom(FromName, value); }
 		}
 
 		/// <summary>
@@ -189,6 +191,15 @@ namespace Chilkat
 		#endregion Properties
 
 		#region Private_Methods
+		/// <summary>
+		/// Makes the From header one mailbox with the name and address given.
+		/// </summary>
+		private void SetFrom(string p_strName, string p_strAddress)
+		{
+			m_objMessage.From.Clear();
+			m_objMessage.From.Add(new MailboxAddress(p_strName ?? "", p_strAddress ?? ""));
+		}
+
 		/// <summary>
 		/// "Name &lt;address&gt;", or the address alone when the name is empty.
 		/// </summary>

@@ -142,8 +142,14 @@ namespace PrinoVex.Recovery.Edb
 
 				if	(p_objMessage.From != null)
 				{
-					// Only the sender's display name is written to From. Its address is not used.
-					m_objEmail.From	= p_objMessage.From.strName;
+					// With no address, only the sender's display name is written to From.
+					if (p_objMessage.From.strEmail == null || p_objMessage.From.strEmail == "")
+						m_objEmail.From	= p_objMessage.From.strName;
+					else
+					{
+						m_objEmail.FromName		= p_objMessage.From.strName;
+						m_objEmail.FromAddress	= p_objMessage.From.strEmail;
+					}
 				}
 
 				status = m_objEmail.SaveEml(p_strEmlPath);
