@@ -2768,7 +2768,7 @@ namespace PrinoVex.Recovery.Edb
 									((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).AsArray = null;
 								}
 								if (p_oAttachFilter.ExcludeSpecific)
-									if ((!string.IsNullOrEmpty(((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).Extension) && p_oAttachFilter.ExtToExclude.ToLower().Contains(((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).Extension)))
+									if ((!string.IsNullOrEmpty(((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).Extension) && p_oAttachFilter.ExtToExclude.ToLower().Contains(((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).Extension.ToLower())))
 									{
 										((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).AsArray = null;
 									}
