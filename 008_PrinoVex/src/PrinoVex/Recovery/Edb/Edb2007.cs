@@ -147,7 +147,8 @@ namespace PrinoVex.Recovery.Edb
             m_appVariables.m_intHeaderSize = 40;
             m_appVariables.m_intPgBodySize = m_appVariables.m_intPageSize - m_appVariables.m_intHeaderSize;
             log4net.Config.XmlConfigurator.Configure();
-            DeSerialize(p_objDeSerialiseParams.m_strDeserialiseFilePath);
+            if (!DeSerialize(p_objDeSerialiseParams.m_strDeserialiseFilePath) && m_appVariables == null)
+                throw new InvalidDataException("Unable to read the saved reader state.");
             if (!string.IsNullOrEmpty(p_objDeSerialiseParams.m_strDestinationPath))
                 m_appVariables.m_strDestFolderPath = p_objDeSerialiseParams.m_strDestinationPath;
             m_strDestFolderPath = m_appVariables.m_strDestFolderPath;
@@ -1940,24 +1941,6 @@ if (p_oGetParams != null)
                             eventContactFound(f_objContact);
                         }
                     }
-                    foreach (EdbContact content in EdbContact.m_hshContactMap.Values)
-                    {
-                        ContactItem f_objContact = content.m_oContact;
-                        ContactID f_objContactID = new ContactID();
-                        FolderID tempFolderID = new FolderID(
-                                    m_GUID.ToString(), Guid.NewGuid().ToString(), Guid.NewGuid().ToString());
-                        if (f_objContact.Contact_ID == null)
-                        {
-                            f_objContact.Contact_ID = new ContactID();
-                        }
-                        f_objContact.Contact_ID.m_objFolderID = tempFolderID;
-                        ((GenericMessageItem)f_objContact).m_objIPMClassType =
-                                        TORTEZA.SysMessagingItems.IPMClassType.CONTACT;
-                        if (eventContactFound != null)
-                        {
-                            eventContactFound(f_objContact);
-                        }
-                    }
 
                     if (m_appVariables.m_hshTabNameMap.ContainsKey("Folders"))
                     {
@@ -3691,6 +3674,7 @@ if (p_oGetParams != null)
                     if ((f_ObjNoteItem != null) && (eventNoteFound != null))
                     {
                         eventNoteFound(f_ObjNoteItem);
+                        noteItemsCnt++;
                     }
                 }
             }
@@ -3710,6 +3694,7 @@ if (p_oGetParams != null)
                     if ((f_ObjTaskItem != null) && (eventTaskFound != null))
                     {
                         eventTaskFound(f_ObjTaskItem);
+                        taskItemsCnt++;
                     }
                 }
             }
@@ -3729,6 +3714,7 @@ if (p_oGetParams != null)
                     if ((f_ObjJournalItem != null) && (eventJournalFound != null))
                     {
                         eventJournalFound(f_ObjJournalItem);
+                        journalItemsCnt++;
                     }
                 }
             }
