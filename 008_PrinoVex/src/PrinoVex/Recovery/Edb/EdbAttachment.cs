@@ -549,9 +549,10 @@ namespace PrinoVex.Recovery.Edb
                                 }
                                 case "ContentId":
                                 {
-                                    // The ContentId column is stored into Extension, not
-                                    // ContentID.
-                                    p_attachment.Extension = this.m_strExtention = lstValue[0].ToString();
+                                    // The ContentId column is stored into ContentID. A non-empty
+                                    // content id marks the attachment hidden.
+                                    p_attachment.ContentID = this.m_strContentId = lstValue[0].ToString();
+                                    p_attachment.Hidden = this.IsHidden = !string.IsNullOrEmpty(this.m_strContentId);
                                     break;
                                 }
                                 case "SubobjectsBlob":
