@@ -626,7 +626,7 @@ namespace PrinoVex.Recovery.Edb
                     iUTF = (short)iMemBinRead.ReadInt16();
                     while (iUTF != 0 && iMemStrm.Position + 2 <= iMemStrm.Length)
                     {
-                        bName.Append(Char.ConvertFromUtf32((int)iUTF));
+                        bName.Append((char)iUTF);
                         iUTF = (short)iMemBinRead.ReadInt16();
                     }
 
@@ -3517,10 +3517,10 @@ namespace PrinoVex.Recovery.Edb
 
                                 try
                                 {
-                                    // The time is converted only when at least 8 more bytes follow
-                                    // the read value. Otherwise dtTNEF keeps the DateTime.Now set
-                                    // just above.
-                                    if ((brd.BaseStream.Length - brd.BaseStream.Position) >= 8)
+                                    // The time is converted only when the 8-byte value lies within
+                                    // the blob. Otherwise dtTNEF keeps the DateTime.Now set just
+                                    // above.
+                                    if ((brd.BaseStream.Length - (iCurrRead + 0x01)) >= 8)
                                         dtTNEF = System.DateTime.FromFileTime((Int64)iOutDate);
                                 }
                                 catch (Exception ex)
