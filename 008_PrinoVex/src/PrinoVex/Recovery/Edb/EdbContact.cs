@@ -1990,7 +1990,7 @@ namespace PrinoVex.Recovery.Edb
                                 #region case S3a60
 
                                 case "S3a60":
-                                    m_oContact.OtherAddressCity = l_arrVal[0].ToString();
+                                    m_oContact.OtherAddressCountry = l_arrVal[0].ToString();
                                     break;
                                 #endregion
                                 #region case S3a61
@@ -2148,7 +2148,7 @@ namespace PrinoVex.Recovery.Edb
                                 #region case S3a2e
 
                                 case "S3a2e":
-                                    m_oContact.AssistantName = l_arrVal[0].ToString();
+                                    m_oContact.AssistantTelephoneNumber = l_arrVal[0].ToString();
 
                                     break;
                                 #endregion
@@ -2866,48 +2866,48 @@ namespace PrinoVex.Recovery.Edb
                 if (8192 == m_appVariables.m_intPageSize && !(m_appVariables.isPublicFolderScan))
                 {
                     ArrayList l_arValue = null;
-                    if (BusinessAddressPostOfficeBox == null && "" == BusinessAddressPostOfficeBox && p_dictColVal.TryGetValue("S80c7", out l_arValue)) //Not to override if already found
+                    if ((m_oContact.BusinessAddressPostOfficeBox == null || "" == m_oContact.BusinessAddressPostOfficeBox) && p_dictColVal.TryGetValue("S80c7", out l_arValue)) //Not to override if already found
                     {
                         m_oContact.BusinessAddressPostOfficeBox = l_arValue[0].ToString();
                     }
-                    if (BusinessAddressPostalCode == null && "" == BusinessAddressPostalCode && p_dictColVal.TryGetValue("S80c6", out l_arValue)) //Not to override if already found
+                    if ((m_oContact.BusinessAddressPostalCode == null || "" == m_oContact.BusinessAddressPostalCode) && p_dictColVal.TryGetValue("S80c6", out l_arValue)) //Not to override if already found
                     {
                         m_oContact.BusinessAddressPostalCode = l_arValue[0].ToString();
                     }
-                    if (strBusinessAddressState == null && "" == strBusinessAddressState && p_dictColVal.TryGetValue("S80cd", out l_arValue)) //Not to override if already found
+                    if ((m_oContact.BusinessAddressState == null || "" == m_oContact.BusinessAddressState) && p_dictColVal.TryGetValue("S80cd", out l_arValue)) //Not to override if already found
                     {
                         m_oContact.BusinessAddressState = l_arValue[0].ToString();
                     }
 
                 }
                 // On 8192-byte public-folder scans, the business address parts are filled from
-                // these columns only when this object's own property is still empty. Empty lists
+                // these columns only when the contact's value is still empty. Empty lists
                 // are skipped.
                 if (8192 == m_appVariables.m_intPageSize && m_appVariables.isPublicFolderScan)//For PFS extraction
                 {
                     ArrayList l_arValue = new ArrayList();
-                    if ((strBusinessAddressCity == null || "" == strBusinessAddressCity) && p_dictColVal.TryGetValue("S80db", out l_arValue)) //Not to override if already found
+                    if ((m_oContact.BusinessAddressCity == null || "" == m_oContact.BusinessAddressCity) && p_dictColVal.TryGetValue("S80db", out l_arValue)) //Not to override if already found
                     {
                         if (l_arValue.Count != 0)
                         {
                             m_oContact.BusinessAddressCity = l_arValue[0].ToString();
                         }
                     }
-                    if ((BusinessAddressPostalCode == null || "" == BusinessAddressPostalCode) && p_dictColVal.TryGetValue("S80e1", out l_arValue)) //Not to override if already found
+                    if ((m_oContact.BusinessAddressPostalCode == null || "" == m_oContact.BusinessAddressPostalCode) && p_dictColVal.TryGetValue("S80e1", out l_arValue)) //Not to override if already found
                     {
                         if (l_arValue.Count != 0)
                         {
                             m_oContact.BusinessAddressPostalCode = l_arValue[0].ToString();
                         }
                     }
-                    if ((BusinessAddressPostOfficeBox == null || "" == BusinessAddressPostOfficeBox) && p_dictColVal.TryGetValue("S80e2", out l_arValue)) //Not to override if already found
+                    if ((m_oContact.BusinessAddressPostOfficeBox == null || "" == m_oContact.BusinessAddressPostOfficeBox) && p_dictColVal.TryGetValue("S80e2", out l_arValue)) //Not to override if already found
                     {
                         if (l_arValue.Count != 0)
                         {
                             m_oContact.BusinessAddressPostOfficeBox = l_arValue[0].ToString();
                         }
                     }
-                    if ((strBusinessAddressState == null || "" == strBusinessAddressState) && p_dictColVal.TryGetValue("S80e8", out l_arValue)) //Not to override if already found
+                    if ((m_oContact.BusinessAddressState == null || "" == m_oContact.BusinessAddressState) && p_dictColVal.TryGetValue("S80e8", out l_arValue)) //Not to override if already found
                     {
                         if (l_arValue.Count != 0)
                         {
@@ -3929,7 +3929,7 @@ namespace PrinoVex.Recovery.Edb
                 l_dtarMsgInfoRow["Company"] = Companies;
                 l_dtarMsgInfoRow["Profession"] = strProfession;
                 l_dtarMsgInfoRow["Id"] = strContactId;
-                l_dtarMsgInfoRow["Folder Id"] = strContactId;
+                l_dtarMsgInfoRow["Folder Id"] = strFolderId;
                 // When no date was read, the Date cell stays DBNull.
                 if (strDate != null)
                     l_dtarMsgInfoRow["Date"] = strDate;
@@ -4391,11 +4391,13 @@ namespace PrinoVex.Recovery.Edb
                             l_oDate = DateTime.Now;
                             l_binReader.BaseStream.Position = l_uint32ColVal + 1;
 
-                            l_fileTime = l_binReader.ReadUInt64();
                             try
                             {
                                 if (!((l_binReader.BaseStream.Length - l_binReader.BaseStream.Position) < 8))
+                                {
+                                    l_fileTime = l_binReader.ReadUInt64();
                                     l_oDate = DateTime.FromFileTime((Int64)l_fileTime);
+                                }
                             }
                             catch (Exception)
                             {
