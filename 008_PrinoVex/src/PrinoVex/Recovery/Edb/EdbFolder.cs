@@ -1444,6 +1444,7 @@ namespace PrinoVex.Recovery.Edb
             DataTable retVal = null;
             string strViewTable = "";
             ArrayList arrTableNames = new ArrayList();
+            bool boolStartedPopulation = false;
             try
             {
 
@@ -1499,6 +1500,7 @@ namespace PrinoVex.Recovery.Edb
                                 arrTableNames.Add("ExtendedPropertyNameMapping_" + this.m_strMailboxId);
                                 
                                 objMailbox.m_isViewTablePopulation = true;
+                                boolStartedPopulation = true;
                             }
                             else
                             {
@@ -1581,6 +1583,8 @@ namespace PrinoVex.Recovery.Edb
                 // it is null after an error. For Exchange 2013 the mailbox holds the shared table.
                 if(m_appVariables.m_formatVersion != EdbEngine.FormatVersion.EXCHANGE2013.GetHashCode())
                     m_dtabItems = retVal;
+                if (boolStartedPopulation)
+                    ((EdbMailbox)m_appVariables.hshMailbox[m_strMailboxId]).m_isViewTablePopulation = false;
             }
             return retVal;
         }
