@@ -1384,6 +1384,10 @@ namespace PrinoVex.Recovery.Edb
                     {
                         EdbEngine.ObjectHolder.m_objLogFile.Error(ex.Message);
                         EdbEngine.ObjectHolder.m_objLogFile.Error(ex.StackTrace);
+                        // Move past the chunk that could not be used so the next pass reads a new one.
+                        if (posCounter == 0)
+                            lngStartingOffset += ReadOneMB;
+                        posCounter = 0;
                     }
 
                     binaryRead = new BinaryReader(new MemoryStream(m_tempBuff));
