@@ -1614,10 +1614,9 @@ namespace PrinoVex.Recovery.Edb {
                                 _64BitVal = br.ReadUInt64();
                                 try
                                 {
-                                    // This check runs after the read and tests the bytes that
-                                    // follow it. A date in the last 8 bytes of the blob is
-                                    // therefore dropped, and the current time is kept.
-                                    if (!(br.BaseStream.Length - br.BaseStream.Position < 8))
+                                    // This check tests that 8 bytes were available at the
+                                    // value's offset, so a date in the last 8 bytes is kept.
+                                    if (!(br.BaseStream.Length - (dataLen + 1) < 8))
                                         dtVal = DateTime.FromFileTime((long)_64BitVal);
                                 }
                                 catch (Exception) { }
