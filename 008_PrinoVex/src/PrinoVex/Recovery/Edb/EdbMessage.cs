@@ -1110,10 +1110,9 @@ namespace PrinoVex.Recovery.Edb
                                 else
                                     l_btData = EdbHelper.HexStringToByteArray(objFrom[0].ToString());
 
-                                // The code page uses the dictionary indexer. If L3fde is absent,
-                                // this throws and the whole sender block is skipped by the catch
-                                // below.
-                                chkNullValue_L = p_dictColVal["L3fde"];
+                                // The code page is read with TryGetValue. If L3fde is absent,
+                                // the default code page of -1 is used.
+                                p_dictColVal.TryGetValue("L3fde", out chkNullValue_L);
                                 if (chkNullValue_L != null && chkNullValue_L[0] != null)
                                 {
                                     intFromCodePage = int.Parse(chkNullValue_L[0].ToString());
@@ -1217,8 +1216,8 @@ namespace PrinoVex.Recovery.Edb
                          // The helper's result is kept only if it contains the \rtf control word.
                          // If that check fails, a non-rtf result is discarded, and later sources
                          // can still set RTFBody.
-                         EdbHelper.LzfuDecoderVersion2((Byte[])l_objNativeBody[0], out sResult);
-                         if (sResult.Contains("\\rtf"))    // {\rtf1\ansi\ansicpg1252\uc1 etc.
+                         EdbHelper.LzfuDecoderVersion2(l_objNativeBody[0] is Byte[] ? (Byte[])l_objNativeBody[0] : EdbHelper.HexStringToByteArray(l_objNativeBody[0].ToString()), out sResult);
+                         if (sResult != null && sResult.Contains("\\rtf"))    // {\rtf1\ansi\ansicpg1252\uc1 etc.
                              RTFBody = sResult;
                      }
                  }
@@ -1625,7 +1624,7 @@ namespace PrinoVex.Recovery.Edb
                                 else
                                     l_btData = EdbHelper.HexStringToByteArray(objFrom[0].ToString());
 
-                                chkNullValue_L = p_dictColVal["L3fde"]; 
+                                p_dictColVal.TryGetValue("L3fde", out chkNullValue_L);
                                 if (chkNullValue_L != null && chkNullValue_L[0] != null)
                                 {
                                     intFromCodePage = int.Parse(chkNullValue_L[0].ToString());
