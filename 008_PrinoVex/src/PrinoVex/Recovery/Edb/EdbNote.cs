@@ -675,9 +675,8 @@ namespace PrinoVex.Recovery.Edb
                 m_oNoteItem = new NoteItem();
                 m_oNoteItem.m_objIPMClassType = IPMClassType.oNote;
 
-                // The indexer throws when "CodePage" or "BodyType" is missing; the outer catch
-                // then logs it and returns false before any columns are read.
-                ArrayList objColumnValueLoc = p_dictColVal["CodePage"];
+                // A missing "CodePage" or "BodyType" column leaves its default in place.
+                ArrayList objColumnValueLoc = p_dictColVal.ContainsKey("CodePage") ? p_dictColVal["CodePage"] : null;
                 if (objColumnValueLoc != null)
                 {
                     try
@@ -693,7 +692,7 @@ namespace PrinoVex.Recovery.Edb
                     m_oNoteItem.InternetCodepage = intCodePage;
                 }
 
-                objColumnValueLoc = p_dictColVal["BodyType"];
+                objColumnValueLoc = p_dictColVal.ContainsKey("BodyType") ? p_dictColVal["BodyType"] : null;
                 if (objColumnValueLoc != null)
                 {
                     try
