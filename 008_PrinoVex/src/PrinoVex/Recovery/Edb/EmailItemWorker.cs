@@ -1129,6 +1129,7 @@ namespace PrinoVex.Recovery.Edb
 									SetProperties_2013(brrTemp, p_strMailBoxID);
 								break;
 							case "OffPagePropertyBlob":
+								brrTemp = null;
 								if (arlstValue[0] != null)
 								{
 									if (arlstValue[0].ToString().ToUpper() == "SYSTEM.BYTE[]")
@@ -1442,7 +1443,7 @@ namespace PrinoVex.Recovery.Edb
 			// Preloaded dictionary text; back-references in the compressed stream can point into
 			// it, so every character and its position must stay as they are or all referenced
 			// output shifts.
-			string StrprefixTemparr = "{\\rtf1\\ansi\\mac\\deff0\\deftab720{\\fonttbl;}{\\f0\\fnil \\froman \\fswiss \\fmodern \\fscript \\fdecor MS Sans SerifSymbolArialTimes New RomanCourier{\\colortbl\\red0\\green0\\blue0\n\r\\par \\pard\\plain\\f0\\fs20\\b\\i\\u\\tab\\tx";
+			string StrprefixTemparr = "{\\rtf1\\ansi\\mac\\deff0\\deftab720{\\fonttbl;}{\\f0\\fnil \\froman \\fswiss \\fmodern \\fscript \\fdecor MS Sans SerifSymbolArialTimes New RomanCourier{\\colortbl\\red0\\green0\\blue0\r\n\\par \\pard\\plain\\f0\\fs20\\b\\i\\u\\tab\\tx";
 			byte[] tarrOutputBuffer = null;
 			byte[] wordBuffer = new byte[4096];
 			byte[] wordBuffertemp = null;
