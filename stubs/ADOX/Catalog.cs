@@ -14,6 +14,11 @@ namespace ADOX
 		#endregion MemberVariables
 
 		#region Properties
+		/// <summary>
+		/// The connection string the catalog was opened on; it reads no tables from it.
+		/// </summary>
+		public object ActiveConnection { get; set; }
+
 		public Tables Tables
 		{
 			get { return m_objTables; }

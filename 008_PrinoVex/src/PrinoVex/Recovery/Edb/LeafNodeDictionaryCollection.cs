@@ -93,10 +93,18 @@ namespace PrinoVex.Recovery.Edb
                     tables = cat.Tables;
                     for (int i = 0; i < tables.Count; i++)
                     {
-                        sql = "DROP table " + tables[i].Name.ToString();
-                        rows = -1;
-                        m_appVariables.m_oleDbObjects.m_objCommand = new OleDbCommand(sql, m_appVariables.m_oleDbObjects.m_objConnection);
-                        rows = m_appVariables.m_oleDbObjects.m_objCommand.ExecuteNonQuery();
+                        try
+                        {
+                            sql = "DROP table " + tables[i].Name.ToString();
+                            rows = -1;
+                            m_appVariables.m_oleDbObjects.m_objCommand = new OleDbCommand(sql, m_appVariables.m_oleDbObjects.m_objConnection);
+                            rows = m_appVariables.m_oleDbObjects.m_objCommand.ExecuteNonQuery();
+                        }
+                        catch (Exception ex)
+                        {
+                            EdbEngine.ObjectHolder.m_objLogFile.Error("Error in deleting table : " + tables[i].Name.ToString());
+                            EdbEngine.ObjectHolder.m_objLogFile.Error(ex.Message);
+                        }
                     }
 
                     m_appVariables.m_blIsDBCreated = true;
@@ -160,13 +168,13 @@ namespace PrinoVex.Recovery.Edb
                 CatalogClass cat = new CatalogClass();
                 try
                 {
-                    // Create throws when the file already exists. The empty catch lets that case
-                    // fall through so the existing file is reused.
+                    // Create throws when the file already exists. The catch then opens the catalog
+                    // on the existing file so it is reused.
                     cat.Create("Provider = Microsoft.Jet.OLEDB.4.0;Data Source = " + m_appVariables.DBPath + ";Jet OLEDB:Engine Type = 5");
                 }
                 catch (Exception)
                 {
-
+                    cat.ActiveConnection = "Provider = Microsoft.Jet.OLEDB.4.0;Data Source = " + m_appVariables.DBPath;
                 }
 
                 try
@@ -409,6 +417,7 @@ namespace PrinoVex.Recovery.Edb
                             EdbEngine.ObjectHolder.m_objLogFile.Fatal("last dictionary reached");
                         }
                     }    
+                    if (blresult) m_iTotalCount++;
                     #endregion
                 }
                 else
@@ -460,6 +469,7 @@ namespace PrinoVex.Recovery.Edb
                                     EdbEngine.ObjectHolder.m_objLogFile.Info("Error in inserting record :");
                                     EdbEngine.ObjectHolder.m_objLogFile.Info("Table : " + TableId.ToString() + "\tkey : " + key.ToString() + "\tvalue : " + value.ToString());
                                 }
+                                return blresult;
                                 #endregion
                             }
                         }
@@ -564,9 +574,10 @@ namespace PrinoVex.Recovery.Edb
                         }
                         // The high bound is Count, so SearchKey returns Count when every key is
                         // smaller than the search key. It returns -1 only on a stop event or an
-                        // exception, so otherwise the loop ends at the first list.
+                        // exception. A list whose keys are all smaller passes on to the next one,
+                        // and only the last list may end the loop at Count.
                         index = SearchKey(0, m_arlLocalKeys[iDictIndex].Count, m_arlLocalKeys[iDictIndex], key);
-                        if (index != -1)
+                        if (index != -1 && (index < m_arlLocalKeys[iDictIndex].Count || iDictIndex == m_iCurrentDictInUse))
                         {
                             break;
                         }
@@ -635,6 +646,7 @@ namespace PrinoVex.Recovery.Edb
                         m_appVariables.m_oleDbObjects.m_objCommand = new OleDbCommand(sql, m_appVariables.m_oleDbObjects.m_objConnection);
                         dataAdapter = new OleDbDataAdapter(m_appVariables.m_oleDbObjects.m_objCommand);
                         oleRead = m_appVariables.m_oleDbObjects.m_objCommand.ExecuteReader();
+                        using (oleRead)
                         while (oleRead.Read())
                         {
                             if (m_appVariables.isStopEventRaised)
@@ -678,6 +690,7 @@ namespace PrinoVex.Recovery.Edb
                         dataAdapter = new OleDbDataAdapter(m_appVariables.m_oleDbObjects.m_objCommand);
                         oleRead = m_appVariables.m_oleDbObjects.m_objCommand.ExecuteReader();
                         sTempKey = "";
+                        using (oleRead)
                         while (oleRead.Read())
                         {
                             if (m_appVariables.isStopEventRaised)
