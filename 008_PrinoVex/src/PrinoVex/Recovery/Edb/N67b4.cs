@@ -687,9 +687,9 @@ namespace PrinoVex.Recovery.Edb
                             // ASCII, so non-ASCII text keeps the single-byte form.
                             while (z != 0x00 && stmDTRec.Position < stmDTRec.Length-1)
                             {
-                                // A negative Int16 makes ConvertFromUtf32 throw. The outer catch
-                                // logs it, and the method returns false.
-                                sbName.Append(Char.ConvertFromUtf32(z));
+                                // Each Int16 is taken as one UTF-16 code unit, so surrogate pairs
+                                // are kept as read.
+                                sbName.Append((char)z);
                                 z = binReader.ReadInt16();
                             }
                             string strName = sbName.ToString();
@@ -805,7 +805,7 @@ namespace PrinoVex.Recovery.Edb
                                 z = binReader.ReadInt16();
                             while (z != 0x00 && stmDTRec.Position < stmDTRec.Length - 1)
                             {
-                                sbEmail.Append(Char.ConvertFromUtf32(z));
+                                sbEmail.Append((char)z);
                                 z = binReader.ReadInt16();
                             }
                             p_strEmail = sbEmail.ToString();
