@@ -29,11 +29,10 @@ namespace PrinoVex.Recovery.Edb
                 stmPBMData.Position = 4;
                 int intStartPos = 5;
                 lngNameSize = binReader.ReadByte();
+                objFrom = new EdbRecipient();
                 if (lngNameSize > 0)
                 {
-                    objFrom = new EdbRecipient();
-                    // A name length of 0 leaves objFrom null. The address assignments below then
-                    // throw, and the empty catch turns that into a false return.
+                    // A name length of 0 leaves the name unset; the address is still read below.
                     objFrom.strName = objAsciEncoding.GetString(p_btData, intStartPos, lngNameSize);
                 }
                 binReader.BaseStream.Position = binReader.BaseStream.Position + lngNameSize;
@@ -75,7 +74,7 @@ namespace PrinoVex.Recovery.Edb
                         // A second zero-terminated string may follow. If it contains '@', it
                         // overrides the first, and it needs no '.'.
                         sbEmailId.Length = 0;
-                        b = binReader.ReadByte();
+                        b = stmPBMData.Position < stmPBMData.Length ? binReader.ReadByte() : (byte)0;
                         while (b != 0x00 && stmPBMData.Position < stmPBMData.Length)
                         {
                             sbEmailId.Append(Char.ConvertFromUtf32(b));
@@ -140,9 +139,9 @@ namespace PrinoVex.Recovery.Edb
                 stmPBMData.Position = 4;
                 int intStartPos = 5;
                 lngNameSize = binReader.ReadByte();
+                objFrom = new EdbRecipient();
                 if (lngNameSize > 0)
                 {
-                    objFrom = new EdbRecipient();
                     // The name length counts bytes. A UTF-16 encoding would pair those bytes, so
                     // the decoder switches to single-byte code page 28591 instead. The switch
                     // stays in effect for the address too.
@@ -187,7 +186,7 @@ namespace PrinoVex.Recovery.Edb
                             objFrom.strEmail = strEmail1;
 
                         sbEmailId.Length = 0;
-                        b = binReader.ReadByte();
+                        b = stmPBMData.Position < stmPBMData.Length ? binReader.ReadByte() : (byte)0;
                         while (b != 0x00 && stmPBMData.Position < stmPBMData.Length)
                         {
                             sbEmailId.Append(Char.ConvertFromUtf32(b));
