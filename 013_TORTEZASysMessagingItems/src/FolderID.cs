@@ -32,10 +32,11 @@ namespace TORTEZA.SysMessagingItems
 		/// </summary>
 		public FolderID(FolderID p_objFolderID)
 		{
-			// The source folder type is not copied; callers that need it must set it afterwards.
-			m_FolderType = (int)FolderType.MailFolder;
+			// The source folder type and unique folder ID are copied along with the other parts.
+			m_FolderType = p_objFolderID.m_FolderType;
 			m_objMailboxId = new MailboxID(p_objFolderID.m_objMailboxId);
 			m_strFolderID = p_objFolderID.m_strFolderID;
+			m_strUniqueFolderID = p_objFolderID.m_strUniqueFolderID;
 		}
 		/// <summary>
 		/// Parameterized Constructor

@@ -27,8 +27,8 @@ namespace TORTEZA.SysMessagingItems
 		/// </summary>
 		public TaskID(TaskID p_objTaskID)
 		{
-			// The FolderID copy constructor resets the type to MailFolder, so the next line
-			// restores the source folder type.
+			// The FolderID copy constructor keeps the source folder type; the next line sets it
+			// again.
 			m_objFolderID = new FolderID(p_objTaskID.m_objFolderID);
 			m_objFolderID.m_FolderType = p_objTaskID.m_objFolderID.m_FolderType;
 			// The same ID string goes into both the base generic ID and strTaskID, keeping the two
