@@ -984,10 +984,9 @@ namespace PrinoVex.Recovery.Edb
                             _ulValue = objBinaryReader.ReadUInt64();
                             try
                             {
-                                // The conversion only runs when at least 8 bytes still follow the
-                                // value just read, and a bad FILETIME leaves dt at the current
-                                // time.
-                                if (!((objBinaryReader.BaseStream.Length - objBinaryReader.BaseStream.Position) < 8))
+                                // The conversion only runs when the 8-byte value lies within the
+                                // blob, and a bad FILETIME leaves dt at the current time.
+                                if (!((objBinaryReader.BaseStream.Length - (dwValue32 + 1)) < 8))
                                     dt = DateTime.FromFileTime((Int64)_ulValue);
                             }
                             catch (Exception)

@@ -2187,10 +2187,9 @@ namespace PrinoVex.Recovery.Edb
                                 u64Date = binReader.ReadUInt64();
                                 try
                                 {
-                                    // The conversion only happens when at least eight more bytes
-                                    // follow the value just read. A date that ends within eight
-                                    // bytes of the blob end keeps the default time.
-                                    if ((binReader.BaseStream.Length - binReader.BaseStream.Position) >= 8)
+                                    // The conversion only happens when the eight-byte value lies
+                                    // within the blob, so a date in its last eight bytes is kept.
+                                    if ((binReader.BaseStream.Length - (propValOffset + 1)) >= 8)
                                         _propDate = DateTime.FromFileTime((Int64)u64Date);
                                 }
                                 catch (Exception)
