@@ -1117,6 +1117,7 @@ namespace PrinoVex.Recovery.Edb
 								}
 								break;
 							case "PropertyBlob":
+								brrTemp = null;
 								if (arlstValue[0] != null)
 								{
 									if (arlstValue[0].ToString().ToUpper() == "SYSTEM.BYTE[]")
