@@ -669,7 +669,7 @@ namespace PrinoVex.Recovery.Edb
             // This is the fixed text that pre-fills the 4096-byte LZFu dictionary. Back-references
             // can point into it before any output exists, so its content and length must stay
             // exactly as written.
-            string lzfu_init_data = "{\\rtf1\\ansi\\mac\\deff0\\deftab720{\\fonttbl;}{\\f0\\fnil \\froman \\fswiss \\fmodern \\fscript \\fdecor MS Sans SerifSymbolArialTimes New RomanCourier{\\colortbl\\red0\\green0\\blue0\n\r\\par \\pard\\plain\\f0\\fs20\\b\\i\\u\\tab\\tx";
+            string lzfu_init_data = "{\\rtf1\\ansi\\mac\\deff0\\deftab720{\\fonttbl;}{\\f0\\fnil \\froman \\fswiss \\fmodern \\fscript \\fdecor MS Sans SerifSymbolArialTimes New RomanCourier{\\colortbl\\red0\\green0\\blue0\r\n\\par \\pard\\plain\\f0\\fs20\\b\\i\\u\\tab\\tx";
                 
             MemoryStream Inpu = new MemoryStream(p_InBufferArr);
             BinaryReader binaryReader = new BinaryReader(Inpu);

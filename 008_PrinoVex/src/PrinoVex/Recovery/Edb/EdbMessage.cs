@@ -1687,7 +1687,7 @@ namespace PrinoVex.Recovery.Edb
         private bool LzfuDecoderVersion2(Byte[] p_InBufferArr, out string p_StrValue)
         {
             p_StrValue = null;
-            string l_strRTFHeader = @"{\rtf1\ansi\mac\deff0\deftab720{\fonttbl;}{\f0\fnil \froman \fswiss \fmodern \fscript \fdecor MS Sans SerifSymbolArialTimes New RomanCourier{\colortbl\red0\green0\blue0" + "\n\r" + @"\par \pard\plain\f0\fs20\b\i\u\tab\tx";
+            string l_strRTFHeader = @"{\rtf1\ansi\mac\deff0\deftab720{\fonttbl;}{\f0\fnil \froman \fswiss \fmodern \fscript \fdecor MS Sans SerifSymbolArialTimes New RomanCourier{\colortbl\red0\green0\blue0" + "\r\n" + @"\par \pard\plain\f0\fs20\b\i\u\tab\tx";
             Byte[] l_btUnCompBuf = null;
             Byte[] l_InDictArr = new Byte[4096];
             Byte[] l_ASCBuf = null;
