@@ -664,7 +664,7 @@ namespace PrinoVex.Recovery.Edb
                             iUTF = (short)iMemBinRead.ReadInt16();
                             while (iUTF != 0 && iMemStrm.Position + 2 <= iMemStrm.Length)
                             {
-                                bName.Append(Char.ConvertFromUtf32((int)iUTF));
+                                bName.Append((char)iUTF);
                                 iUTF = (short)iMemBinRead.ReadInt16();
                             }
 
@@ -677,7 +677,7 @@ namespace PrinoVex.Recovery.Edb
                                 iUTF = (short)iMemBinRead.ReadInt16();
                                 while (iUTF != 0 && iMemStrm.Position + 2 <= iMemStrm.Length)
                                 {
-                                    bName.Append(Char.ConvertFromUtf32((int)iUTF));
+                                    bName.Append((char)iUTF);
                                     iUTF = (short)iMemBinRead.ReadInt16();
                                 }
 
@@ -706,7 +706,7 @@ namespace PrinoVex.Recovery.Edb
                                 bName.Length = 0;
                                 while (iUTF != 0 && iMemStrm.Position + 2 <= iMemStrm.Length)
                                 {
-                                    bName.Append(Char.ConvertFromUtf32((int)iUTF));
+                                    bName.Append((char)iUTF);
                                     iUTF = (short)iMemBinRead.ReadInt16();
                                 }
 
@@ -733,7 +733,7 @@ namespace PrinoVex.Recovery.Edb
                     bUni16 = iMemBinRead.ReadInt16();
                     while (bUni16 != 0 && iMemStrm.Position + 2 <= iMemStrm.Length)
                     {
-                        bName.Append(Char.ConvertFromUtf32((int)bUni16));
+                        bName.Append((char)bUni16);
                         bUni16 = (short)iMemBinRead.ReadInt16();
                     }
 

@@ -4001,10 +4001,9 @@ namespace PrinoVex.Recovery.Edb
                         l_SS = l_binReader.ReadInt16(); //Read Data
                         while (l_SS != 0)
                         {
-                            // A negative unit or a lone surrogate makes ConvertFromUtf32 throw.
-                            // That record is logged and not added, and the reader continues from
-                            // wherever it stopped.
-                            l_strbPassed.Append(char.ConvertFromUtf32(l_SS));
+                            // Each unit is taken as one UTF-16 code unit, so surrogate pairs are
+                            // kept as read.
+                            l_strbPassed.Append((char)l_SS);
                             l_SS = l_binReader.ReadInt16(); //Read Data
                         }
                         l_strValPassed = l_strbPassed.ToString();
@@ -4015,7 +4014,7 @@ namespace PrinoVex.Recovery.Edb
                         l_SS = l_binReader.ReadInt16(); //Read Data
                         while (l_SS != 0)
                         {
-                            l_strbPassed.Append(char.ConvertFromUtf32(l_SS));
+                            l_strbPassed.Append((char)l_SS);
                             l_SS = l_binReader.ReadInt16(); //Read Data
                         }
                         l_strValPassed2 = l_strbPassed.ToString();
@@ -4025,7 +4024,7 @@ namespace PrinoVex.Recovery.Edb
                         l_SS = l_binReader.ReadInt16(); //Read Data
                         while (l_SS != 0)
                         {
-                            l_strbPassed.Append(char.ConvertFromUtf32(l_SS));
+                            l_strbPassed.Append((char)l_SS);
                             l_SS = l_binReader.ReadInt16(); //Read Data
                         }
                         l_strValPassed3 = l_strbPassed.ToString();

@@ -731,7 +731,7 @@ namespace PrinoVex.Recovery.Edb
                                         z = binReader.ReadInt16();
                                     while (z != 0x00 && stmDTRec.Position < stmDTRec.Length - 1)
                                     {
-                                        sbName.Append(Char.ConvertFromUtf32(z));
+                                        sbName.Append((char)z);
                                         z = binReader.ReadInt16();
                                     }
                                     p_strEmail = sbName.ToString();
@@ -744,7 +744,7 @@ namespace PrinoVex.Recovery.Edb
                                         z = binReader.ReadInt16();
                                         while (z != 0x00 && stmDTRec.Position < stmDTRec.Length - 1)
                                         {
-                                            sbName.Append(Char.ConvertFromUtf32(z));
+                                            sbName.Append((char)z);
                                             z = binReader.ReadInt16();
                                         }
                                         p_strEmail = sbName.ToString();
@@ -773,7 +773,7 @@ namespace PrinoVex.Recovery.Edb
                                     sbName.Length = 0;
                                     while (z != 0x00 && stmDTRec.Position < stmDTRec.Length - 1)
                                     {
-                                        sbName.Append(Char.ConvertFromUtf32(z));
+                                        sbName.Append((char)z);
                                         z = binReader.ReadInt16();
                                     }
                                     p_strEmail = sbName.ToString();
