@@ -107,7 +107,8 @@ namespace PrinoVex.Recovery.Edb
 			this.m_appVariables.m_intHeaderSize = 40;
 			this.m_appVariables.m_intPgBodySize = this.m_appVariables.m_intPageSize - this.m_appVariables.m_intHeaderSize;
             XmlConfigurator.Configure();
-			this.DeSerialize(p_objDeSerialiseParams.m_strDeserialiseFilePath);
+			if (!this.DeSerialize(p_objDeSerialiseParams.m_strDeserialiseFilePath) && this.m_appVariables == null)
+				throw new InvalidDataException("Unable to read the saved reader state.");
 			if (!string.IsNullOrEmpty(p_objDeSerialiseParams.m_strDestinationPath))
 				this.m_appVariables.m_strDestFolderPath = p_objDeSerialiseParams.m_strDestinationPath;
 			this.m_strDestFolderPath = this.m_appVariables.m_strDestFolderPath;

@@ -307,7 +307,8 @@ namespace PrinoVex.Recovery.Edb
             m_appVariables.m_intPgBodySize = m_appVariables.m_intPageSize - m_appVariables.m_intHeaderSize;
 
             log4net.Config.XmlConfigurator.Configure();
-            DeSerialize(p_objDeSerialiseParams.m_strDeserialiseFilePath);
+            if (!DeSerialize(p_objDeSerialiseParams.m_strDeserialiseFilePath) && m_appVariables == null)
+                throw new InvalidDataException("Unable to read the saved reader state.");
 
             if (!String.IsNullOrEmpty(p_objDeSerialiseParams.m_strDestinationPath))
                 m_appVariables.m_strDestFolderPath = p_objDeSerialiseParams.m_strDestinationPath;
