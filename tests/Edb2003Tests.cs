@@ -74,6 +74,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheStartReadsAStoreWhoseTreesHaveBranchPagesBetweenRootAndLeaves()
+		{
+			string l_strPath = Path.Combine(m_strFolder, "deep.edb");
+			new EseWriter(4096, 40) { NodesPerPage = 2 }.Write(l_strPath, Edb2003Store.Tables());
+
+			Assert.Equal(RunStart("edb", Edb2003Store.Write(m_strFolder), m_strFolder), RunStart("edb", l_strPath, m_strFolder));
+		}
+
+		[Fact]
 		public void MailWithoutItsBodyColumnIsStillRead()
 		{
 			List<EseTable> l_lstTables = Edb2003Store.Tables();

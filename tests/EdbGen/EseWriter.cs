@@ -87,6 +87,9 @@ namespace Tests.EdbGen
 		/// <summary>Size of one long-value segment.</summary>
 		public int LongValueChunk;
 
+		/// <summary>Most nodes a tree's page takes; with fewer, a level of branch pages stands between root and leaves.</summary>
+		public int NodesPerPage = int.MaxValue;
+
 		/// <summary>The root page of each table written, by table name.</summary>
 		public readonly Dictionary<string, int> RootPages = new Dictionary<string, int>();
 
@@ -307,7 +310,7 @@ namespace Tests.EdbGen
 			Put(l_arrRootHeader, 0, 1, 4);
 			Put(l_arrRootHeader, 4, p_iRoot == 1 ? 0 : 1, 4);
 			int l_iBody = m_iPageSize - m_iHeaderSize;
-			if (l_lstValues.Sum(v => v.Length + 4) <= l_iBody - 16 - 4)
+			if (l_lstValues.Sum(v => v.Length + 4) <= l_iBody - 16 - 4 && l_lstValues.Count <= NodesPerPage)
 			{
 				m_dicPages[p_iRoot] = Page(p_iRoot, p_iObjid, 0, 0, c_iPageRecordFormat | c_iPageRoot | c_iPageLeaf | p_iFlags, l_arrRootHeader, l_lstValues);
 				return;
@@ -316,7 +319,7 @@ namespace Tests.EdbGen
 			int l_iUsed = 4;
 			foreach (byte[] l_arrValue in l_lstValues)
 			{
-				if (l_iUsed + l_arrValue.Length + 4 > l_iBody && l_lstLeaves.Last().Count > 0)
+				if ((l_iUsed + l_arrValue.Length + 4 > l_iBody || l_lstLeaves.Last().Count == NodesPerPage) && l_lstLeaves.Last().Count > 0)
 				{
 					l_lstLeaves.Add(new List<byte[]>());
 					l_iUsed = 4;
@@ -332,6 +335,20 @@ namespace Tests.EdbGen
 					c_iPageRecordFormat | c_iPageLeaf | p_iFlags, new byte[0], l_lstLeaves[i]);
 				byte[] l_arrKey = i + 1 < l_lstLeaves.Count ? NodeKey(l_lstLeaves[i + 1][0]) : new byte[0];
 				l_lstEntries.Add(BitConverter.GetBytes((short)l_arrKey.Length).Concat(l_arrKey).Concat(BitConverter.GetBytes(l_arrPages[i])).ToArray());
+			}
+			if (l_lstEntries.Count > NodesPerPage)
+			{
+				// Each branch page between takes NodesPerPage entries; the root's entry for it has the key of its last entry.
+				List<byte[]> l_lstUpper = new List<byte[]>();
+				for (int i = 0; i < l_lstEntries.Count; i += NodesPerPage)
+				{
+					List<byte[]> l_lstChunk = l_lstEntries.Skip(i).Take(NodesPerPage).ToList();
+					int l_iPage = NewPage();
+					m_dicPages[l_iPage] = Page(l_iPage, p_iObjid, 0, 0, c_iPageRecordFormat | c_iPageBranch | p_iFlags, new byte[0], l_lstChunk);
+					byte[] l_arrKey = NodeKey(l_lstChunk.Last());
+					l_lstUpper.Add(BitConverter.GetBytes((short)l_arrKey.Length).Concat(l_arrKey).Concat(BitConverter.GetBytes(l_iPage)).ToArray());
+				}
+				l_lstEntries = l_lstUpper;
 			}
 			if (l_lstEntries.Sum(v => v.Length + 4) > l_iBody - 16 - 4)
 				throw new NotSupportedException("tree deeper than a root branch over leaves");
