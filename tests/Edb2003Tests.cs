@@ -83,6 +83,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ARecipientAddressWithACharacterAboveU8000IsKept()
+		{
+			MailSpec l_objMail = new MailSpec { Folder = "Inbox", Subject = "Order", FromName = "Eve", From = "eve@example.com", To = "\u90f5\u4fbf@example.jp", Cc = "carol@example.com", Body = "Sent." };
+			string[] l_arrLines = RunStart("edb", Edb2003Store.Write(m_strFolder, Edb2003Store.Tables(new[] { l_objMail })), m_strFolder);
+
+			Assert.Contains(l_arrLines, l => l.StartsWith("mail: from eve@example.com | to " + l_objMail.To + " | cc carol@example.com"));
+		}
+
+		[Fact]
 		public void MailWithoutItsBodyColumnIsStillRead()
 		{
 			List<EseTable> l_lstTables = Edb2003Store.Tables();
