@@ -107,7 +107,8 @@ namespace PrinoVex.Recovery.Edb
 			this.m_appVariables.m_intHeaderSize = 40;
 			this.m_appVariables.m_intPgBodySize = this.m_appVariables.m_intPageSize - this.m_appVariables.m_intHeaderSize;
             XmlConfigurator.Configure();
-			this.DeSerialize(p_objDeSerialiseParams.m_strDeserialiseFilePath);
+			if (!this.DeSerialize(p_objDeSerialiseParams.m_strDeserialiseFilePath) && this.m_appVariables == null)
+				throw new InvalidDataException("Unable to read the saved reader state.");
 			if (!string.IsNullOrEmpty(p_objDeSerialiseParams.m_strDestinationPath))
 				this.m_appVariables.m_strDestFolderPath = p_objDeSerialiseParams.m_strDestinationPath;
 			this.m_strDestFolderPath = this.m_appVariables.m_strDestFolderPath;
@@ -2768,7 +2769,7 @@ namespace PrinoVex.Recovery.Edb
 									((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).AsArray = null;
 								}
 								if (p_oAttachFilter.ExcludeSpecific)
-									if ((!string.IsNullOrEmpty(((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).Extension) && p_oAttachFilter.ExtToExclude.ToLower().Contains(((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).Extension)))
+									if ((!string.IsNullOrEmpty(((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).Extension) && p_oAttachFilter.ExtToExclude.ToLower().Contains(((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).Extension.ToLower())))
 									{
 										((TORTEZA.SysMessagingItems.Attachment)p_GenericItem.Attachments[cntr]).AsArray = null;
 									}
