@@ -165,19 +165,17 @@ namespace PrinoVex.Recovery.Edb
 
 						// The forward chain is walked from every entry in the list. Pages added by
 						// that walk extend the loop, which then checks their previous links.
+						pgPg = EdbHelper.GetEdbPageInstance((int)p_objPglst[intLoopCount], m_appVariables);
+
+						while (!p_objPglst.Contains(pgPg.m_pgHead.NextPageNumber) && pgPg.m_pgHead.NextPageNumber != 0)
 						{
-							pgPg = EdbHelper.GetEdbPageInstance((int)p_objPglst[intLoopCount], m_appVariables);
-
-							while (!p_objPglst.Contains(pgPg.m_pgHead.NextPageNumber) && pgPg.m_pgHead.NextPageNumber != 0)
+							if(m_appVariables.isStopEventRaised == true)
 							{
-								if(m_appVariables.isStopEventRaised == true)
-								{
-									break;
-								}
-
-								p_objPglst.Add(pgPg.m_pgHead.NextPageNumber);
-								pgPg = EdbHelper.GetEdbPageInstance(pgPg.m_pgHead.NextPageNumber, m_appVariables);
+								break;
 							}
+
+							p_objPglst.Add(pgPg.m_pgHead.NextPageNumber);
+							pgPg = EdbHelper.GetEdbPageInstance(pgPg.m_pgHead.NextPageNumber, m_appVariables);
 						}
 					}
 				}
