@@ -334,7 +334,7 @@ namespace Tests.EdbGen
 				m_dicPages[l_arrPages[i]] = Page(l_arrPages[i], p_iObjid, i > 0 ? l_arrPages[i - 1] : 0, i + 1 < l_arrPages.Length ? l_arrPages[i + 1] : 0,
 					c_iPageRecordFormat | c_iPageLeaf | p_iFlags, new byte[0], l_lstLeaves[i]);
 				byte[] l_arrKey = i + 1 < l_lstLeaves.Count ? NodeKey(l_lstLeaves[i + 1][0]) : new byte[0];
-				l_lstEntries.Add(BitConverter.GetBytes((short)l_arrKey.Length).Concat(l_arrKey).Concat(BitConverter.GetBytes(l_arrPages[i])).ToArray());
+				l_lstEntries.Add(BranchEntry(l_arrKey, l_arrPages[i]));
 			}
 			if (l_lstEntries.Count > NodesPerPage)
 			{
@@ -345,14 +345,19 @@ namespace Tests.EdbGen
 					List<byte[]> l_lstChunk = l_lstEntries.Skip(i).Take(NodesPerPage).ToList();
 					int l_iPage = NewPage();
 					m_dicPages[l_iPage] = Page(l_iPage, p_iObjid, 0, 0, c_iPageRecordFormat | c_iPageBranch | p_iFlags, new byte[0], l_lstChunk);
-					byte[] l_arrKey = NodeKey(l_lstChunk.Last());
-					l_lstUpper.Add(BitConverter.GetBytes((short)l_arrKey.Length).Concat(l_arrKey).Concat(BitConverter.GetBytes(l_iPage)).ToArray());
+					l_lstUpper.Add(BranchEntry(NodeKey(l_lstChunk.Last()), l_iPage));
 				}
 				l_lstEntries = l_lstUpper;
 			}
 			if (l_lstEntries.Sum(v => v.Length + 4) > l_iBody - 16 - 4)
 				throw new NotSupportedException("tree deeper than a root branch over leaves");
 			m_dicPages[p_iRoot] = Page(p_iRoot, p_iObjid, 0, 0, c_iPageRecordFormat | c_iPageRoot | c_iPageBranch | p_iFlags, l_arrRootHeader, l_lstEntries);
+		}
+
+		/// <summary>A branch entry: the key's length and the key, then the child page.</summary>
+		private static byte[] BranchEntry(byte[] p_arrKey, int p_iChild)
+		{
+			return BitConverter.GetBytes((short)p_arrKey.Length).Concat(p_arrKey).Concat(BitConverter.GetBytes(p_iChild)).ToArray();
 		}
 
 		private static byte[] NodeKey(byte[] p_arrNode)
