@@ -79,6 +79,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ABodyRowWithoutTheAttachMethodIsReadAsAnItem()
+		{
+			List<EseTable> l_lstTables = Edb2010Store.Tables();
+			foreach (EseTable l_objBody in l_lstTables.Where(t => t.Name.StartsWith("Body-")))
+				foreach (KeyValuePair<byte[], Dictionary<string, object>> l_objRow in l_objBody.Rows.Where(r => (int)r.Value["L3705"] == 0))
+					l_objRow.Value.Remove("L3705");
+
+			StoreEvents l_objEvents = ReadStore(Edb2010Store.Write(m_strFolder, l_lstTables), "2010");
+
+			Assert.Equal(ExpectedItems(), l_objEvents.Items.Select(Line));
+		}
+
+		[Fact]
 		public void OnLargePagesTheNodeFlagsInTheKeyWordMarkADeletedRow()
 		{
 			// Node flags stand in the top three bits of a record's key-length word on 32 KB pages, not in its tag:

@@ -113,6 +113,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AMessageTableWithAVariableColumnListsItsItems()
+		{
+			List<EseTable> l_lstTables = Edb2013Store.Tables();
+			EseTable l_objMessages = l_lstTables.First(t => t.Name == "Message_101").Col(128, "DisplayTo", JetType.Text);
+			foreach (KeyValuePair<byte[], Dictionary<string, object>> l_objRow in l_objMessages.Rows)
+				l_objRow.Value["DisplayTo"] = "Alice";
+
+			StoreEvents l_objEvents = ReadStore(Edb2013Store.Write(m_strFolder, l_lstTables));
+
+			Assert.Equal(ExpectedItems(), l_objEvents.Items.Select(Line));
+		}
+
+		[Fact]
 		public void NamedPropertiesAreReadOnlyThroughTheMailboxsNameMapping()
 		{
 			List<EseTable> l_lstTables = Edb2013Store.Tables();

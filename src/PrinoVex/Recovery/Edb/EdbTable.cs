@@ -213,10 +213,7 @@ namespace PrinoVex.Recovery.Edb
                     {
                         EdbEngine.ObjectHolder.m_objLogFile.Info("L3705 present");
                         ArrayList alAttachFlag = p_dictColVal["L3705"];
-                        // This indexes alAttachFlag[0] before the null check on the next line, so
-                        // a null first value throws here and the whole row ends up in the outer
-                        // catch.
-                        EdbEngine.ObjectHolder.m_objLogFile.Info("L3705 Value " + alAttachFlag[0].ToString());
+                        EdbEngine.ObjectHolder.m_objLogFile.Info("L3705 Value " + alAttachFlag[0]);
                         if (alAttachFlag[0] != null && alAttachFlag[0].ToString() == "1" && m_appVariables.m_intPageSize == 32 * 1024) key = "2k10_Attach";
                         else if (alAttachFlag[0] != null && alAttachFlag[0].ToString() == "5") key = "2k10_Attach_Embedded";
                         else key = "Msg";
@@ -2186,7 +2183,7 @@ namespace PrinoVex.Recovery.Edb
                                     // Fixed-id binary columns take exactly m_i32Length bytes.
                                     // Fixed text columns are skipped over. Variable ids take the
                                     // next decoded variable value in order, or "Null" once those
-                                    // run out.
+                                    // run out or were not decoded (a folder search).
                                     if (objEdbCol.m_i32ColOrder < 128)
                                     {
                                         // Some fixed byte cols have flexible size
@@ -2200,7 +2197,7 @@ namespace PrinoVex.Recovery.Edb
                                             objBinReadForTagged.BaseStream.Position = objBinReadForTagged.BaseStream.Position + objEdbCol.m_i32Length;
                                     }
                                     else
-                                        if (cntVarCol < i16Cols)
+                                        if (arlstVarColVal != null && cntVarCol < i16Cols)
                                     {
                                         keyColVal[i] = arlstVarColVal[cntVarCol];
                                         cntVarCol++;
