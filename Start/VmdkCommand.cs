@@ -15,7 +15,12 @@ namespace Start
 			VMDKStreamReader.VMDKStreamReader objReader = new VMDKStreamReader.VMDKStreamReader(args[1]);
 			byte[] arrBuffer;
 			objReader.Read(out arrBuffer, long.Parse(args[2]), int.Parse(args[3]));
-			Console.WriteLine(BitConverter.ToString(arrBuffer ?? new byte[0]).Replace("-", " "));
+			if (arrBuffer == null)
+			{
+				Console.WriteLine("could not open the extents of " + args[1]);
+				return 1;
+			}
+			Console.WriteLine(BitConverter.ToString(arrBuffer).Replace("-", " "));
 			return 0;
 		}
 	}

@@ -60,6 +60,14 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AMissingExtentGivesNoBuffer()
+		{
+			File.WriteAllText(Path.Combine(m_strFolder, "disk.vmdk"), Descriptor("twoGbMaxExtentFlat", "RW 8 FLAT \"disk-f001.vmdk\" 0\nRW 8 FLAT \"disk-f002.vmdk\" 0\n"));
+			File.WriteAllBytes(Path.Combine(m_strFolder, "disk-f001.vmdk"), Pattern(4096, 5));
+			Assert.Null(Read(4096 + 100, 8));
+		}
+
+		[Fact]
 		public void UnknownCreateTypeGivesAZeroedBuffer()
 		{
 			File.WriteAllText(Path.Combine(m_strFolder, "disk.vmdk"), Descriptor("vmfsSparse", "RW 8 FLAT \"disk-flat.vmdk\" 0\n"));

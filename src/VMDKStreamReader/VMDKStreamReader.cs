@@ -72,7 +72,11 @@ namespace VMDKStreamReader
 			FileStream p_SingleStream = null;
 			try
 			{
-				OpenExtents(m_FolderPath, out p_ExtentStreams, out p_SingleStream);
+				if (!OpenExtents(m_FolderPath, out p_ExtentStreams, out p_SingleStream) && p_ExtentStreams != null)
+				{
+					p_objBuffer = null;
+					return;
+				}
 				switch (m_VMDiskType)
 				{
 					case VMDKType.twoGbMaxExtentFlat:
