@@ -80,9 +80,8 @@ namespace Start
 			if (m_strIndent.Length == 0)
 				m_lstAttachmentIds.Add(p_objAttachment.Attachment_ID);
 			Mail objEmbedded = p_objAttachment.EmbeddedMessage as Mail;
-			// An attached message fetched by id comes as the library's message itself, with no name or size of its own
-			Chilkat.Email objFetched = p_objAttachment.EmbeddedMessage as Chilkat.Email;
-			Line("  " + m_strIndent + "attachment: " + (objFetched != null ? objFetched.Subject : p_objAttachment.FileName) + " | " + (p_objAttachment.AsArray != null ? p_objAttachment.AsArray.Length : objFetched != null ? objFetched.Size : (objEmbedded != null && p_objAttachment.FileSize == 0 ? objEmbedded.Size : p_objAttachment.FileSize)) + " bytes" + (p_objAttachment.Hidden ? " | inline" : string.Empty) + (p_objAttachment.IsEmbeded ? " | embedded" : string.Empty));
+			// An attached message fetched by id has no name or size of its own: its mail's subject and size stand for them
+			Line("  " + m_strIndent + "attachment: " + (p_objAttachment.FileName ?? (objEmbedded != null ? objEmbedded.Subject : null)) + " | " + (p_objAttachment.AsArray != null ? p_objAttachment.AsArray.Length : (objEmbedded != null && p_objAttachment.FileSize == 0 ? objEmbedded.Size : p_objAttachment.FileSize)) + " bytes" + (p_objAttachment.Hidden ? " | inline" : string.Empty) + (p_objAttachment.IsEmbeded ? " | embedded" : string.Empty));
 			if (objEmbedded == null || objEmbedded.Attachments == null)
 				return;
 			m_strIndent += "  ";

@@ -171,7 +171,8 @@ namespace Tests
 				Assert.Equal(objScannedPart.Hidden, objPart.Hidden);
 				Assert.Equal(objScannedPart.IsEmbeded, objPart.IsEmbeded);
 			}
-			Assert.Equal("Original plan", Assert.IsType<Chilkat.Email>(objAnalyser.getAttachmentOnDemand(Part(objScanned, "forwarded.eml").Attachment_ID).EmbeddedMessage).Subject);
+			Mail objFetched = Assert.IsType<Mail>(objAnalyser.getAttachmentOnDemand(Part(objScanned, "forwarded.eml").Attachment_ID).EmbeddedMessage);
+			Assert.Equal(new object[] { "Original plan", false, true }, new object[] { objFetched.Subject, Part(objFetched, "plan.txt").Hidden, Part(objFetched, "logo.gif").Hidden });
 
 			Folder objInbox = FolderAt(@"\alice@example.com\inbox");
 			string[] arrIds = m_lstMails.Where(m => m.m_objMailID.m_objFolderID == objInbox.m_objFolderID).Select(m => m.m_objMailID.m_strMailID).OrderBy(s => s).ToArray();

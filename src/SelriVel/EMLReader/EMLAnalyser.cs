@@ -896,7 +896,7 @@ namespace SelriVel.EMLReader
 
                             // Built as plain text, so a quote character in a mail id would break
                             // the filter expression.
-                            objDataRow = m_attachmentDTObj.Select("MailId = '"+ p_strParentmailId +"' AND AttachmentType ='"+ AttachmentType.EMBEBED_NORMAL.ToString() +"' AND Index1="+ p_iAttachIndex.ToString() +"AND Index2 ="+ i.ToString());
+                            objDataRow = m_attachmentDTObj.Select("MailId = '"+ p_strParentmailId +"' AND AttachmentType ='"+ AttachmentType.EMBEBED_NORMAL.ToString() +"' AND Index1="+ p_iAttachIndex.ToString() +" AND Index2 ="+ i.ToString());
                             
                             if(objDataRow.Length > 0)
                                 objAttachmentId.m_strAttachmentID = (string)objDataRow[0][1];
@@ -965,7 +965,7 @@ namespace SelriVel.EMLReader
 
                             objAttachmentId = new AttachmentID();
                             objAttachmentId.m_strAttachmentID = Guid.NewGuid().ToString();
-                            objDataRow = m_attachmentDTObj.Select("MailId = '" + p_strParentmailId + "' AND AttachmentType ='" + AttachmentType.EMBEBED_INLINE.ToString() + "' AND Index1=" + p_iAttachIndex.ToString() + "AND Index2 =" + i.ToString());
+                            objDataRow = m_attachmentDTObj.Select("MailId = '" + p_strParentmailId + "' AND AttachmentType ='" + AttachmentType.EMBEBED_INLINE.ToString() + "' AND Index1=" + p_iAttachIndex.ToString() + " AND Index2 =" + i.ToString());
 
                             if (objDataRow.Length > 0)
                                 objAttachmentId.m_strAttachmentID = (string)objDataRow[0][1];
@@ -1100,7 +1100,7 @@ namespace SelriVel.EMLReader
                             objAttachment.FileSize = arrAttachmentData.Length;
                             objAttachment.DisplayName = strAttchmentName;
                             objAttachment.ContentID = p_objChilkatMail.GetAttachmentContentID(i);
-                            objAttachment.Hidden = true;
+                            objAttachment.Hidden = false;
 
 
                             objAttachmentId = new AttachmentID();
@@ -1147,7 +1147,7 @@ namespace SelriVel.EMLReader
                             objAttachment.FileSize = arrAttachmentData.Length;
                             objAttachment.DisplayName = strAttchmentName;
                             objAttachment.ContentID = p_objChilkatMail.GetRelatedContentID(i);
-                            objAttachment.Hidden = false;
+                            objAttachment.Hidden = true;
 
                             objAttachmentId = new AttachmentID();
                             objAttachmentId.m_strAttachmentID = Guid.NewGuid().ToString();
@@ -2057,9 +2057,10 @@ namespace SelriVel.EMLReader
                         else if (AttachmentType.EMBEBED.ToString() == (string) objDataRowArr[0][3])
                         {
                             Chilkat.Email objAttachedMessage = email.GetAttachedMessage(iAttachmentIndex);
-                            // For EMBEBED rows, the library's attached-message object itself is
-                            // stored, not a Mail built from it.
-                            objAttachment.EmbeddedMessage = objAttachedMessage;
+                            // For EMBEBED rows, a Mail is built from the attached message, as the scan does.
+                            Mail objEmbededMail = new Mail();
+                            SetEmbededMsgPropertyOnDemand(ref objEmbededMail, objAttachedMessage);
+                            objAttachment.EmbeddedMessage = objEmbededMail;
                             objAttachment.IsEmbeded = true;
                             objAttachment.Attachment_ID = p_objAttachmentID;
                         }
