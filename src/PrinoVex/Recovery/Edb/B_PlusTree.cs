@@ -755,7 +755,7 @@ namespace PrinoVex.Recovery.Edb
 
 			try
 			{
-				// A shorter branch key is padded on the right with zeros, which makes it a prefix
+				// The shorter key is padded on the right with zeros, which makes it a prefix
 				// at the same scale. "1A" against "1A05" becomes "1A00", so it is smaller.
 				if(p_strLocalPgKey.Length < p_strIndexKey.Length)
 				{
@@ -764,6 +764,7 @@ namespace PrinoVex.Recovery.Edb
 						p_strLocalPgKey += "0";
 					}
 				}
+				p_strIndexKey = p_strIndexKey.PadRight(p_strLocalPgKey.Length, '0');
 				Oyster.Math.IntX intIndexKey = Oyster.Math.IntX.Parse(p_strIndexKey, 16);
 				Oyster.Math.IntX intLocalKey = Oyster.Math.IntX.Parse(p_strLocalPgKey, 16);
 

@@ -678,10 +678,10 @@ namespace PrinoVex.Recovery.Edb
                         }
                         else
                         {
-                            // Note the order is the reverse of the in-memory path: value1 comes
-                            // from the lower neighbour and value2 from the key found.
-                            sKey1 = (string)arlKeys[index_1 - 1];
-                            sKey2 = (string)arlKeys[index_1];
+                            // As in the in-memory path, value1 comes from the key found and
+                            // value2 from the lower neighbour.
+                            sKey1 = (string)arlKeys[index_1];
+                            sKey2 = (string)arlKeys[index_1 - 1];
                         }
 
                         if (m_appVariables.isStopEventRaised) return false;
