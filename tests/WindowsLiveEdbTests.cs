@@ -156,6 +156,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnalyserBuiltWithoutArgumentsScansTheContactPathItsPropertySets()
+		{
+			string l_strContactDir = Path.Combine(m_strFolder, "Contacts");
+			WindowsLiveStores.WriteDatabase(Path.Combine(l_strContactDir, "contacts.edb"), WindowsLiveStores.ContactTables());
+			EDBAnalyser l_objAnalyser = new EDBAnalyser { EDB_CONTACT_PATH = new[] { l_strContactDir }, ReaderGUID = Guid.NewGuid(), OUTPUT_DESTINATION_PATH = m_strFolder,
+				Common_MailBox_Id = new Mailbox(new MailboxID { m_strMailboxID = Guid.NewGuid().ToString() }, "Other Folders") };
+			List<ContactItem> l_lstContacts = new List<ContactItem>();
+			l_objAnalyser.ContactItemFound += c => l_lstContacts.Add(c);
+
+			Assert.True(l_objAnalyser.Scan());
+
+			Assert.Equal(Expected(WindowsLiveStores.Contacts), l_lstContacts.Select(Contact).OrderBy(s => s, StringComparer.Ordinal));
+		}
+
+		[Fact]
 		public void AnalyserRaisesNoFolderForAMissingOrEmptyDirectory()
 		{
 			string l_strContactDir = Path.Combine(m_strFolder, "Contacts");

@@ -150,6 +150,8 @@ namespace SelriVel.ESEDBViewer
         public EDBAnalyser()
         {
             m_objEDBReaderLogger = new Logger.ExceptionLogger("EDBAnalyser");
+            m_objFolderPathMaintainerForContacts = new ArrayList();
+            m_objFolderPathMaintainerForCalenders = new ArrayList();
         }
         /// <summary>
         /// Sets the destination to the folder that holds the store file. The two path lists stay
