@@ -93,6 +93,10 @@ namespace Tests
 			Assert.Equal(new[] { l_dtToday }, Settings.GeneralSettings.ToDateRange);
 			l_chkFilter.Checked = false;
 			Assert.False(Settings.GeneralSettings.m_bApplyDateFilter);
+			// Ticked again, the range comes back and more can be added.
+			l_chkFilter.Checked = true;
+			Assert.Equal(1, l_objGrid.Rows.Count);
+			Assert.True(Find<Button>("btnAddDateRange").Enabled);
 		}
 
 		[Fact]

@@ -231,6 +231,7 @@ namespace ExportModule.UserControls
             }
             else
             {
+                btnAddDateRange.Enabled = true;
                 btnRemoveDateRange.Enabled = true;
             }
         }
