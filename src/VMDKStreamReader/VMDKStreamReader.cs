@@ -72,6 +72,7 @@ namespace VMDKStreamReader
 			FileStream p_SingleStream = null;
 			try
 			{
+				// Streams made but OpenExtents false: an extent listed in the descriptor could not be opened.
 				if (!OpenExtents(m_FolderPath, out p_ExtentStreams, out p_SingleStream) && p_ExtentStreams != null)
 				{
 					p_objBuffer = null;
